@@ -1,0 +1,14 @@
+using System.Windows.Media.Media3D;
+
+namespace Model.ComponentModel.Service
+{
+    /// <summary>
+    /// Adds a Name and a free-form Tag to ModelVisual3D, which has neither.
+    /// </summary>
+    public class ModelVisual3DWithName : ModelVisual3D
+    {
+        public string Name { get; set; }
+
+        public object Tag { get; set; }
+    }
+}

@@ -1,0 +1,100 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using System.Text;
+using System.Windows;
+using System.IO;
+using System.Windows.Interop;
+using System.Windows.Resources;
+using System.Linq;
+
+
+namespace Service
+{
+    public static class CebxParser
+    {
+        [DllImport("CebxtoPngDllImg.dll", EntryPoint = "CebxInitial", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.StdCall)]
+        public static extern int CebxInitial(string inFilename);
+
+        [DllImport("CebxtoPngDllImg.dll", EntryPoint = "CebxRender", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.StdCall)]
+        public static extern int CebxRender(int pageindex, int outdpi, string outFilename);
+
+        [DllImport("CebxtoPngDllImg.dll", EntryPoint = "CebxDocUnit2Pixel", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.StdCall)]
+        public static extern int CebxDocUnit2Pixel(double sizein, int dpi, double scale, StringBuilder sizeout);
+
+        [DllImport("CebxtoPngDllImg.dll", EntryPoint = "CebxGetExfc", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.StdCall)]
+        public static extern int CebxGetExfc(StringBuilder outExfcFilename, int nLength);
+
+        [DllImport("CebxtoPngDllImg.dll", EntryPoint = "CebxDestroy", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.StdCall)]
+        public static extern int CebxDestroy();
+
+        public static List<Model.GeneralModel.PageModel> ParseExfcList(List<Model.GeneralModel.PageModel> PageModelList)
+        {
+            int pageCount = PageModelList.Count();
+            int i = 0;
+            for (; i < pageCount; i++)
+            {
+                PageModelList[i] = ParseExfc(PageModelList[i]);
+            }
+            return PageModelList;
+        }
+        //解析cebx,解析出exfc，赋值到pageModel的ExfcPath
+        public static Model.GeneralModel.PageModel ParseExfc(Model.GeneralModel.PageModel pageModel)
+        {
+            int nChildObject = 0;
+            int nlength = 1024;
+            StringBuilder outFilename = new StringBuilder(nlength);//exfc的路径
+            outFilename.Append(@"no exfc");
+            if (nChildObject == 0 && File.Exists(pageModel.CebxPath))
+            {
+                int initResult = CebxInitial(pageModel.CebxPath);
+                if (initResult == -1)
+                {
+                    nChildObject = -13;
+                    System.Windows.Forms.MessageBox.Show("错误信息：cebx初始化失败，文件内容异常!" + "出错页面：" + pageModel.CebxPath);
+                }
+            }
+            if (nChildObject == 0)
+            {
+                //用于设置标记指针，cebxinitialed指示SimpleViewerWPF已经执行cebxinitial方法，为下面的cebxdestory提供条件（与SimpleViewWPF类似）
+                pageModel.cebxinitialed = true;
+                nChildObject = CebxGetExfc(outFilename, outFilename.Capacity);
+                while (nChildObject == -2)
+                {
+                    nlength *= 2;
+                    outFilename = new StringBuilder(nlength);
+                    nChildObject = CebxGetExfc(outFilename, outFilename.Capacity);
+                }
+                if (nChildObject == -1)
+                {
+                    nChildObject = -15;
+                    System.Windows.Forms.MessageBox.Show("错误信息：解析exfc路径出错!" + "出错页面：" + pageModel.CebxPath);
+                }
+            }
+            if (outFilename.ToString() != "no exfc" || nChildObject != 0) //刚打开内容展示区时只执行了openfilec方法，nChildObject为0,cebxinitialed为false.
+            {
+                if (outFilename.ToString() != "no exfc" && nChildObject == 0)
+                {
+                    string[] str = outFilename.ToString().Split(',');//字符串分割成数组
+                    pageModel.ExfcPath = new List<string>();
+                    for (int j = 0; j < str.Length - 1; j++)
+                    {
+                        //去除尾部的exfc,为了添加exfc.XML文件名
+                        string exfcDirectory = pageModel.CebxPath.Substring(0, pageModel.CebxPath.LastIndexOf("\\") + 1);
+                        str[j] = exfcDirectory + str[j];//加上拼出的字符串是文件在计算机上唯一的路径名
+                        str[j] = str[j].Replace("/", @"\");//替换字符串中的指定字符为另一指定字符
+
+                        pageModel.ExfcPath.Add(str[j]);
+                    }
+                }
+            }
+
+            if (pageModel.cebxinitialed)
+            {
+                CebxDestroy();//清空内容，复位
+            }
+
+            return pageModel;
+        }
+    }
+}
