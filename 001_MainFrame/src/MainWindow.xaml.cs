@@ -3,7 +3,6 @@ using CustomControls.Map;
 using CustomControls.Panor;
 using CustomControls.Quiz;
 using CustomControls.WeiBo;
-using ObleRio;
 using MainFrame.Service;
 using MainFrame.ViewModel;
 using System;
@@ -189,6 +188,7 @@ namespace MainFrame
         {
             //变量赋值
             this.previewWindow.keyEventHandler += this.OnKeyDown;
+            this.fileWind.keyEventHandler += this.OnKeyDown;
 
 
             // Preview, switch and help windows forward their key presses to OnKeyDown, so keyboard

@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using MainFrame.ViewModel;
 namespace MainFrame.View
 {
     /// <summary>
@@ -41,6 +42,31 @@ namespace MainFrame.View
         {
             this.Grid2Btn.Visibility = Visibility.Visible;
             this.Grid4Btn.Visibility = Visibility.Collapsed;
+        }
+
+        /// <summary>
+        /// As the arrow keys: the two-button pad moves by page; on the four-button pad left and
+        /// right move by article, up and down by page.
+        /// </summary>
+        private void SwitchBtn_Click(object sender, RoutedEventArgs e)
+        {
+            NavigtionViewModel navigationVM = this.DataContext as NavigtionViewModel;
+            if (sender == this.leftBtn2 || sender == this.upBtn)
+            {
+                navigationVM.PreviousPage(null, null);
+            }
+            if (sender == this.rightBtn2 || sender == this.bottomBtn)
+            {
+                navigationVM.NextPage(null, null);
+            }
+            if (sender == this.leftBtn)
+            {
+                navigationVM.PreviousArticle(null, null);
+            }
+            if (sender == this.rightBtn)
+            {
+                navigationVM.NextArticle(null, null);
+            }
         }
 
         private void OnKeyDown(object sender, KeyEventArgs e)
