@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace TouchvgExample
+{
+    public partial class App : Application
+    {
+    }
+}
