@@ -44,8 +44,8 @@ namespace MainFrame.Model
         }
         public enum enumPageFileType
         {
-            CEBX ,
-            XML ,
+            Cbef ,
+            Xml ,
         }
         public enum enumPageCotentType
         {

@@ -2,8 +2,8 @@ namespace MainFrame.Model
 {
     public enum EnumDirection
     {
-        HORIZONTAL,//水平
-        VERTICAL,//垂直
+        Horizontal,//水平
+        Vertical,//垂直
         BOTH //水平和垂直
     }
 

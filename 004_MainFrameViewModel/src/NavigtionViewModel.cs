@@ -502,7 +502,7 @@ namespace MainFrame.ViewModel
                 {
                     IsReversing = true;
                     IsMainDirection = !IsMainDirection;
-                    CurrentDirection = (CurrentDirection == EnumDirection.HDirection ? EnumDirection.VDirection : EnumDirection.HDirection);
+                    CurrentDirection = (CurrentDirection == EnumDirection.Horizontal ? EnumDirection.Vertical : EnumDirection.Horizontal);
                     lock (AllSubDirectionPage)
                     {
                         AllPages = AllSubDirectionPage;
@@ -519,7 +519,7 @@ namespace MainFrame.ViewModel
                 int mapID = this.PageList[this.PageMapList.IndexOf(pageID)];
                 IsReversing = true;
                 IsMainDirection = !IsMainDirection;
-                CurrentDirection = (CurrentDirection == EnumDirection.HDirection ? EnumDirection.VDirection : EnumDirection.HDirection);
+                CurrentDirection = (CurrentDirection == EnumDirection.Horizontal ? EnumDirection.Vertical : EnumDirection.Horizontal);
                 lock (AllMainDirectionPage)
                 {
                     AllPages = AllMainDirectionPage;
@@ -549,11 +549,11 @@ namespace MainFrame.ViewModel
             Helper.WriteFPCViewerlog("Finished [CreateSubDirctionPageModelList] and [GroupSubDirectionPagesToArticles]");
             Helper.WriteFPCViewerlog(DateTime.Now.ToString());
 
-            CurrentDirection = EnumDirection.HDirection;
+            CurrentDirection = EnumDirection.Horizontal;
             if (MainViewModel.MainModel.PageDirection == "1")
-                CurrentDirection = EnumDirection.VDirection;
+                CurrentDirection = EnumDirection.Vertical;
             if (MainViewModel.MainModel.PageDirection == "2")
-                CurrentDirection = (MainViewModel.StructInfoModel.PageMainDirection == EnumPageMainDirection.H ? EnumDirection.HDirection : EnumDirection.VDirection);
+                CurrentDirection = (MainViewModel.StructInfoModel.PageMainDirection == EnumPageMainDirection.LANDSCAPE ? EnumDirection.Horizontal : EnumDirection.Vertical);
 
             IsMainDirection = true;
             AllPages = AllMainDirectionPage;
@@ -571,9 +571,9 @@ namespace MainFrame.ViewModel
         public void UpdatePageInfo(int pageID, EnumDirection direction)
         {
             PageModel temp;
-            if (MainViewModel.StructInfoModel.PageMainDirection == EnumPageMainDirection.H)
+            if (MainViewModel.StructInfoModel.PageMainDirection == EnumPageMainDirection.LANDSCAPE)
             {
-                if (direction == EnumDirection.HDirection)
+                if (direction == EnumDirection.Horizontal)
                 {
                     lock (AllMainDirectionPage)
                     {
@@ -600,7 +600,7 @@ namespace MainFrame.ViewModel
             }
             else
             {
-                if (direction == EnumDirection.HDirection)
+                if (direction == EnumDirection.Horizontal)
                 {
                     lock (AllSubDirectionPage)
                     {
@@ -750,7 +750,7 @@ namespace MainFrame.ViewModel
 
             if (MainViewModel.MainModel.PageDirection == "2")
             {
-                if (MainViewModel.StructInfoModel.PageMainDirection == EnumPageMainDirection.H)
+                if (MainViewModel.StructInfoModel.PageMainDirection == EnumPageMainDirection.LANDSCAPE)
                 {
                     cebxFullName = currentDic + "Res\\Page_V.cebx";
                     pageXMLFullName = currentDic + "Res\\Page_V.xml";
@@ -804,7 +804,7 @@ namespace MainFrame.ViewModel
                         else
                             model.DefaultPageXmlPath = MainViewModel.MagazineFullPath + "\\JournalData\\" +
                                     MainViewModel.MainModel.AdBaseLoc + "\\" + pagePathFormat;
-                        if (MainViewModel.MainModel.PageCotentType == MainModel.enumPageCotentType.Jpg)
+                        if (MainViewModel.MainModel.PageCotentType == MainModel.enumPageCotentType.JPG)
                             model.DefaultJPGPath = MainViewModel.MagazineFullPath + "\\JournalData\\" +
                                         MainViewModel.MainModel.AdBaseLoc + "\\" + imagePathFormat;
                         else
@@ -833,7 +833,7 @@ namespace MainFrame.ViewModel
                             model.DefaultPageXmlPath = MainViewModel.MagazineFullPath + "\\JournalData\\" +
                                         MainViewModel.MainModel.PageBaseLoc + "\\" + pagePathFormat;
                         //如果页面的图片模式是jpg
-                        if (MainViewModel.MainModel.PageCotentType == MainModel.enumPageCotentType.Jpg)
+                        if (MainViewModel.MainModel.PageCotentType == MainModel.enumPageCotentType.JPG)
                         {
                             string imagePathFormat = MainViewModel.PageInfoModel.ImagePathName;
 
@@ -875,7 +875,7 @@ namespace MainFrame.ViewModel
                         model.DefaultPageXmlPath = MainViewModel.MagazineFullPath + "\\JournalData\\" +
                                            MainViewModel.MainModel.PageBaseLoc + "\\" + pagePathFormat;
                     //如果页面的图片模式是jpg
-                    if (MainViewModel.MainModel.PageCotentType == MainModel.enumPageCotentType.Jpg)
+                    if (MainViewModel.MainModel.PageCotentType == MainModel.enumPageCotentType.JPG)
                     {
                         string imagePathFormat = MainViewModel.PageInfoModel.ImagePathName;
 
@@ -920,7 +920,7 @@ namespace MainFrame.ViewModel
             //处理背景音乐播放的部分
             List<BGMusicModel> BGMusicList = GetBGMusicList();
 
-            for (int i = 0; i < Convert.ToInt32(MainViewModel.MainModel.MagPage); i++)
+            for (int i = 0; i < pageModelList.Count; i++)
             {
                 for (int j = 0; j < BGMusicList.Count; j++)
                 {
@@ -972,7 +972,7 @@ namespace MainFrame.ViewModel
 
             if (MainViewModel.MainModel.PageDirection == "2")
             {
-                if (MainViewModel.StructInfoModel.PageMainDirection == EnumPageMainDirection.V)
+                if (MainViewModel.StructInfoModel.PageMainDirection == EnumPageMainDirection.PORTRAIT)
                 {
                     cebxFullName = currentDic + "Res\\Page_" + "V" + ".cebx";
                     pageXMLFullName = currentDic + "Res\\Page_" + "V" + ".xml";
@@ -982,8 +982,8 @@ namespace MainFrame.ViewModel
                 }
                 else
                 {
-                    cebxFullName = currentDic + "Res\\Page_" + "V" + ".cebx";
-                    pageXMLFullName = currentDic + "Res\\Page_" + "V" + ".xml";
+                    cebxFullName = currentDic + "Res\\Page_" + "H" + ".cebx";
+                    pageXMLFullName = currentDic + "Res\\Page_" + "H" + ".xml";
                     jpgFullName = currentDic + "Res\\Page_" + "H" + ".png";
                     thumbFullName = currentDic + "Res\\Thumb_" + "H" + ".png";
                     hv = "H";
@@ -1024,7 +1024,7 @@ namespace MainFrame.ViewModel
                         else
                             model.DefaultPageXmlPath = MainViewModel.MagazineFullPath + "\\JournalData\\" +
                                     MainViewModel.MainModel.AdBaseLoc + "\\" + pagePathFormat;
-                        if (MainViewModel.MainModel.PageCotentType == MainModel.enumPageCotentType.Jpg)
+                        if (MainViewModel.MainModel.PageCotentType == MainModel.enumPageCotentType.JPG)
                             model.DefaultJPGPath = MainViewModel.MagazineFullPath + "\\JournalData\\" +
                                         MainViewModel.MainModel.AdBaseLoc + "\\" + imagePathFormat;
                         else
@@ -1053,7 +1053,7 @@ namespace MainFrame.ViewModel
                             model.DefaultPageXmlPath = MainViewModel.MagazineFullPath + "\\JournalData\\" +
                                         MainViewModel.MainModel.PageBaseLoc + "\\" + pagePathFormat;                      
                         //如果页面的图片模式是jpg
-                        if (MainViewModel.MainModel.PageCotentType == MainModel.enumPageCotentType.Jpg)
+                        if (MainViewModel.MainModel.PageCotentType == MainModel.enumPageCotentType.JPG)
                         {
                             string imagePathFormat = MainViewModel.PageInfoModel.ImagePathName;
 
@@ -1096,7 +1096,7 @@ namespace MainFrame.ViewModel
                                         MainViewModel.MainModel.PageBaseLoc + "\\" + pagePathFormat;                   
 
                         //如果页面的图片模式是jpg
-                        if (MainViewModel.MainModel.PageCotentType == MainModel.enumPageCotentType.Jpg)
+                        if (MainViewModel.MainModel.PageCotentType == MainModel.enumPageCotentType.JPG)
                         {
                             string imagePathFormat = MainViewModel.PageInfoModel.ImagePathName;
 
@@ -1543,7 +1543,7 @@ namespace MainFrame.ViewModel
         public void OnGoToPage(object sender, GoToPageEventArgs e)
         {
             int t = e.PageID;
-            var results = AllPages.Where(page => page.PageIndex == t);
+            var results = AllPages.Where(page => page.PageID == t);
             if (results.Count() != 0)
             {
                 List<PageModel> result = results.ToList<PageModel>();

@@ -10,8 +10,10 @@ using MainFrame.Model;
 using MainFrame.Service;
 using MainFrame.Service.CustomEventArgs;
 using CustomControls.Common;
-using CustomControls.Core;
 using System.Windows.Forms;
+using CalroRen.Service;
+using Service;
+using CEBXParser = Service.CebxParser;
 
 namespace MainFrame.ViewModel
 {
@@ -269,7 +271,7 @@ namespace MainFrame.ViewModel
         public void OnSelectedPage(object sender, SelectedPageEventArgs e)
         {
             //增加如下代码是因为关闭文档包时，关闭CheckValidUrl中打开的CEBX文件句柄并删除其在临时文件夹中的缓存
-            if (MainViewModel.MainModel.PageFileType == MainModel.enumPageFileType.Cebx)
+            if (MainViewModel.MainModel.PageFileType == MainModel.enumPageFileType.Cbef)
             {
                 if (CurrentPageModel != null)
                 {
@@ -279,7 +281,7 @@ namespace MainFrame.ViewModel
 
             CurrentPageModel = e.PageModel;
 
-            if (MainViewModel.MainModel.PageFileType == MainModel.enumPageFileType.Cebx)
+            if (MainViewModel.MainModel.PageFileType == MainModel.enumPageFileType.Cbef)
             {
                 CEBXParser.CreateCEBXFile(CurrentPageModel.CEBXPath);
             }
@@ -300,7 +302,7 @@ namespace MainFrame.ViewModel
             //pdf格式生成背景图片
             //此工程只用于生产pdf，所以在目标pdf文件不存在的情况下只会生成pdf，这也造成了重复读取硬盘，
             //拖慢了速度，需考虑如果pdf被删除则无法获得背景图片的情况以优化速度。
-            if (MainViewModel.MainModel.PageCotentType == MainModel.enumPageCotentType.Pdf)
+            if (MainViewModel.MainModel.PageCotentType == MainModel.enumPageCotentType.PDF)
             {
                 int pagepdfnum = pageModel.PageID;
                 string commonpdfrelativepath = MainViewModel.PageInfoModel.PageContentFilesPathName.Replace("#", pagefoldername);
@@ -375,7 +377,7 @@ namespace MainFrame.ViewModel
             ThumbImage = pageModel.ThumbPath;
 
             List<string> exfcImagesList = null;
-            if (MainViewModel.MainModel.PageFileType == MainModel.enumPageFileType.Cebx)
+            if (MainViewModel.MainModel.PageFileType == MainModel.enumPageFileType.Cbef)
             {
                 string cebxFullPath = pageModel.CEBXPath.Replace('/', '\\');
 

@@ -96,5 +96,40 @@ namespace Service
 
             return pageModel;
         }
+
+        //看图程序：选中页面时打开其cebx，选下一页时关闭
+        public static int CreateCEBXFile(string cebxPath)
+        {
+            return CebxInitial(cebxPath);
+        }
+
+        public static int DestroyCEBXFile()
+        {
+            return CebxDestroy();
+        }
+
+        //页面大小（毫米）：第1页按72dpi光栅化后的像素大小换算
+        public static Size GetCEBXSize(string cebxPath)
+        {
+            Size pageSize = new Size();
+            string imgPath = Path.GetTempPath() + Path.GetRandomFileName();
+            if (CebxInitial(cebxPath) == 0 && CebxRender(1, 72, imgPath) == 0)
+            {
+                using (System.Drawing.Image img = System.Drawing.Image.FromFile(imgPath))
+                {
+                    pageSize = new Size(img.Width * 25.4 / 72, img.Height * 25.4 / 72);
+                }
+                File.Delete(imgPath);
+            }
+            return pageSize;
+        }
+
+        //页面的exfc路径列表，无exfc时为null
+        public static List<string> GetPageExFuncOptionsURI(string cebxPath)
+        {
+            Model.GeneralModel.PageModel pageModel = new Model.GeneralModel.PageModel();
+            pageModel.CebxPath = cebxPath;
+            return ParseExfc(pageModel).ExfcPath;
+        }
     }
 }
