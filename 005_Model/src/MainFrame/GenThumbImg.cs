@@ -537,7 +537,7 @@ namespace MainFrame
                 // The visual's content is committed only when the context is closed, so this must
                 // run before Save.
                 if (drawingContext != null)
-                    drawingContext.Dispose();
+                    drawingContext.Close();
             }
             // The output pixel size is the page size times Scale, truncated, e.g. 1024 by 768 at
             // 0.5 gives 512 by 384.

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Windows;
-using DeflateAnUIToolkit;
 using CalroRen;
 using CalroRen.Service;
 using Model.GeneralModel;
@@ -624,6 +623,17 @@ namespace MainFrame
                 {
                     res_total = res;
                     Trace.WriteLine("视频抓帧失败，请检查视频文件是否存在，且为H264编码的.mp4格式视频文件！");
+                }
+            }
+            //生成3D组件优化文件
+            Optimize3DModel opt3d = IniModel.Optimize3DModel;
+            if (opt3d != null)
+            {
+                res = genpic.GenOptimize3DFiles(opt3d.ObjFilePath);
+                if (res != 0)
+                {
+                    res_total = res;
+                    Trace.WriteLine("生成3D组件优化数据失败！");
                 }
             }
             //生成网页视图竖版(网页转图片)

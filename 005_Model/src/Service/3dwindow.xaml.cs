@@ -4,7 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Media3D;
 using System.Windows.Threading;
-using Model.ComponentModel.Service;
+using Model.ComponentModel.Services;
 
 namespace Service
 {

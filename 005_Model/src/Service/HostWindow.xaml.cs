@@ -120,7 +120,7 @@ namespace Service
                     // The line graph binds to itself, not to the view model passed to InitData.
                     embeddedControl.DataContext = embeddedControl;
                 }
-                if (stModel.Style == enumStatGraphStyle.COLUMN)
+                if (stModel.Style == enumStatGraphStyle.HISTOGRAM)
                 {
                     //加载柱图预览窗口
                     embeddedControl = new ColumnGraphWindow();

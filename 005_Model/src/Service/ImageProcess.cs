@@ -1,4 +1,3 @@
-using Microsoft.Expression.Drawing.Core;
 using Model.GeneralModel;
 using System;
 using System.Drawing;

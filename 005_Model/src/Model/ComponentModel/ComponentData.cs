@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using Model.ComponentModel.EnumConstants;
+using Model.GeneralModel;
 
 namespace Model.ComponentModel
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using Service;
 using Model.ComponentModel.EnumConstants;
+using Model.GeneralModel;
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Controls;

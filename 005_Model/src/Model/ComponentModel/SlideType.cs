@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Xml.Serialization;
 
-using Model.DrawModel;
-using Model.Exceptions;
 using Model.GeneralModel;
 using Model.ComponentModel.EnumConstants;
 using Service;

@@ -1,6 +1,6 @@
 using System.Windows.Media.Media3D;
 
-namespace Model.ComponentModel.Service
+namespace Model.ComponentModel.Services
 {
     /// <summary>
     /// Adds a Name and a free-form Tag to ModelVisual3D, which has neither.
