@@ -112,7 +112,7 @@ namespace Service
         public static Size GetCEBXSize(string cebxPath)
         {
             Size pageSize = new Size();
-            string imgPath = Path.GetTempPath() + Path.GetRandomFileName();
+            string imgPath = Path.GetTempPath() + Path.GetRandomFileName() + ".png";
             if (CebxInitial(cebxPath) == 0 && CebxRender(1, 72, imgPath) == 0)
             {
                 using (System.Drawing.Image img = System.Drawing.Image.FromFile(imgPath))
