@@ -529,7 +529,7 @@ namespace MainFrame
                         iReturn = -1;
                     }
                 }
-                // Must stay before Dispose to balance the PushTransform.
+                // Must stay before Close to balance the PushTransform.
                 drawingContext.Pop();
             }
             finally

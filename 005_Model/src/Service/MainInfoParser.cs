@@ -41,7 +41,7 @@ namespace Service
             if (iReturn == 0 && mainxml.Resolution == 0)
             {
                 string viewSize = (mainxml.VerticalViewSize == null) ? mainxml.HorizontalViewSize : mainxml.VerticalViewSize;
-                mainxml.Resolution = (viewSize != null && viewSize.IndexOf("768") != -1) ? 72 : 144;
+                mainxml.Resolution = (viewSize.IndexOf("768") != -1) ? 72 : 144;
             }
             return iReturn;
         }

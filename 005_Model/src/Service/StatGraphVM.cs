@@ -55,7 +55,7 @@ namespace Service
                 string dataPath = model.Data_Path;
                 if (!isAbsPath)
                 {
-                    dataPath = cfgFile.Substring(0, cfgFile.LastIndexOf("Page")) + dataPath;
+                    dataPath = cfgFile.Substring(0, cfgFile.LastIndexOf("Page") - 5) + dataPath;
                 }
                 PlistSerializer ser = new PlistSerializer();
                 StatGraphDataModel data = (StatGraphDataModel)ser.Deserialize(dataPath, typeof(StatGraphDataModel));
@@ -135,7 +135,7 @@ namespace Service
                 LineItemVM vm = new LineItemVM();
                 vm.Item = item;
                 vm.Parent = this;
-                vm.ItemDatas = item.ItemDatas ?? new List<ItemData>();
+                vm.ItemDatas = item.ItemDatas;
                 vm.ItemBkColor = new SolidColorBrush(ToColor(item.ItemColor));
                 vm.Note = item.Note;
                 DisplayingItems.Add(vm);
@@ -150,10 +150,6 @@ namespace Service
         /// </summary>
         public void ReCalcItemSize_Column(double w, double h)
         {
-            if (Items.Count == 0)
-            {
-                return;
-            }
             double max = Items.Max(i => i.Count);
             for (int i = 0; i < Items.Count; i++)
             {

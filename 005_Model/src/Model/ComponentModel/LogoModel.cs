@@ -23,7 +23,7 @@ namespace Model.ComponentModel
             string logoPath = JournalPath + component.Logo_Loc;
             Rect box = ServiceFun.BoundBox2PixelRect(component.Bound_Box, fxxml.MainDpi);
             BitmapImage logo = new BitmapImage();
-            EnDecode.ResoDecode(logoPath, fxxml.EncryptedPluginRes);
+            EnDecode.ResoDecode(logoPath, fxxml.EncryptedLogo);
             try
             {
                 logo.BeginInit();
@@ -33,7 +33,7 @@ namespace Model.ComponentModel
             }
             finally
             {
-                EnDecode.ResoEncode(logoPath, fxxml.EncryptedPluginRes);
+                EnDecode.ResoEncode(logoPath, fxxml.EncryptedLogo);
             }
 
             double width = box.Width * component.Logo_Scale;
