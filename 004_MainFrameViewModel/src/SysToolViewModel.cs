@@ -25,8 +25,7 @@ namespace MainFrame.ViewModel
         }
 
         /// <summary>
-        /// The toolbar commands, in this order: Home, PageNavigation, Undo, Redo, Reverse, Help,
-        /// ZoomIn, ZoomOut, Exit
+        /// The toolbar commands, in this order: Home, PageNavigation, Undo, Redo, Reverse, Help, Exit
         /// </summary>
         public ReadOnlyCollection<CommandViewModel> Commands
         {
@@ -61,8 +60,6 @@ namespace MainFrame.ViewModel
                     new CommandViewModel("Redo", new RelayCommand(param => this.RaiseEvent(this.redoClickedEvent))),
                     new CommandViewModel("Reverse", new RelayCommand(param => this.OnReverseScreen())),
                     new CommandViewModel("Help", new RelayCommand(param => this.RaiseEvent(this.helpEvent))),
-                    new CommandViewModel("ZoomIn", new RelayCommand(param => this.RaiseEvent(this.zoomInEvent))),
-                    new CommandViewModel("ZoomOut", new RelayCommand(param => this.RaiseEvent(this.zoomOutEvent))),
                     new CommandViewModel("Exit", new RelayCommand(param => this.RaiseEvent(this.exitAppEvent)))
                 };
         }
