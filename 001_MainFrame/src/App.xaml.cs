@@ -46,8 +46,14 @@ namespace MainFrame
                     string dpubPath = tempPath + fileName;
                     string unzipPath = tempPath + Path.GetFileNameWithoutExtension(fileName);
                     DownLoadDpubWindow downLoadWindow = new DownLoadDpubWindow();
-                    downLoadWindow.DataContext = new DownLoadDpubViewModel(this.MagPath, dpubPath, unzipPath);
+                    DownLoadDpubViewModel downLoadViewModel = new DownLoadDpubViewModel(this.MagPath, dpubPath, unzipPath);
+                    downLoadWindow.DataContext = downLoadViewModel;
                     downLoadWindow.ShowDialog();
+                    // The window closes when the file is complete; the folder is opened once unzipped.
+                    while (!downLoadViewModel.finishedDownload)
+                    {
+                        System.Threading.Thread.Sleep(100);
+                    }
                     this.MagPath = unzipPath;
                 }
             }

@@ -251,6 +251,8 @@ namespace MainFrame
             image.Render(pageViewControl);
             image.Freeze();
             this.pageViewImage.Source = image;
+            // Fade holds its end values, which outrank the values set here until it is stopped.
+            this.Fade.Stop();
 
             this.pageViewImage.Visibility = Visibility.Visible;
             this.pageViewImage.Opacity = 1;
@@ -526,7 +528,7 @@ namespace MainFrame
             }
         }
 
-        private void MouseLBtn_Down_onBlogPanel(object sender, MouseButtonEventArgs e)
+        private void MouseLBtn_Down_onBlogPanel(object sender, RoutedEventArgs e)
         {
 
             // The label text itself is the binding state. It switches to the unbind text as soon
