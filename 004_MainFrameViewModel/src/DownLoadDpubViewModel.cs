@@ -46,6 +46,7 @@ namespace MainFrame.ViewModel
             Directory.CreateDirectory(TempUnzipDpubPath);
             FastZip unzip = new FastZip();
             unzip.ExtractZip(TempDpubPath, TempUnzipDpubPath, "");
+            finishedDownload = true;
         }
 
         void readfilesize_Tick(object sender, EventArgs e)
@@ -57,7 +58,6 @@ namespace MainFrame.ViewModel
                 NowFileSize = nowfilesize;
                 if (TotleFileSize == NowFileSize&&TotleFileSize!=0)
                 {
-                    finishedDownload = true;
                     readfilesize.Stop();
 
                 }
