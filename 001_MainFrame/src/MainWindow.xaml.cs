@@ -251,8 +251,6 @@ namespace MainFrame
             image.Render(pageViewControl);
             image.Freeze();
             this.pageViewImage.Source = image;
-            // Fade holds its end values, which outrank the values set here until it is stopped.
-            this.Fade.Stop();
 
             this.pageViewImage.Visibility = Visibility.Visible;
             this.pageViewImage.Opacity = 1;

@@ -78,11 +78,24 @@ namespace MainFrame.View
                 foreach (string exfcPath in e.ControlList)
                 {
                     // The exfc is decoded into a copy beside it, read and the copy deleted, as the
-                    // page-image generator does.
+                    // page-image generator does. A component that can't be read is logged and
+                    // skipped; the others are still shown.
                     string decodeExfcPath = exfcPath + ".bak";
                     global::Service.EnDecode.ExfcDecode(exfcPath, decodeExfcPath, MainViewModel.ExtendModel.EncryptedExfc);
-                    CommonBaseModel model = new global::Service.XMLParser().GenerateModelObj(decodeExfcPath);
-                    File.Delete(decodeExfcPath);
+                    CommonBaseModel model;
+                    try
+                    {
+                        model = new global::Service.XMLParser().GenerateModelObj(decodeExfcPath);
+                    }
+                    catch (Exception ex)
+                    {
+                        MainFrame.Service.Helper.WriteFPCViewerlog("Component not read [" + exfcPath + "]: " + ex.Message);
+                        continue;
+                    }
+                    finally
+                    {
+                        File.Delete(decodeExfcPath);
+                    }
 
                     FrameworkElement view = null;
                     if (model is PanorModel)

@@ -364,6 +364,8 @@ namespace MainFrame.ViewModel
                     if (article.PageList[0] == CurrentPageModel)
                         break;
                 }
+                if (currentPageIndex == DisplayingArticleViewModel.Count)
+                    return;
                 if (DisplayingArticleViewModel.Count - 1 == currentPageIndex)
                 {
                     if (lastPageEvent != null)
@@ -384,6 +386,8 @@ namespace MainFrame.ViewModel
                     if (j != -1)
                         break;
                 }
+                if (j == -1)
+                    return;
 
                 if (DisplayingArticleViewModel[i].PageList.Count - 1 == j)
                 {
@@ -428,6 +432,8 @@ namespace MainFrame.ViewModel
                     if (j != -1)
                         break;
                 }
+                if (j == -1)
+                    return;
 
                 if (j == 0)
                 {
