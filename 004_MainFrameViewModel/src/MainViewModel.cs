@@ -68,13 +68,5 @@ namespace MainFrame.ViewModel
         {
             RaiseEvent(this.helpEvent);
         }
-
-        private void RaiseEvent(EventHandler eventHandler)
-        {
-            if (eventHandler != null)
-            {
-                eventHandler(this, EventArgs.Empty);
-            }
-        }
     }
 }

@@ -102,13 +102,5 @@ namespace MainFrame.ViewModel
             }
             return null;
         }
-
-        private void RaiseEvent(EventHandler eventHandler)
-        {
-            if (eventHandler != null)
-            {
-                eventHandler(this, EventArgs.Empty);
-            }
-        }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 
 namespace MainFrame.Foundation
@@ -11,6 +12,14 @@ namespace MainFrame.Foundation
             PropertyChangedEventHandler handler = this.PropertyChanged;
             if (handler != null)
                 handler(this, new PropertyChangedEventArgs(propertyName));
+        }
+
+        protected void RaiseEvent(EventHandler eventHandler)
+        {
+            if (eventHandler != null)
+            {
+                eventHandler(this, EventArgs.Empty);
+            }
         }
     }
 }
