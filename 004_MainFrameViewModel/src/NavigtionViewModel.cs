@@ -412,6 +412,8 @@ namespace MainFrame.ViewModel
                     if (article.PageList[0] == CurrentPageModel)
                         break;
                 }
+                if (currentPageIndex == DisplayingArticleViewModel.Count)
+                    return;
                 if (currentPageIndex == 0)
                 {
                     if (firstPageEvent != null)
@@ -486,6 +488,8 @@ namespace MainFrame.ViewModel
                 if (index != -1)
                     break;
             }
+            if (i == DisplayingArticleViewModel.Count)
+                return;
             if (i - 1 == -1)
             {
                 if (firstArticleEvent != null)
@@ -1318,7 +1322,7 @@ namespace MainFrame.ViewModel
                                                                         pageIndexs[k])
                                                                      );
                                 List<PageModel> pages = pageResults.ToList<PageModel>();
-                                pages[0].ArticleTitle = originArticle.ArticleTitle;
+                                pages[0].ArticleTitle = originArticle.AdTitle;
                                 article.PageList = pages;
 
                                 articleList.Add(article);
@@ -1351,7 +1355,7 @@ namespace MainFrame.ViewModel
                                                                         pageIndexs[k])
                                                                      );
                                 List<PageModel> pagesTemp = pageResults.ToList<PageModel>();
-                                pagesTemp[0].ArticleTitle = originArticle.ArticleTitle;
+                                pagesTemp[0].ArticleTitle = originArticle.AdTitle;
                                 pages.Add(pagesTemp[0]);
                             }
                             article.PageList = pages;

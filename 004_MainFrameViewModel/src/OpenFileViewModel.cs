@@ -178,6 +178,11 @@ namespace MainFrame.ViewModel
             Helper.WriteFPCViewerlog("Finished Parse Main XMLs");
             Helper.WriteFPCViewerlog(DateTime.Now.ToString());
 
+            if (this.BackgroundWorker.CancellationPending)
+            {
+                e.Cancel = true;
+                return;
+            }
             if (list == null)
             {
                 e.Cancel = true;
@@ -316,9 +321,9 @@ namespace MainFrame.ViewModel
             
             if ( e.Error != null )
             {
-                return;
+                this.IsPackageError = true;
             }
-            else if (e.Cancelled||this.IsCanceled||this.IsPackageError)
+            if (e.Cancelled||this.IsCanceled||this.IsPackageError)
             {
                 if (this.IsPackageError) {
                     EventHandler packageFormatErrorHandler = this.packageFormatErrorEvent;

@@ -133,6 +133,7 @@ namespace MainFrame.ViewModel
                     return;
                 }
                 _imageRect = value;
+                ViewAreaRect = new Rect(PreviewRectLeft*ImageRect.Width, PreviewRectTop*ImageRect.Height, PreviewRectWidth*ImageRect.Width, PreviewRectHeight*ImageRect.Height);
                 OnPropertyChanged("ImageRect");
             }
         }

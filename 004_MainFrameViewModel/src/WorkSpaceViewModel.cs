@@ -340,8 +340,8 @@ namespace MainFrame.ViewModel
             {
                 BitmapImage bitImage = new BitmapImage(new Uri(jpgratialPath));
 
-                PageActualWidth = (int)bitImage.Width;
-                PageActualHeight = (int)bitImage.Height;
+                PageActualWidth = bitImage.PixelWidth;
+                PageActualHeight = bitImage.PixelHeight;
             }
             else
             {
