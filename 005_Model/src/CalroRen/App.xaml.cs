@@ -14,6 +14,8 @@ namespace CalroRen
         public string FPCImgTempPath;
         public string FPCImgMainPath;
         public string LogFileName;
+        // Held open while this instance runs, so that no other instance deletes its temp folder.
+        FileStream FPCImgTempLock;
         
         /// <summary>
         /// Order matters: the main folder must exist before the log file is created in it, and old
@@ -37,7 +39,9 @@ namespace CalroRen
                 try
                 {
                     // A folder that cannot be deleted, for example because a file in it is open,
-                    // is skipped so startup still continues.
+                    // is skipped so startup still continues. A running instance keeps its lock
+                    // file open, so deleting that file fails first and its folder is left whole.
+                    File.Delete(eachdir + @"\lock");
                     Directory.Delete(eachdir, true);
                 }
                 catch  { };
@@ -48,6 +52,7 @@ namespace CalroRen
             // Made after the cleanup loop, because its name matches FPCImgTemp* and would
             // otherwise be deleted with the leftovers.
             Directory.CreateDirectory(FPCImgTempPath);
+            FPCImgTempLock = new FileStream(FPCImgTempPath + "lock", FileMode.Create, FileAccess.Write, FileShare.None);
             //recreate an empty log file
             LogFileName = "MidaZa.log";
             if (File.Exists(FPCImgMainPath + LogFileName) == true)
@@ -89,6 +94,8 @@ namespace CalroRen
                         Trace.WriteLine(ex.Message);
                         Trace.Flush();
                         MainFormTest.logfile.Close();
+                        MessageBox.Show(ex.Message);
+                        Shutdown();
                     }
                 }
                 else

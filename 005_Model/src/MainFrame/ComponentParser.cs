@@ -121,8 +121,8 @@ namespace MainFrame
             if (AnimationArrayNum != 0)
             {
                 // The animation whose ID appears first in sAnimationIDList decides. IDs are found
-                // by substring search, so ID 1 also matches inside "12", and an ID not in the list
-                // gives -1 and wins.
+                // by substring search, so ID 1 also matches inside "12". An ID not in the list is
+                // passed over; if none is found, the first animation decides.
                 if (sAnimationIDList != null)
                 {
                     int[] AnimationIDIndex = new int[AnimationArrayNum];
@@ -132,7 +132,7 @@ namespace MainFrame
                     {
                         int AnimationID = modelObj.Animation_Array[i].Animation_ID;
                         AnimationIDIndex[i] = sAnimationIDList.IndexOf(AnimationID.ToString());
-                        if (AnimationIDIndex[i] < minnum)
+                        if (AnimationIDIndex[i] >= 0 && AnimationIDIndex[i] < minnum)
                         {
                             minnum = AnimationIDIndex[i];
                             minIndex = i;

@@ -141,7 +141,10 @@ namespace MainFrame
                         // A capture narrower than 20 pixels counts as failure, because the right
                         // 20 pixels are cut off below.
                         if (iWebWidth < 20 || iWebHeight <= 0)
+                        {
                             errorcode = -1;
+                            if (webimg != null) webimg.Dispose();
+                        }
                     }
                 }
                 else
@@ -298,7 +301,11 @@ namespace MainFrame
                 }
                 else
                 {
-                    RenderCebxtoJpg(cebxpath, dpi, PagePngPath);
+                    if (RenderCebxtoJpg(cebxpath, dpi, PagePngPath) != 0)
+                    {
+                        errorcode = -14;
+                        System.Windows.MessageBox.Show("错误信息：页面光栅化失败，文件内容异常!出错页面：" + cebxpath);
+                    }
                 }
             }
             //from mm to px
@@ -342,6 +349,7 @@ namespace MainFrame
                         {
                             System.Windows.MessageBox.Show("错误信息：网页加载超时!");
                             errorcode = -1;
+                            if (webimg != null) webimg.Dispose();
                         }
                     }
                 }
@@ -381,10 +389,9 @@ namespace MainFrame
                                 ImageProcess.Creatbox((int)pp.Width, (int)pp.Height, ghome);
                                 ImageProcess.CombinePicture(ghome, ImagePath, 0, 0, ImagePath);
                             }
-                            Resource1.Hy_home.Save(ghome);
-                            Resource1.Hy_home.Dispose();
-                            Resource1.Hy_back.Save(gback);
-                            Resource1.Hy_back.Dispose();
+                            // Each property read makes a new bitmap, so the one saved is the one disposed.
+                            using (Bitmap home = Resource1.Hy_home) home.Save(ghome);
+                            using (Bitmap back = Resource1.Hy_back) back.Save(gback);
                             ImageProcess.CombinePicture(ImagePath, ghome, 0, (int)pp.Height - navHei, ImagePath);
                             ImageProcess.CombinePicture(ImagePath, gback, (int)pp.Width - navWid, (int)pp.Height - navHei, ImagePath);
                             System.IO.File.Delete(ghome);
@@ -512,14 +519,16 @@ namespace MainFrame
                 else if (System.IO.File.Exists(CebxPath))
                 {
                     PageXmlModel pagexml = (PageXmlModel)XMLParser.GenerateGeneralModel(CebxPath, XMLParser.EnumGeneralModelType.PageXmlModel);
-                    // If the XML cannot be read, nothing is written and 0 is still returned.
+                    // If the XML cannot be read or the box cannot be written, -1 is returned.
                     if (pagexml != null)
                     {
                         string[] wh = pagexml.PageSize.Split(new char[] { ' ', ',' });
                         double w = Convert.ToDouble(wh[0]) * dpi / 25.4d;
                         double h = Convert.ToDouble(wh[1]) * dpi / 25.4d;
-                        ImageProcess.CreatWhitebox((int)(w + 0.5d), (int)(h + 000.5d), JpgPath);
+                        errorcode = ImageProcess.CreatWhitebox((int)(w + 0.5d), (int)(h + 000.5d), JpgPath);
                     }
+                    else
+                        errorcode = -1;
                 }
             }
             return errorcode;

@@ -545,11 +545,10 @@ namespace MainFrame
             if (File.Exists(szPreviewImageName1))
             {
                 //流使图片成为已打开状态，需要进行以下转换
-                System.Drawing.Image tm = System.Drawing.Image.FromFile(szPreviewImageName1);
                 // Image.FromFile keeps the file locked until Dispose, so Dispose must come before
-                // the Delete.
-                tm.Save(szPreviewImageName, System.Drawing.Imaging.ImageFormat.Jpeg);
-                tm.Dispose();
+                // the Delete; the using also releases it when Save throws.
+                using (System.Drawing.Image tm = System.Drawing.Image.FromFile(szPreviewImageName1))
+                    tm.Save(szPreviewImageName, System.Drawing.Imaging.ImageFormat.Jpeg);
                 File.Delete(szPreviewImageName1);
             }
             System.GC.Collect();

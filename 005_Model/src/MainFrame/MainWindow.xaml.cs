@@ -97,6 +97,7 @@ namespace MainFrame
         /// </summary>
         bool ReceivedReadyMsg = false;
         bool ReceivedCloseMsg = false;
+        readonly object CloseMsgLock = new object();
 
         ThreadStart ts;
         Thread t;
@@ -273,7 +274,7 @@ namespace MainFrame
             // This waits at most 3600 * 24 * 1000 = 86,400,000 ms, one day. The result is not
             // checked, so a timeout is treated the same as a close signal.
             uint uModiResult2 = WaitForSingleObject(hevent, (uint)(3600 * 24 * 1000));
-            lock ((object)ReceivedCloseMsg)
+            lock (CloseMsgLock)
             {
                 ReceivedCloseMsg = true;
             }
@@ -307,7 +308,7 @@ namespace MainFrame
                         hv = enumPageOrientation.H;
                     else
                     {
-                        System.Diagnostics.Trace.WriteLine("飞翔逐页消息参数错误！接收到消息为 ：PageID:" + pageid + "HV:" + hv);
+                        System.Diagnostics.Trace.WriteLine("飞翔逐页消息参数错误！接收到消息为 ：PageID:" + pageid + "HV:" + tmp);
                         break;
                     }
 
@@ -374,7 +375,7 @@ namespace MainFrame
             // restarted at the end unless the process exits.
             genimages.Stop();
             Thread.Sleep(50);
-            HandlePageMsg p = new HandlePageMsg();
+            HandlePageMsg p = null;
             lock (HandleList.SyncRoot)
             {
                 foreach (HandlePageMsg h in HandleList)
@@ -388,6 +389,8 @@ namespace MainFrame
                     }
                 }
             }
+            // With no entry waiting, nothing is generated and the tick only runs the checks below.
+            if (p != null)
             lock (p)
             {
                 try
@@ -412,9 +415,9 @@ namespace MainFrame
             {
                 foreach (HandlePageMsg h in HandleList)
                 {
-                    // Only the first entry with the same page and orientation is marked as
-                    // handled.
-                    if ((h.PageID == p.PageID) && (h.HV == p.HV))
+                    // Only the entry taken above is marked as handled; a repeated request for the
+                    // same page and orientation stays queued for its own tick.
+                    if (h == p)
                     {
                         h.handling = false;
                         h.handled = true;
@@ -462,7 +465,7 @@ namespace MainFrame
             }
             // This is checked after each page, so a close signal ends the process between pages
             // rather than during one.
-            lock ((object)ReceivedCloseMsg)
+            lock (CloseMsgLock)
             {
                 if (true == ReceivedCloseMsg)
                 {

@@ -54,6 +54,11 @@ namespace Service
                     System.Windows.Forms.MessageBox.Show("错误信息：cebx初始化失败，文件内容异常!" + "出错页面：" + pageModel.CebxPath);
                 }
             }
+            else
+            {
+                // A missing file is never initialised, so nothing is read from it or destroyed.
+                nChildObject = -13;
+            }
             if (nChildObject == 0)
             {
                 //用于设置标记指针，cebxinitialed指示SimpleViewerWPF已经执行cebxinitial方法，为下面的cebxdestory提供条件（与SimpleViewWPF类似）

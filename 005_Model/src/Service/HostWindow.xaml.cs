@@ -164,19 +164,18 @@ namespace Service
         private void SaveToImage(FrameworkElement p_FrameworkElement, string p_FileName)
         {
             HostWindow _HostWindow = p_FrameworkElement as HostWindow;
-            FileStream lf_FileStream = new FileStream(p_FileName, FileMode.Create);
-            
-            UserControl control = _HostWindow.embeddedControl;
-            RenderTargetBitmap bitMap = new RenderTargetBitmap(
-                (int)control.ActualWidth,
-                (int)control.ActualHeight, 96, 96,
-                PixelFormats.Pbgra32);
-            bitMap.Render(control);
-            BitmapEncoder pngEncoder = new PngBitmapEncoder(); //编码器
-            pngEncoder.Frames.Add(BitmapFrame.Create(bitMap)); //添加记录帧
-            pngEncoder.Save(lf_FileStream);
-            lf_FileStream.Close();
-            lf_FileStream.Dispose();
+            using (FileStream lf_FileStream = new FileStream(p_FileName, FileMode.Create))
+            {
+                UserControl control = _HostWindow.embeddedControl;
+                RenderTargetBitmap bitMap = new RenderTargetBitmap(
+                    (int)control.ActualWidth,
+                    (int)control.ActualHeight, 96, 96,
+                    PixelFormats.Pbgra32);
+                bitMap.Render(control);
+                BitmapEncoder pngEncoder = new PngBitmapEncoder(); //编码器
+                pngEncoder.Frames.Add(BitmapFrame.Create(bitMap)); //添加记录帧
+                pngEncoder.Save(lf_FileStream);
+            }
         }
 
         /// <summary>

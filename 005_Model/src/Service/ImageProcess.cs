@@ -290,7 +290,7 @@ namespace Service
                 drawbmp.Render(drawVisual);
                 PngBitmapEncoder encoder = new PngBitmapEncoder();
                 encoder.Frames.Add(BitmapFrame.Create(drawbmp));
-                FileStream fs = new FileStream(fileout, FileMode.OpenOrCreate, FileAccess.Write);
+                FileStream fs = new FileStream(fileout, FileMode.Create, FileAccess.Write);
                 encoder.Save(fs);
                 fs.Close();
                 fs.Dispose();
@@ -568,7 +568,7 @@ namespace Service
             drawbmp.Render(drawVisual);
             PngBitmapEncoder encoder = new System.Windows.Media.Imaging.PngBitmapEncoder();
             encoder.Frames.Add(BitmapFrame.Create(drawbmp));            
-            using (FileStream fs = new FileStream(saveimagepath, FileMode.OpenOrCreate, FileAccess.Write))
+            using (FileStream fs = new FileStream(saveimagepath, FileMode.Create, FileAccess.Write))
             {
                 encoder.Save(fs);
             }

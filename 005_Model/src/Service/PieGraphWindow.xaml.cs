@@ -111,6 +111,7 @@ namespace Service {
                 pieGraphItemControl0.ani1.Duration = pieItemVM.ItemAniDuration;
                 pieGraphItemControl0.ani1.From = pieItemVM.ItemStartAngle;
                 pieGraphItemControl0.ani1.To = pieItemVM.ItemEndAngle;
+                pieGraphItemControl0.ani1.BeginTime = pieItemVM.ItemAniBeginTime;
 
                 ToolTip toolTip = new ToolTip();
                 toolTip.Content = pieItemVM.ItemToolTip;
