@@ -45,7 +45,7 @@ namespace Model.ComponentModel
             {
                 // Plain concatenation, so either JournalPath must end with a separator or the icon
                 // path must start with one.
-                jpgpath = JournalPath + jpgpath;
+                jpgpath = ClickPlayModel.ResolveResourcePath(JournalPath, jpgpath);
                 Rect boundboxrect = ServiceFun.BoundBox2PixelRect(this.Bound_Box, fxxml.MainDpi);
                 //解密组件资源文件，完成后注销 
                 EnDecode.ResoDecode(jpgpath, fxxml.EncryptedPluginRes);

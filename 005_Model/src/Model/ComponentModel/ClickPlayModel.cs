@@ -112,14 +112,19 @@ namespace Model.ComponentModel
                 // The bytes are copied into memory first, so the file can be encrypted again
                 // before drawing. The image then fills Bound_Box at MainDpi, with Uniform stretch
                 // keeping its aspect ratio.
-                System.IO.MemoryStream ms = new MemoryStream( File.ReadAllBytes( picPath ) );
                 BitmapImage bm = new BitmapImage();
-                bm.BeginInit();
-                bm.StreamSource = ms;
-                bm.EndInit();
-                bm.Freeze();
-
-                EnDecode.ResoEncode( picPath, fxxml.EncryptedPluginRes ); 
+                try
+                {
+                    System.IO.MemoryStream ms = new MemoryStream( File.ReadAllBytes( picPath ) );
+                    bm.BeginInit();
+                    bm.StreamSource = ms;
+                    bm.EndInit();
+                    bm.Freeze();
+                }
+                finally
+                {
+                    EnDecode.ResoEncode( picPath, fxxml.EncryptedPluginRes ); 
+                }
                 #region 绘图操作
                 // 1. 计算绘图范围
                 Rect ImageRect = ServiceFun.BoundBox2PixelRect( this.Bound_Box, fxxml.MainDpi );
@@ -139,7 +144,7 @@ namespace Model.ComponentModel
         /// Plain concatenation, so baseDir must end in a separator. Paths whose full form falls
         /// outside baseDir throw, compared case-insensitively.
         /// </summary>
-        private static string ResolveResourcePath( string baseDir, string relativePath )
+        internal static string ResolveResourcePath( string baseDir, string relativePath )
         {
             string fullPath = baseDir + relativePath;
             string root = Path.GetFullPath( string.IsNullOrEmpty( baseDir ) ? "." + Path.DirectorySeparatorChar : baseDir );

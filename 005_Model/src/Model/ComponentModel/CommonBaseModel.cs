@@ -24,6 +24,13 @@ namespace Model.ComponentModel
         public List<ImageModel> Animation_Array { get; set; }
 
         /// <summary>
+        /// Frees a GDI bitmap handle from Bitmap.GetHbitmap once CreateBitmapSourceFromHBitmap has
+        /// copied it.
+        /// </summary>
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        protected static extern bool DeleteObject(IntPtr hObject);
+
+        /// <summary>
         /// Subclasses draw their own content here. They are called only through RenderComponent, so
         /// the logo step always follows.
         /// </summary>

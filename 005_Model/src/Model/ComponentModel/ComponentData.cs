@@ -89,7 +89,7 @@ namespace Model.ComponentModel
             }
             // Paths are concatenated with no separator added, so JournalPath or the stored path
             // must supply it.
-            szPath = JournalPath + szPath;
+            szPath = ClickPlayModel.ResolveResourcePath(JournalPath, szPath);
             System.Windows.Rect r = new System.Windows.Rect();
 
             // The box is converted at the main DPI, the same unit as the page background, so the

@@ -26,6 +26,8 @@ namespace Model.ComponentModel
 
         protected override void RenderComponentCore(System.Windows.Media.DrawingContext dc, string Exfcfilepath, EnumConstants.enumPageOrientation HV, string JournalPath, GeneralModel.FXModel fxxml)
         {
+            // The address is completed in a local, so the URL property keeps the value read.
+            string url = URL;
             if (String.IsNullOrEmpty(URL))
             {
                 throw new ArgumentException("网址属性值异常！");
@@ -41,14 +43,14 @@ namespace Model.ComponentModel
                     }
                     else
                     {
-                        URL = @"file:\" + JournalPath + this.URL;
+                        url = @"file:\" + JournalPath + this.URL;
                     }
                 }
                 else
                 {
                     if (!URL.StartsWith("http"))
                     {
-                        URL = "http://" + URL;
+                        url = "http://" + URL;
                     }
                 }
             }
@@ -59,7 +61,7 @@ namespace Model.ComponentModel
             Uri uri = null;
             try
             {
-                uri = new Uri(this.URL);
+                uri = new Uri(url);
             }
             catch (Exception ex)
             {
@@ -73,9 +75,11 @@ namespace Model.ComponentModel
             {
                 
                 //将位图转为BitmapSource方法2
-                System.Windows.Media.Imaging.BitmapSource bitSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(htmlImage.GetHbitmap(),
+                IntPtr hBitmap = htmlImage.GetHbitmap();
+                System.Windows.Media.Imaging.BitmapSource bitSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap,
                                                             IntPtr.Zero, System.Windows.Int32Rect.Empty,
                                                             System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+                DeleteObject(hBitmap);
                 //剪掉滚动条区
                 var clipIamgeRect = new System.Windows.Rect(0, 0, pageWidth - 20, pageHeight);
                 bitSource = Service.ImageProcess.ClipImage(bitSource, clipIamgeRect);
@@ -119,12 +123,15 @@ namespace Model.ComponentModel
 
                 System.Drawing.Bitmap hybitmap1 = CalroRen.Resource1.Hy_home;
                 System.Drawing.Bitmap hybitmap2 = CalroRen.Resource1.Hy_back;
-                System.Windows.Media.Imaging.BitmapSource hyb1 = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hybitmap1.GetHbitmap(),
+                IntPtr hBitmap1 = hybitmap1.GetHbitmap(), hBitmap2 = hybitmap2.GetHbitmap();
+                System.Windows.Media.Imaging.BitmapSource hyb1 = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap1,
                 IntPtr.Zero, System.Windows.Int32Rect.Empty,
              System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
-                System.Windows.Media.Imaging.BitmapSource hyb2 = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hybitmap2.GetHbitmap(),
+                System.Windows.Media.Imaging.BitmapSource hyb2 = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap2,
                             IntPtr.Zero, System.Windows.Int32Rect.Empty,
                             System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+                DeleteObject(hBitmap1);
+                DeleteObject(hBitmap2);
                 //绘图
                 Service.ImageProcess.DrawImageSource(dc, hyb1, targetRect, System.Windows.Media.Stretch.Uniform);
                 Service.ImageProcess.DrawImageSource(dc, hyb2, targetRect2, System.Windows.Media.Stretch.Uniform);

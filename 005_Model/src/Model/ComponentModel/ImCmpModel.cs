@@ -45,7 +45,7 @@ namespace Model.ComponentModel
             {
                 // Slot 2 holds the slider; slots 0 and 1 are filled below in both branches.
                 subImgPath = new String[3];
-                subImgPath[2] = JournalPath + Slider_Img_Path;
+                subImgPath[2] = ClickPlayModel.ResolveResourcePath(JournalPath, Slider_Img_Path);
                 EnDecode.ResoDecode(subImgPath[2], fxxml.EncryptedPluginRes);
                 try
                 {
@@ -76,8 +76,8 @@ namespace Model.ComponentModel
             {
                 subImgPath = new String[2];
             }
-            subImgPath[0] = JournalPath + dir + "\\" + subImg[0];
-            subImgPath[1] = JournalPath + dir + "\\" + subImg[1];
+            subImgPath[0] = ClickPlayModel.ResolveResourcePath(JournalPath, dir + "\\" + subImg[0]);
+            subImgPath[1] = ClickPlayModel.ResolveResourcePath(JournalPath, dir + "\\" + subImg[1]);
             // Both images are decoded before the try, and the finally re-encodes both once they
             // have been read or have failed.
             EnDecode.ResoDecode(subImgPath[0], fxxml.EncryptedPluginRes);
@@ -230,7 +230,7 @@ namespace Model.ComponentModel
 
             String dir = Image_Directory;
             String[] subImg = Image_Name.Split(',');
-            String subImgPath = JournalPath + dir + "\\" + subImg[0];
+            String subImgPath = ClickPlayModel.ResolveResourcePath(JournalPath, dir + "\\" + subImg[0]);
             System.Windows.Rect rect = ServiceFun.BoundBox2PixelRect(Bound_Box, fxxml.MainDpi);
             EnDecode.ResoDecode(subImgPath, fxxml.EncryptedPluginRes);
             try

@@ -20,7 +20,7 @@ namespace Model.ComponentModel
         /// </summary>
         public void RenderLogo(DrawingContext dc, string Exfcfilepath, CommonBaseModel component, string JournalPath, FXModel fxxml)
         {
-            string logoPath = JournalPath + component.Logo_Loc;
+            string logoPath = ClickPlayModel.ResolveResourcePath(JournalPath, component.Logo_Loc);
             Rect box = ServiceFun.BoundBox2PixelRect(component.Bound_Box, fxxml.MainDpi);
             BitmapImage logo = new BitmapImage();
             EnDecode.ResoDecode(logoPath, fxxml.EncryptedLogo);

@@ -59,7 +59,9 @@ namespace Model.ComponentModel
                     dBig = CalroRen.Resource1.Vsatellite;
                 }
             }
-            System.Windows.Media.Imaging.BitmapSource bs = Imaging.CreateBitmapSourceFromHBitmap(dBig.GetHbitmap(), IntPtr.Zero, System.Windows.Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+            IntPtr hBitmap = dBig.GetHbitmap();
+            System.Windows.Media.Imaging.BitmapSource bs = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, System.Windows.Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+            DeleteObject(hBitmap);
             System.Windows.Rect rect = ServiceFun.BoundBox2PixelRect(Bound_Box, fxxml.MainDpi);
             // UniformToFill keeps the aspect ratio and scales the map until it covers the whole
             // bound box.

@@ -37,13 +37,19 @@ namespace Model.ComponentModel
             Service.EnDecode.ResoDecode(picFilePath, fxxml.EncryptedPluginRes);
             //生成源图片对象
             System.Windows.Media.Imaging.BitmapImage bitmapImage = new System.Windows.Media.Imaging.BitmapImage();
-            bitmapImage.BeginInit();
-            //避免使用UriSource，确保读取已解密的图片文件。
-            bitmapImage.StreamSource = new System.IO.MemoryStream(System.IO.File.ReadAllBytes(picFilePath));
-            bitmapImage.EndInit();
-            bitmapImage.Freeze();//避免内存泄漏
-            //加密
-            Service.EnDecode.ResoEncode(picFilePath, fxxml.EncryptedPluginRes);
+            try
+            {
+                bitmapImage.BeginInit();
+                //避免使用UriSource，确保读取已解密的图片文件。
+                bitmapImage.StreamSource = new System.IO.MemoryStream(System.IO.File.ReadAllBytes(picFilePath));
+                bitmapImage.EndInit();
+                bitmapImage.Freeze();//避免内存泄漏
+            }
+            finally
+            {
+                //加密
+                Service.EnDecode.ResoEncode(picFilePath, fxxml.EncryptedPluginRes);
+            }
             //转换镜像xml绘制区域，并绘制。
             System.Windows.Rect drawRect = Service.ServiceFun.BoundBox2PixelRect(Bound_Box,fxxml.MainDpi);
             //绘制    

@@ -83,16 +83,17 @@ namespace Model.ComponentModel
             EnDecode.ResoDecode(ImagePath, fxxml.EncryptedPluginRes);
             try
             {
-                // FileShare.ReadWrite lets other handles write the file while this stream is open,
-                // as the re-encode in finally does.
-                FileStream file = File.Open(ImagePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+                // Reading all bytes first leaves no file handle open, and the re-encode in
+                // finally cannot change what the bitmap decodes.
                 bitmapImage = new BitmapImage();
                 bitmapImage.BeginInit();
-                bitmapImage.StreamSource = file;
+                bitmapImage.StreamSource = new MemoryStream(File.ReadAllBytes(ImagePath));
                 bitmapImage.EndInit();
             }
             catch (System.Exception)
-            { }
+            {
+                throw new System.ArgumentException("绘制组件图片失败，请检查图片文件！");
+            }
             finally
             {
                 EnDecode.ResoEncode(ImagePath, fxxml.EncryptedPluginRes);
@@ -128,8 +129,8 @@ namespace Model.ComponentModel
                     {
                         throw new System.ArgumentException("绘制组件图片失败，请检查图片文件！");
                     }
-                    // Hot_Area_List must be non-null. An empty list just skips the sub-components.
-                    if (Hot_Area_List.Count != 0)
+                    // A missing or empty list just skips the sub-components.
+                    if (Hot_Area_List != null && Hot_Area_List.Count != 0)
                     {
                         for (int i = 0; i < Hot_Area_List.Count; i++)
                         {

@@ -22,7 +22,7 @@ namespace Model.ComponentModel
         /// </summary>
         protected override void RenderComponentCore(System.Windows.Media.DrawingContext dc, string Exfcfilepath, EnumConstants.enumPageOrientation HV, String JournalPath, FXModel fxxml)
         {
-            String ImagePath = JournalPath + Image_Loc;
+            String ImagePath = ClickPlayModel.ResolveResourcePath(JournalPath, Image_Loc);
             System.Windows.Rect rect = ServiceFun.BoundBox2PixelRect(Bound_Box, fxxml.MainDpi);
             // The file is decoded before drawing and re-encoded in finally, so it is restored even
             // when drawing throws.

@@ -49,7 +49,7 @@ namespace Model.ComponentModel
 
             // Locations are relative and are joined by plain concatenation, so JournalPath must
             // end with a separator. A null JournalPath leaves the location unchanged.
-            FileLoc = JournalPath + FileLoc;
+            FileLoc = ClickPlayModel.ResolveResourcePath(JournalPath, FileLoc);
 
             Rect rectformise = ServiceFun.BoundBox2PixelRect(Bound_Box, fxxml.MainDpi);//计算boundbox
 

@@ -93,73 +93,80 @@ namespace Model.ComponentModel
             }
 
             #endregion
-            #region 读取Quiz组件信息及地址处理
+            // The media are encrypted again in finally, even when reading or drawing throws.
+            try
+            {
+                #region 读取Quiz组件信息及地址处理
           
-            if ( string.IsNullOrWhiteSpace( Index_Loc) )
-            {
-                throw new System.Exception( "错误信息：exfc文件中网址属性值异常!" );
-            }
-            Uri uri = null;
-            string sExp = @"file:\\*";
-
-            // The property itself is overwritten with the file: prefix, so rendering the same
-            // object a second time would add the prefix twice.
-            this.Index_Loc = "file:\\" + JournalPath + this.Index_Loc;
-            if ( Regex.IsMatch( Index_Loc, sExp, RegexOptions.IgnoreCase ) )
-            {
-                try
+                if ( string.IsNullOrWhiteSpace( Index_Loc) )
                 {
-                    uri = new Uri( Index_Loc );
+                    throw new System.Exception( "错误信息：exfc文件中网址属性值异常!" );
                 }
-                catch ( Exception )
+                Uri uri = null;
+                string sExp = @"file:\\*";
+
+                // The file: prefix is added in a local, so the property keeps the value read.
+                string indexLoc = "file:\\" + JournalPath + this.Index_Loc;
+                if ( Regex.IsMatch( indexLoc, sExp, RegexOptions.IgnoreCase ) )
                 {
-                    throw new Exception( "错误信息：给定的测验包不存在!" );
+                    try
+                    {
+                        uri = new Uri( indexLoc );
+                    }
+                    catch ( Exception )
+                    {
+                        throw new Exception( "错误信息：给定的测验包不存在!" );
+                    }
                 }
-            }
-            else
-            {
-                throw new System.Exception( "错误信息：给定的测验包不存在!" );
-            }
-            #endregion
-            #region 绘图操作
-
-            // 1. 计算绘图范围
-            Rect ImageRect = ServiceFun.BoundBox2PixelRect( this.Bound_Box, fxxml.MainDpi );
-            // 2. 显示图片
-            using ( Bitmap webImage = SaveWebImage.GetQuizHtmlImage( uri, 20, (int)ImageRect.Height, (int)ImageRect.Width ) )
-            {
-                // The capture takes height before width. A null result is reported as a missing
-                // quiz package.
-                if ( webImage==null)
+                else
                 {
-                 throw new System.Exception( "错误信息：给定的测验包不存在!" );
+                    throw new System.Exception( "错误信息：给定的测验包不存在!" );
                 }
+                #endregion
+                #region 绘图操作
 
-                // Converts the whole GDI+ bitmap to a WPF BitmapSource. Uniform stretch then keeps
-                // its aspect ratio inside Bound_Box.
-                BitmapSource source = Imaging.CreateBitmapSourceFromHBitmap(
-                webImage.GetHbitmap(),
-                IntPtr.Zero,
-                new Int32Rect( 0, 0, webImage.Width, webImage.Height ),
-                BitmapSizeOptions.FromEmptyOptions() );
-
-                ImageProcess.DrawImageSource( dc, source, ImageRect, System.Windows.Media.Stretch.Uniform );
-            }
-            #endregion
-
-            #region 休整加密媒体
-
-            // Null only when the quiz folder did not exist, and in that case nothing was
-            // decrypted.
-            if ( FileList!=null)
-            {
-                foreach ( string cFileName in FileList )
+                // 1. 计算绘图范围
+                Rect ImageRect = ServiceFun.BoundBox2PixelRect( this.Bound_Box, fxxml.MainDpi );
+                // 2. 显示图片
+                using ( Bitmap webImage = SaveWebImage.GetQuizHtmlImage( uri, 20, (int)ImageRect.Height, (int)ImageRect.Width ) )
                 {
-                    EnDecode.ResoEncode( cFileName, fxxml.EncryptedPluginRes ); 
-                }
-            }
+                    // The capture takes height before width. A null result is reported as a missing
+                    // quiz package.
+                    if ( webImage==null)
+                    {
+                     throw new System.Exception( "错误信息：给定的测验包不存在!" );
+                    }
 
-            #endregion
+                    // Converts the whole GDI+ bitmap to a WPF BitmapSource. Uniform stretch then keeps
+                    // its aspect ratio inside Bound_Box.
+                    IntPtr hBitmap = webImage.GetHbitmap();
+                    BitmapSource source = Imaging.CreateBitmapSourceFromHBitmap(
+                    hBitmap,
+                    IntPtr.Zero,
+                    new Int32Rect( 0, 0, webImage.Width, webImage.Height ),
+                    BitmapSizeOptions.FromEmptyOptions() );
+                    DeleteObject( hBitmap );
+
+                    ImageProcess.DrawImageSource( dc, source, ImageRect, System.Windows.Media.Stretch.Uniform );
+                }
+                #endregion
+            }
+            finally
+            {
+                #region 休整加密媒体
+
+                // Null only when the quiz folder did not exist, and in that case nothing was
+                // decrypted.
+                if ( FileList!=null)
+                {
+                    foreach ( string cFileName in FileList )
+                    {
+                        EnDecode.ResoEncode( cFileName, fxxml.EncryptedPluginRes ); 
+                    }
+                }
+
+                #endregion
+            }
         }
 
         private static string ResolveResourcePath( string baseDir, string relativePath )

@@ -26,7 +26,9 @@ namespace Model.ComponentModel
             //根据Bound_Box属性绘制
             Rect drawRect = Service.ServiceFun.BoundBox2PixelRect(Bound_Box, fxxml.MainDpi);
             Bitmap image = images[this.Bar_Style];
-            BitmapSource imageSource = Imaging.CreateBitmapSourceFromHBitmap(image.GetHbitmap(), IntPtr.Zero, new Int32Rect(0, 0, image.Width, image.Height), BitmapSizeOptions.FromEmptyOptions());
+            IntPtr hBitmap = image.GetHbitmap();
+            BitmapSource imageSource = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, new Int32Rect(0, 0, image.Width, image.Height), BitmapSizeOptions.FromEmptyOptions());
+            DeleteObject(hBitmap);
 
             Service.ImageProcess.DrawImageSource(dc, imageSource, drawRect, Stretch.Uniform);
         }

@@ -43,11 +43,13 @@ namespace Model.ComponentModel
                     : CalroRen.Resource1.RepeaterWithoutSwitch;
                 // Converts the System.Drawing bitmap into a WPF BitmapSource that the
                 // DrawingContext can draw.
+                IntPtr hBitmap = ret.GetHbitmap();
                 var source = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-                ret.GetHbitmap(),
+                hBitmap,
                 IntPtr.Zero,
                 new Int32Rect(0, 0, ret.Width, ret.Height),
                 BitmapSizeOptions.FromEmptyOptions());
+                DeleteObject(hBitmap);
                 ImageProcess.DrawImageSource(dc, source, rect, Stretch.Uniform);
             }
             else if (string.Equals(File_Type, "VIDEO"))
@@ -60,35 +62,45 @@ namespace Model.ComponentModel
                     throw new System.Exception("错误信息：找不到视频资源!");
                 }
                 EnDecode.ResoDecode(videoPath, fxxml.EncryptedPluginRes);
-                if (!File.Exists(videoPath))
-                {
-                    throw new System.Exception("错误信息：找不到视频资源!");
-                }
-                if (!Path.GetExtension(videoPath).Equals(".mp4", StringComparison.OrdinalIgnoreCase))
-                {
-                    throw new System.Exception("错误信息：视频文件格式异常!只支持H264编码的mp4视频文件！");
-                }
-                string tmpFilename = Path.ChangeExtension(Path.GetTempFileName(), ".jpg");
-                int ResultCode = ComponentParser.GenMp4Image(videoPath, tmpFilename);
-                // Any nonzero code from the native extractor counts as a failure.
-                if (ResultCode != 0)
-                {
-                    throw new System.Exception("错误信息：视频文件格式异常，提取第一帧图像失败!");
-                }
+                // Encrypted again in finally, even when a check, the extraction or drawing throws.
                 try
                 {
-                    ImageProcess.DrawImageFile(dc, tmpFilename, rect, Stretch.Uniform);
-                }
-                catch (System.Exception)
-                {
-                    throw new System.ArgumentException("视频文件格式异常，第一帧绘图失败!");
+                    if (!File.Exists(videoPath))
+                    {
+                        throw new System.Exception("错误信息：找不到视频资源!");
+                    }
+                    if (!Path.GetExtension(videoPath).Equals(".mp4", StringComparison.OrdinalIgnoreCase))
+                    {
+                        throw new System.Exception("错误信息：视频文件格式异常!只支持H264编码的mp4视频文件！");
+                    }
+                    string tmpName = Path.GetTempFileName();
+                    string tmpFilename = Path.ChangeExtension(tmpName, ".jpg");
+                    int ResultCode = ComponentParser.GenMp4Image(videoPath, tmpFilename);
+                    // Any nonzero code from the native extractor counts as a failure.
+                    if (ResultCode != 0)
+                    {
+                        throw new System.Exception("错误信息：视频文件格式异常，提取第一帧图像失败!");
+                    }
+                    try
+                    {
+                        ImageProcess.DrawImageFile(dc, tmpFilename, rect, Stretch.Uniform);
+                    }
+                    catch (System.Exception)
+                    {
+                        throw new System.ArgumentException("视频文件格式异常，第一帧绘图失败!");
+                    }
+                    finally
+                    {
+                        // The temporary image and the .tmp file behind its name are deleted
+                        // whether drawing succeeds or fails.
+                        System.IO.File.Delete(tmpFilename);
+                        System.IO.File.Delete(tmpName);
+                    }
                 }
                 finally
                 {
-                    // The temporary image is deleted whether drawing succeeds or fails.
-                    System.IO.File.Delete(tmpFilename);
+                    EnDecode.ResoEncode(videoPath, fxxml.EncryptedPluginRes);
                 }
-                EnDecode.ResoEncode(videoPath, fxxml.EncryptedPluginRes);
             }
             else 
             {

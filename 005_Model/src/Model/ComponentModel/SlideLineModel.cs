@@ -48,13 +48,19 @@ namespace Model.ComponentModel
              EnDecode.ResoDecode(path1, fxxml.EncryptedPluginRes);
 
              BitmapImage bi_1=new BitmapImage();
-             bi_1.BeginInit();
-             // Reading all bytes first leaves no file handle open, so the file can be re-encoded
-             // at once. Freeze makes the image read-only and usable across threads.
-             bi_1.StreamSource = new MemoryStream(File.ReadAllBytes(path1));
-             bi_1.EndInit();
-             bi_1.Freeze();
-             EnDecode.ResoEncode(path1, fxxml.EncryptedPluginRes);
+             try
+             {
+                 bi_1.BeginInit();
+                 // Reading all bytes first leaves no file handle open, so the file can be re-encoded
+                 // at once. Freeze makes the image read-only and usable across threads.
+                 bi_1.StreamSource = new MemoryStream(File.ReadAllBytes(path1));
+                 bi_1.EndInit();
+                 bi_1.Freeze();
+             }
+             finally
+             {
+                 EnDecode.ResoEncode(path1, fxxml.EncryptedPluginRes);
+             }
 
              Rect rect = Service.ServiceFun.BoundBox2PixelRect(this.Bound_Box, fxxml.MainDpi);
              ImageProcess.DrawImageSource(dc, bi_1, rect, Stretch.Uniform);

@@ -30,8 +30,8 @@ namespace Model.ComponentModel
 
         protected override void RenderComponentCore(DrawingContext dc, string Exfcfilepath, enumPageOrientation HV, string JournalPath, FXModel fxxml)
         {
-            string tempimgpath = System.IO.Path.GetTempFileName();
-            tempimgpath = System.IO.Path.ChangeExtension(tempimgpath, ".jpg");
+            string tempfile = System.IO.Path.GetTempFileName();
+            string tempimgpath = System.IO.Path.ChangeExtension(tempfile, ".jpg");
             Rect boundboxrect = ServiceFun.BoundBox2PixelRect(this.Bound_Box, fxxml.MainDpi);
             // The chart is generated 8 pixels wider and 34 taller than the bound box, then drawn
             // into the box with uniform stretch; a 200 by 100 box gives a 208 by 134 image.
@@ -46,8 +46,10 @@ namespace Model.ComponentModel
             }
             finally
             {
-                // Runs in finally so the temporary image is removed even when drawing fails.
+                // Runs in finally so the temporary image and the .tmp file behind its name are
+                // removed even when drawing fails.
                 System.IO.File.Delete(tempimgpath);
+                System.IO.File.Delete(tempfile);
             }
         }
     }

@@ -55,14 +55,20 @@ namespace Model.ComponentModel
             #region 绘图操作
             // 1.读取图片文件
             BitmapImage bm = new BitmapImage();
-            bm.BeginInit();
-            // The bytes are copied into memory, so the bitmap never reads the file again and the
-            // file can be re-encrypted right after loading.
-            bm.StreamSource = new MemoryStream( File.ReadAllBytes( strInputBGPath ) );
-            bm.EndInit();
-            // Frozen so the image can no longer change and can be used from other threads.
-            bm.Freeze();
-            EnDecode.ResoEncode( strInputBGPath, fxxml.EncryptedPluginRes );
+            try
+            {
+                bm.BeginInit();
+                // The bytes are copied into memory, so the bitmap never reads the file again and the
+                // file can be re-encrypted right after loading.
+                bm.StreamSource = new MemoryStream( File.ReadAllBytes( strInputBGPath ) );
+                bm.EndInit();
+                // Frozen so the image can no longer change and can be used from other threads.
+                bm.Freeze();
+            }
+            finally
+            {
+                EnDecode.ResoEncode( strInputBGPath, fxxml.EncryptedPluginRes );
+            }
             // 2. 计算绘图范围
             Rect ImageRect = ServiceFun.BoundBox2PixelRect( this.Bound_Box, fxxml.MainDpi );
             // 3. 显示图片

@@ -47,8 +47,8 @@ namespace Model.ComponentModel
              Rect rect = Service.ServiceFun.BoundBox2PixelRect(this.Bound_Box, fxxml.MainDpi);
              string fpoFilename = null;
              string videoFilename = null;
-             string tmpFilename = Path.GetTempFileName();
-             tmpFilename = Path.ChangeExtension(tmpFilename, ".jpg");
+             string tmpName = Path.GetTempFileName();
+             string tmpFilename = Path.ChangeExtension(tmpName, ".jpg");
              if (FPO_Content_Image != null)
              {
                  // Joined by plain concatenation, so JournalPath must end with a separator or the
@@ -73,6 +73,7 @@ namespace Model.ComponentModel
                      // Re-encodes in finally so the file is encrypted again even when drawing
                      // throws.
                      EnDecode.ResoEncode(fpoFilename, fxxml.EncryptedPluginRes);
+                     File.Delete(tmpName);
                  }
              }
              else
@@ -103,8 +104,10 @@ namespace Model.ComponentModel
                  }
                  finally
                  {
-                     // The temporary image is removed whether drawing succeeds or fails.
+                     // The temporary image and the .tmp file behind its name are removed whether
+                     // drawing succeeds or fails.
                      File.Delete(tmpFilename);
+                     File.Delete(tmpName);
                  }
              }
 

@@ -29,7 +29,7 @@ namespace Model.ComponentModel
             {
                 Rect rect = global::Service.ServiceFun.BoundBox2PixelRect(Share_Func_Box, fxxml.MainDpi);
                 // The two parts are joined without a separator, so one of them must supply it.
-                string imagefilepath = JournalPath + Share_Func_Img_Path;
+                string imagefilepath = ClickPlayModel.ResolveResourcePath(JournalPath, Share_Func_Img_Path);
                 // Decoding runs before the try block, so if it throws, the finally block never
                 // re-encodes the file.
                 global::Service.EnDecode.ResoDecode(imagefilepath, fxxml.EncryptedPluginRes);
