@@ -726,8 +726,8 @@ namespace MainFrame
 
 
             // In page mode Left and Right move by page. In article mode they move by article, and
-            // Up and Down move by page.
-            if (e.Key == Key.Left)
+            // Up and Down move by page. With Ctrl, Left and Right only undo and redo (below).
+            if (e.Key == Key.Left && (Keyboard.Modifiers & ModifierKeys.Control) != ModifierKeys.Control)
             {
 
                 if (!this.IsEnabled)
@@ -744,7 +744,7 @@ namespace MainFrame
                 }
             }
 
-            if (e.Key == Key.Right)
+            if (e.Key == Key.Right && (Keyboard.Modifiers & ModifierKeys.Control) != ModifierKeys.Control)
             {
                 if (!this.IsEnabled)
                 {

@@ -39,9 +39,8 @@ namespace MainFrame.View
                     foreach (var directoryPath in Directory.GetDirectories(Path))  
                     {  
                         DirectoryInfo directoryInfo = new DirectoryInfo(directoryPath);
-                        // Only folders whose attributes are exactly Directory are kept, so hidden
-                        // or system folders are left out.
-                        if (directoryInfo.Attributes.ToString() == "Directory")  
+                        // Hidden or system folders are left out; other attributes do not matter.
+                        if ((directoryInfo.Attributes & (FileAttributes.Hidden | FileAttributes.System)) == 0)  
                         {
                             directories.Add(new BindDirectory(directoryPath));
                         }  

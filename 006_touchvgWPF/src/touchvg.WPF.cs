@@ -54,7 +54,9 @@ namespace touchvg.WPF {
         /// </summary>
         public WPFTouchvg()
         {
-            Unloaded += new RoutedEventHandler(WPFTouchvg_Unloaded);
+            // Released when the application shuts down, not on Unloaded: a control unloaded (a tab
+            // switch) is loaded again without a new template, so its view must live on.
+            Dispatcher.ShutdownStarted += WPFTouchvg_Unloaded;
         }
 
         /// <summary>
@@ -62,10 +64,12 @@ namespace touchvg.WPF {
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void WPFTouchvg_Unloaded(object sender, RoutedEventArgs e)
+        private void WPFTouchvg_Unloaded(object sender, EventArgs e)
         {
             // Both objects exist only after OnApplyTemplate found the container. The helper is
             // disposed first because it was built on the view.
+            if (_view == null)
+                return;
             _viewHelper.Dispose();
             _view.Dispose();
         }
@@ -88,7 +92,11 @@ namespace touchvg.WPF {
         private TouchvgWPFViewModel elementRootViewModel;
         public override void OnApplyTemplate() {
             base.OnApplyTemplate();
-            Border elementRoot = (Border)Template.FindName(ElementRoot, this);
+            // A template applied again replaces the parts: the earlier view model stops listening
+            // and the earlier view is released.
+            OnApplyTemplateHandler = null;
+            WPFTouchvg_Unloaded(this, EventArgs.Empty);
+            FrameworkElement elementRoot = (FrameworkElement)Template.FindName(ElementRoot, this);
             if (elementRoot != null) {
                 elementRootViewModel = new TouchvgWPFViewModel(this);
                 elementRoot.DataContext = elementRootViewModel;
