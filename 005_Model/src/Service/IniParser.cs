@@ -275,7 +275,8 @@ namespace Service
             {
                 iResult = -1;
             }
-            iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "PAGEHIDLIST", out KeyValue4);
+            // Reads after a parse use |= so that a -1 from a failed parse is kept to the end.
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "PAGEHIDLIST", out KeyValue4);
             // Splitting an empty string would produce one empty entry that fails Convert.ToInt32,
             // so an empty list is left null instead. For example, "1,4,7" becomes {1, 4, 7}.
             // Convert.ToInt32 accepts surrounding spaces, so "1, 4, 7" gives the same result. A
@@ -298,7 +299,7 @@ namespace Service
                     iResult = -1;
                 }
             }
-            iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "PAGEVIDLIST", out KeyValue5);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "PAGEVIDLIST", out KeyValue5);
             if (KeyValue5 != "")
             {
                 try
@@ -355,14 +356,14 @@ namespace Service
             iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "SCALE_PREVIEW", out scalestring);
             try
             {
-                // An empty or non-numeric SCALE_PREVIEW keeps the default of 1.
+                // An empty or non-numeric SCALE_PREVIEW rejects the section.
                 PreviewScale = Convert.ToDouble(scalestring);
             }
             catch
             {
                 iResult = -1;
             }
-            iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "PAGEINDEXARRAY_PREVIEWIMAGE", out KeyValue4);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "PAGEINDEXARRAY_PREVIEWIMAGE", out KeyValue4);
             try
             {
                 if (KeyValue4 != "")
@@ -380,7 +381,7 @@ namespace Service
                 iResult = -1;
             }
 
-            iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "PAGEHV", out KeyValue5);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "PAGEHV", out KeyValue5);
 
 
             Model.GeneralModel.PreviewModel PreviewBase = new Model.GeneralModel.PreviewModel();
@@ -446,18 +447,18 @@ namespace Service
                     iResult = -1;
                 }
             }
-            iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "COVERIDLIST", out KeyValue4);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "COVERIDLIST", out KeyValue4);
             try
             {
-                // COVERIDLIST is read as a single integer, so "3,4" does not parse. An empty value
-                // keeps the default of 1.
+                // COVERIDLIST is read as a single integer, so "3,4" does not parse. An empty or
+                // unparsed value rejects the section.
                 CoverIndex = Convert.ToInt32(KeyValue4);
             }
             catch
             {
                 iResult = -1;
             }
-            iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "PAGEHV", out KeyValue5);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "PAGEHV", out KeyValue5);
 
             Model.GeneralModel.CoverModel CoverBase = new Model.GeneralModel.CoverModel();
             CoverBase.CoverImgPathName = PathnameList;
@@ -516,9 +517,16 @@ namespace Service
             {
                 iResult = -1;
             }
-            iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "TITLE_HEIGHT", out heightstring);
-            TitleHeight = Convert.ToDouble(heightstring);
-            iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "PAGENUMARRAY", out KeyValue3);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "TITLE_HEIGHT", out heightstring);
+            try
+            {
+                TitleHeight = Convert.ToDouble(heightstring);
+            }
+            catch
+            {
+                iResult = -1;
+            }
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "PAGENUMARRAY", out KeyValue3);
             if (KeyValue3 != "")
             {
                 try
@@ -535,8 +543,8 @@ namespace Service
                     iResult = -1;
                 }
             }
-            iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "PAGEHV", out KeyValue5);
-            iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "RECTARRAY", out KeyValue6);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "PAGEHV", out KeyValue5);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "RECTARRAY", out KeyValue6);
 
             try
             {
@@ -636,7 +644,7 @@ namespace Service
                 // RectConverter parses with the invariant culture. It expects four numbers
                 // separated by commas or spaces, as x, y, width, height, for example
                 // "0,0,1024,768"; "Empty" gives Rect.Empty. An empty or malformed value throws, is
-                // caught here, and leaves WebRect at 0,0,0,0.
+                // caught here, and the section is rejected.
                 WebRect = (Rect)RectConverter.ConvertFrom(null, null, WebRectstring);
             }
             catch
@@ -645,10 +653,10 @@ namespace Service
             }
 
             //参数
-            iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "URL", out URL);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "URL", out URL);
 
             //参数
-            iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "SCALETOFIT", out ScaleToFit);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "SCALETOFIT", out ScaleToFit);
             // Only the text "true", in any letter case, sets the flag. Values such as "", "1" or
             // "yes" leave it false.
             if (ScaleToFit.ToUpper() == "TRUE")
@@ -657,16 +665,16 @@ namespace Service
             }
 
             //参数
-            iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "NEEDNAVBAR", out NeedNavBar);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "NEEDNAVBAR", out NeedNavBar);
             if (NeedNavBar.ToUpper() == "TRUE")
             {
                 NeedNavBarbool = true;
             }
             //参数
-            iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "WAITTIME", out waittimestring);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "WAITTIME", out waittimestring);
             try
             {
-                // An empty or non-numeric WAITTIME keeps the default of 5.
+                // An empty or non-numeric WAITTIME, SCALE or DPI rejects the section.
                 waittime = Convert.ToInt32(waittimestring);
             }
             catch
@@ -675,7 +683,7 @@ namespace Service
             }
 
             //参数
-            iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "SCALE", out scalestring);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "SCALE", out scalestring);
             try
             {
                 scaletimes = Convert.ToDouble(scalestring);
@@ -686,12 +694,11 @@ namespace Service
             }
 
             //参数
-            iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "IMAGEPATH", out imagepath);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "IMAGEPATH", out imagepath);
             //参数
-            iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "DPI", out dpistring);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "DPI", out dpistring);
             try
             {
-                // An empty or non-numeric DPI keeps the default of 144.
                 dpi = Convert.ToInt32(dpistring);
             }
             catch
@@ -769,14 +776,14 @@ namespace Service
             iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "WIDTH", out width);
             try
             {
-                // An empty or non-numeric WIDTH or HEIGHT keeps the default of 64.
+                // An empty or non-numeric WIDTH, HEIGHT or WAITTIME rejects the section.
                 Width = Convert.ToInt32(width);
             }
             catch
             {
                 iResult = -1;
             }
-            iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "HEIGHT", out height);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "HEIGHT", out height);
 
             try
             {
@@ -786,13 +793,13 @@ namespace Service
             {
                 iResult = -1;
             }
-            iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "SCALETOFIT", out ScaleToFit);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "SCALETOFIT", out ScaleToFit);
             if (ScaleToFit.ToUpper() == "TRUE")
             {
                 ScaleToFitbool = true;
             }
 
-            iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "WAITTIME", out waittimestring);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "WAITTIME", out waittimestring);
             try
             {
                 waittime = Convert.ToInt32(waittimestring);
@@ -801,7 +808,7 @@ namespace Service
             {
                 iResult = -1;
             }
-            iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "IMAGEPATH", out imagepath);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "IMAGEPATH", out imagepath);
 
             // The model is assigned only when iResult is 0 here, and WebImageHModel is left
             // untouched otherwise.
@@ -846,15 +853,15 @@ namespace Service
             iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "WIDTH", out width);
             try
             {
-                // This is the same parsing as the horizontal section, with defaults of 64, 64 and
-                // 5 kept on empty or bad input.
+                // This is the same parsing as the horizontal section; empty or bad input rejects
+                // the section.
                 Width = Convert.ToInt32(width);
             }
             catch
             {
                 iResult = -1;
             }
-            iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "HEIGHT", out height);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "HEIGHT", out height);
 
             try
             {
@@ -864,13 +871,13 @@ namespace Service
             {
                 iResult = -1;
             }
-            iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "SCALETOFIT", out ScaleToFit);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "SCALETOFIT", out ScaleToFit);
             if (ScaleToFit.ToUpper() == "TRUE")
             {
                 ScaleToFitbool = true;
             }
 
-            iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "WAITTIME", out waittimestring);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "WAITTIME", out waittimestring);
             try
             {
                 waittime = Convert.ToInt32(waittimestring);
@@ -879,7 +886,7 @@ namespace Service
             {
                 iResult = -1;
             }
-            iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "IMAGEPATH", out imagepath);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "IMAGEPATH", out imagepath);
 
             // The model is assigned only when iResult is 0 here, and WebImageVModel is left
             // untouched otherwise.
@@ -927,34 +934,32 @@ namespace Service
             iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "SCALE", out ScaleString);
             try
             {
-                // SCALE is parsed as a whole number even though scaletimes is a double. A value
-                // such as "1.5" does not parse, and the default of 1 is kept.
-                scaletimes = Convert.ToInt32(ScaleString);
+                scaletimes = Convert.ToDouble(ScaleString);
             }
             catch
             {
                 iResult = -1;
             }
 
-            iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "ENCRYPTEDEXFC", out EncryptedExfc);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "ENCRYPTEDEXFC", out EncryptedExfc);
             if (EncryptedExfc.ToUpper() == "TRUE")
             {
                 EncryptedExfcbool = true;
             }
 
-            iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "ENCRYPTEDPLUGINRES", out EncryptedPluginRes);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "ENCRYPTEDPLUGINRES", out EncryptedPluginRes);
             if (EncryptedPluginRes.ToUpper() == "TRUE")
             {
                 EncryptedPluginResbool = true;
             }
 
-            iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "ABSOLUTEPLUGINRESPATH", out AbsolutePluginResPath);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "ABSOLUTEPLUGINRESPATH", out AbsolutePluginResPath);
             if (AbsolutePluginResPath.ToUpper() == "TRUE")
             {
                 AbsolutePluginResPathbool = true;
             }
             //参数
-            iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "DPI", out DPI);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "DPI", out DPI);
             try
             {
                 dpi = Convert.ToInt32(DPI);
@@ -1000,7 +1005,7 @@ namespace Service
             string CebxPath = null;
             string ImagePath = null;
             string ScaleString = null;
-            int Scale = 1;
+            double Scale = 1;
             string EncryptedExfc = null;
             bool EncryptedExfcbool = false;
             string EncryptedPluginRes = null;
@@ -1030,34 +1035,32 @@ namespace Service
             iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "SCALE", out ScaleString);
             try
             {
-                // Only a whole-number SCALE parses here. An empty or fractional value keeps the
-                // default of 1.
-                Scale = Convert.ToInt32(ScaleString);
+                Scale = Convert.ToDouble(ScaleString);
             }
             catch
             {
                 iResult = -1;
             }
 
-            iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "ENCRYPTEDEXFC", out EncryptedExfc);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "ENCRYPTEDEXFC", out EncryptedExfc);
             if (EncryptedExfc.ToUpper() == "TRUE")
             {
                 EncryptedExfcbool = true;
             }
 
-            iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "ENCRYPTEDPLUGINRES", out EncryptedPluginRes);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "ENCRYPTEDPLUGINRES", out EncryptedPluginRes);
             if (EncryptedPluginRes.ToUpper() == "TRUE")
             {
                 EncryptedPluginResbool = true;
             }
 
-            iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "ABSOLUTEPLUGINRESPATH", out AbsolutePluginResPath);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "ABSOLUTEPLUGINRESPATH", out AbsolutePluginResPath);
             if (AbsolutePluginResPath.ToUpper() == "TRUE")
             {
                 AbsolutePluginResPathbool = true;
             }
             //参数
-            iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "DPI", out DPI);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "DPI", out DPI);
             try
             {
                 dpi = Convert.ToInt32(DPI);
@@ -1066,11 +1069,11 @@ namespace Service
             {
                 iResult = -1;
             }
-            iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "XPOS", out XPOS);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "XPOS", out XPOS);
             try
             {
-                // Empty or non-numeric XPOS, YPOS, WIDTH, HEIGHT or title sizes keep their
-                // defaults of 0, 0, 5, 5, 5 and 5.
+                // Empty or non-numeric SCALE, DPI, XPOS, YPOS, WIDTH, HEIGHT or title sizes
+                // reject the section.
                 xpos = Convert.ToInt32(XPOS);
             }
             catch
@@ -1078,7 +1081,7 @@ namespace Service
                 iResult = -1;
             }
 
-            iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "YPOS", out YPOS);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "YPOS", out YPOS);
             try
             {
                 ypos = Convert.ToInt32(YPOS);
@@ -1089,7 +1092,7 @@ namespace Service
             }
 
 
-            iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "WIDTH", out WIDTH);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "WIDTH", out WIDTH);
             try
             {
                 width = Convert.ToInt32(WIDTH);
@@ -1099,7 +1102,7 @@ namespace Service
                 iResult = -1;
             }
 
-            iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "HEIGHT", out HEIGHT);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "HEIGHT", out HEIGHT);
             try
             {
                 height = Convert.ToInt32(HEIGHT);
@@ -1108,7 +1111,7 @@ namespace Service
             {
                 iResult = -1;
             }
-            iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "TITLEWIDTH", out TITLEWIDTH);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "TITLEWIDTH", out TITLEWIDTH);
             try
             {
                 titlewidth = Convert.ToInt32(TITLEWIDTH);
@@ -1120,7 +1123,7 @@ namespace Service
 
             // The key is spelled TITILEHEIGHT, and the INI file must use the same spelling for the
             // value to be found.
-            iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "TITILEHEIGHT", out TITILEHEIGHT);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "TITILEHEIGHT", out TITILEHEIGHT);
             try
             {
                 titleheight = Convert.ToInt32(TITILEHEIGHT);
@@ -1225,14 +1228,14 @@ namespace Service
             iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "CEBXPIXELWIDTH", out CebxPixelWidth);
             try
             {
-                // An empty or non-numeric pixel size keeps its default of 0.
+                // An empty or non-numeric pixel size or DPI rejects the section.
                 cebxPixelWidth = Convert.ToInt32(CebxPixelWidth);
             }
             catch
             {
                 iResult = -1;
             }
-            iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "CEBXPIXELHEIGHT", out CebxPixelHeight);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "CEBXPIXELHEIGHT", out CebxPixelHeight);
             try
             {
                 cebxPixelHeight = Convert.ToInt32(CebxPixelHeight);
@@ -1241,10 +1244,9 @@ namespace Service
             {
                 iResult = -1;
             }
-            iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "DPI", out DPI);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "DPI", out DPI);
             try
             {
-                // An empty or non-numeric DPI keeps the default of 72.
                 dpi = Convert.ToInt32(DPI);
             }
             catch
