@@ -113,6 +113,10 @@ namespace Tests
             Assert.Equal(-1, MainInfoParser.ParseMainXml(Path.Combine(Data, "NoSuchPack"), out main));
             Assert.Equal(0, MainInfoParser.ParseFXXml(broken, out fx));
             Assert.True(fx.EncryptedExfc);
+
+            PageModel noCebx = CebxParser.ParseExfc(new PageModel { CebxPath = Path.Combine(broken, "Page_1.cebx") });
+            Assert.False(noCebx.cebxinitialed);
+            Assert.Null(noCebx.ExfcPath);
         }
     }
 }
