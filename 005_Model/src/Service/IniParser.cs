@@ -287,7 +287,8 @@ namespace Service
                 {
                     HIDlist = KeyValue4.Split(new char[] { ',' });
                     // The array is assigned before the loop, so if an entry fails to parse, the
-                    // array stays non-null and holds zeros from the failed entry onward.
+                    // array stays non-null and holds zeros from the failed entry onward; the -1
+                    // set below then rejects the section.
                     HIDArray = new int[HIDlist.Count()];
                     for (int i = 0; i < HIDlist.Count(); i++)
                     {
