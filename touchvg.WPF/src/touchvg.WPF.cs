@@ -14,7 +14,7 @@ namespace touchvg.WPF {
     [TemplatePart(Name = VGCONTAINER, Type = typeof(Canvas))]
     [TemplatePart(Name = PART_PENBRUSH, Type = typeof(Border))]
     [TemplatePart(Name = PART_GEOMETRIES, Type = typeof(Border))]
-    public class WPFTouchvg : Control, System.ComponentModel.INotifyPropertyChanged {
+    public class WPFTouchvg : Control, INotifyPropertyChanged {
         private const string ElementRoot = "WPFTOUCHVGROOT";
         private const string VGCONTAINER = "PART_CONTAINER";
         private const string PART_GEOMETRIES = "PART_GEOMETRIES";
@@ -56,7 +56,7 @@ namespace touchvg.WPF {
         {
             // Released when the application shuts down, not on Unloaded: a control unloaded (a tab
             // switch) is loaded again without a new template, so its view must live on.
-            Dispatcher.ShutdownStarted += WPFTouchvg_Unloaded;
+            Dispatcher.ShutdownStarted += ReleaseView;
         }
 
         /// <summary>
@@ -64,7 +64,7 @@ namespace touchvg.WPF {
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void WPFTouchvg_Unloaded(object sender, EventArgs e)
+        private void ReleaseView(object sender, EventArgs e)
         {
             // Both objects exist only after OnApplyTemplate found the container. The helper is
             // disposed first because it was built on the view.
@@ -95,7 +95,7 @@ namespace touchvg.WPF {
             // A template applied again replaces the parts: the earlier view model stops listening
             // and the earlier view is released.
             OnApplyTemplateHandler = null;
-            WPFTouchvg_Unloaded(this, EventArgs.Empty);
+            ReleaseView(this, EventArgs.Empty);
             FrameworkElement elementRoot = (FrameworkElement)Template.FindName(ElementRoot, this);
             if (elementRoot != null) {
                 elementRootViewModel = new TouchvgWPFViewModel(this);
@@ -123,10 +123,10 @@ namespace touchvg.WPF {
         /// <summary>
         /// Only the "UICommand"/"winclose" pair is handled; every other action is ignored.
         /// </summary>
-        private void elementRootViewModel_OnActionHandler(string arg1, string arg2) {
-            switch (arg1) {
+        private void elementRootViewModel_OnActionHandler(string action, string command) {
+            switch (action) {
                 case "UICommand":
-                    switch (arg2) {
+                    switch (command) {
                         case "winclose":
                             // With no subscriber, a close request does nothing.
                             if (OnWPFTouchvgCloseHandler != null)
