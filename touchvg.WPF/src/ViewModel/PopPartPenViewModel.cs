@@ -69,9 +69,9 @@ namespace touchvg.WPF.ViewModel
             {
                 if (item is ToggleButton)
                 {
-                    ToggleButton st_item = item as ToggleButton;
-                    st_item.Checked += new RoutedEventHandler(PENStyle_Checked);
-                    _penStyleButtons.Add(st_item);
+                    ToggleButton styleButton = item as ToggleButton;
+                    styleButton.Checked += new RoutedEventHandler(PENStyle_Checked);
+                    _penStyleButtons.Add(styleButton);
                 }
             }
             #endregion
@@ -83,9 +83,9 @@ namespace touchvg.WPF.ViewModel
             _penColorButtons = new List<ToggleButton>();
             FindElementLogical(penColor, typeof(ToggleButton), (FrameworkElement element) =>
             {
-                ToggleButton ct_item = element as ToggleButton;
-                ct_item.Checked += new RoutedEventHandler(PENColor_Checked);
-                _penColorButtons.Add(ct_item);
+                ToggleButton colorButton = element as ToggleButton;
+                colorButton.Checked += new RoutedEventHandler(PENColor_Checked);
+                _penColorButtons.Add(colorButton);
             });
 
             _penColorAlpha = (Slider)_container.FindName("SUBPART_PENCOLORALPHA");
@@ -141,18 +141,18 @@ namespace touchvg.WPF.ViewModel
         /// </summary>
         void slider_PreviewMouseUp(object sender, MouseButtonEventArgs e)
         {
-            PenWidthEndChange((sender as FrameworkElement).Name);
+            SliderEndChange((sender as FrameworkElement).Name);
         }
 
         void slider_PreviewMouseDown(object sender, MouseButtonEventArgs e)
         {
-            PenWidthBeginChange((sender as FrameworkElement).Name);
+            SliderBeginChange((sender as FrameworkElement).Name);
         }
 
         /// <summary>
         /// A name matching neither slider raises nothing.
         /// </summary>
-        void PenWidthBeginChange(string ElementName)
+        void SliderBeginChange(string ElementName)
         {
             switch (ElementName) 
             { 
@@ -167,7 +167,7 @@ namespace touchvg.WPF.ViewModel
             }
         }
 
-        void PenWidthEndChange(string ElementName) {
+        void SliderEndChange(string ElementName) {
             switch (ElementName)
             {
                 case "SUBPART_PENWIDTH":
