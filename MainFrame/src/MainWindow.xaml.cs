@@ -134,7 +134,7 @@ namespace MainFrame
                         uint datalen = 0;
                         byte[] byteData = null;
                         // 先调用一次GetDataFromCOPYDATASTRUCT，来获取字符串流的长度
-                        int result = MainFrame.Service.Helper.GetDataFromCOPYDATASTRUCT(lParam, byteData, ref datalen);
+                        int result = Helper.GetDataFromCOPYDATASTRUCT(lParam, byteData, ref datalen);
                         // The first call passes no buffer and only reports the payload length in
                         // datalen. The second call fills a buffer of that size and returns 0 on
                         // success.
@@ -145,12 +145,12 @@ namespace MainFrame
                             if (Helper.GetDataFromCOPYDATASTRUCT(lParam, byteData, ref datalen) == 0)
                             {
                                 UnicodeEncoding converter = new UnicodeEncoding();
-                                string TempString = converter.GetString(byteData);
+                                string payload = converter.GetString(byteData);
                                 // Example: "D:\mag\a.magH" splits into the path "D:\mag\a.mag" and
                                 // the direction 'H'. Any character other than 'H' is read as
                                 // vertical.
-                                string strFullPath = TempString.Substring(0, TempString.Length - 1);
-                                char cPageDirection = TempString[TempString.Length - 1];
+                                string strFullPath = payload.Substring(0, payload.Length - 1);
+                                char cPageDirection = payload[payload.Length - 1];
 
                                 // Messages for a package other than the one now open are ignored
                                 // and stay unhandled.
@@ -425,9 +425,8 @@ namespace MainFrame
         //退出时保存当前路径
         private void SavePackagePath(string xmlPath)
         {
-            string xmlFileName = xmlPath;
             string magFullPath = fileWind.OpenFileDialog.SelectedPath;
-            if (!File.Exists(xmlFileName))
+            if (!File.Exists(xmlPath))
             {
                 XmlDocument xmlDoc = new XmlDocument();
                 XmlDeclaration xmldecl;
@@ -441,18 +440,18 @@ namespace MainFrame
                 xmlRoot.AppendChild(node);
 
 
-                xmlDoc.Save(xmlFileName);
+                xmlDoc.Save(xmlPath);
             }
             else
             {
                 XmlDocument xmlDoc = new XmlDocument();
                 // With no resolver set, loading does not fetch external DTDs or entities.
                 xmlDoc.XmlResolver = null;
-                xmlDoc.Load(xmlFileName);
+                xmlDoc.Load(xmlPath);
 
                 XmlNode xmlNode = xmlDoc.SelectSingleNode(@"/Settings/LastPackagePath");
                 xmlNode.InnerText = magFullPath;
-                xmlDoc.Save(xmlFileName);
+                xmlDoc.Save(xmlPath);
             }
 
         }
@@ -516,7 +515,7 @@ namespace MainFrame
 
             // music_on is visible exactly when ControlBGMusic is checked, so this flips the toggle
             // and fires its Checked or Unchecked handler.
-            if (this.music_on.Visibility == System.Windows.Visibility.Collapsed)
+            if (this.music_on.Visibility == Visibility.Collapsed)
             {
                 this.ControlBGMusic.IsChecked = true;
             }
@@ -585,8 +584,8 @@ namespace MainFrame
         }
         private void OnHideNavigator(object sender, EventArgs e)
         {
-            Storyboard conditionevent = (Storyboard)(this.Resources["OnNavigationUnchecked"]);
-            conditionevent.Begin();
+            Storyboard storyboard = (Storyboard)(this.Resources["OnNavigationUnchecked"]);
+            storyboard.Begin();
         }
 
         /// <summary>
@@ -612,8 +611,8 @@ namespace MainFrame
                 mainVM.StatuBarViewModel.EndorseBtnChecked = false;
 
 
-                Storyboard temp = (Storyboard)(this.Resources["OnHomeClick"]);
-                temp.Begin();
+                Storyboard storyboard = (Storyboard)(this.Resources["OnHomeClick"]);
+                storyboard.Begin();
                 mainVM.StatuBarViewModel.Visibility = Visibility.Collapsed;
 
                 mainVM.OpenFileViewModel.ResetWindowState();
@@ -692,23 +691,23 @@ namespace MainFrame
         }
         public void OnFirstPage(object sender, EventArgs e)
         {
-            Storyboard conditionevent = (Storyboard)(this.Resources["OnFirstPage"]);
-            conditionevent.Begin();
+            Storyboard storyboard = (Storyboard)(this.Resources["OnFirstPage"]);
+            storyboard.Begin();
         }
         public void OnLastPage(object sender, EventArgs e)
         {
-            Storyboard conditionevent = (Storyboard)(this.Resources["OnLastPage"]);
-            conditionevent.Begin();
+            Storyboard storyboard = (Storyboard)(this.Resources["OnLastPage"]);
+            storyboard.Begin();
         }
         public void OnFirstArticle(object sender, EventArgs e)
         {
-            Storyboard conditionevent = (Storyboard)(this.Resources["OnFirstArticle"]);
-            conditionevent.Begin();
+            Storyboard storyboard = (Storyboard)(this.Resources["OnFirstArticle"]);
+            storyboard.Begin();
         }
         public void OnLastArticle(object sender, EventArgs e)
         {
-            Storyboard conditionevent = (Storyboard)(this.Resources["OnLastArticle"]);
-            conditionevent.Begin();
+            Storyboard storyboard = (Storyboard)(this.Resources["OnLastArticle"]);
+            storyboard.Begin();
         }
 
         #endregion
@@ -787,15 +786,11 @@ namespace MainFrame
             // Q and E change the zoom in steps of 0.05 and do not check IsEnabled.
             if (e.Key == Key.Q)
             {
-                MainViewModel mv = this.DataContext as MainViewModel;
-                WorkSpaceViewModel wmv = mv.WorkSpaceViewModel;
-                wmv.PageScale += 0.05;
+                mainVM.WorkSpaceViewModel.PageScale += 0.05;
             }
             if (e.Key == Key.E)
             {
-                MainViewModel mv = this.DataContext as MainViewModel;
-                WorkSpaceViewModel wmv = mv.WorkSpaceViewModel;
-                wmv.PageScale -= 0.05;
+                mainVM.WorkSpaceViewModel.PageScale -= 0.05;
             }
             if ((Keyboard.Modifiers & ModifierKeys.Control) == ModifierKeys.Control && e.Key == Key.R)
             {
