@@ -44,8 +44,8 @@ namespace MainFrame.Model
         }
         public enum enumPageFileType
         {
-            Cbef ,
-            Xml ,
+            CEBX ,
+            XML ,
         }
         public enum enumPageCotentType
         {

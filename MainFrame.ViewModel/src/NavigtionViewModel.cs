@@ -808,7 +808,7 @@ namespace MainFrame.ViewModel
                         index = imagePathFormat.IndexOf('#', index);
                         imagePathFormat = imagePathFormat.Remove(index, 1);
                         imagePathFormat = imagePathFormat.Insert(index, hv);
-                        if (MainViewModel.MainModel.PageFileType == MainModel.enumPageFileType.Cbef)
+                        if (MainViewModel.MainModel.PageFileType == MainModel.enumPageFileType.CEBX)
                             model.DefaultCEBXPath = MainViewModel.MagazineFullPath + "\\JournalData\\" +
                                                 MainViewModel.MainModel.AdBaseLoc + "\\" + pagePathFormat;
                         else
@@ -836,7 +836,7 @@ namespace MainFrame.ViewModel
                         index = pagePathFormat.IndexOf('#', index);
                         pagePathFormat = pagePathFormat.Remove(index, 1);
                         pagePathFormat = pagePathFormat.Insert(index, hv);
-                        if (MainViewModel.MainModel.PageFileType == MainModel.enumPageFileType.Cbef)
+                        if (MainViewModel.MainModel.PageFileType == MainModel.enumPageFileType.CEBX)
                             model.DefaultCEBXPath = MainViewModel.MagazineFullPath + "\\JournalData\\" +
                                  MainViewModel.MainModel.PageBaseLoc + "\\" + pagePathFormat;
                         else
@@ -878,7 +878,7 @@ namespace MainFrame.ViewModel
                     pagePathFormat = pagePathFormat.Remove(index, 1);
                     pagePathFormat = pagePathFormat.Insert(index, hv);
 
-                    if (MainViewModel.MainModel.PageFileType == MainModel.enumPageFileType.Cbef)
+                    if (MainViewModel.MainModel.PageFileType == MainModel.enumPageFileType.CEBX)
                         model.DefaultCEBXPath = MainViewModel.MagazineFullPath + "\\JournalData\\" +
                              MainViewModel.MainModel.PageBaseLoc + "\\" + pagePathFormat;
                     else
@@ -1028,7 +1028,7 @@ namespace MainFrame.ViewModel
                         index = imagePathFormat.IndexOf('#', index);
                         imagePathFormat = imagePathFormat.Remove(index, 1);
                         imagePathFormat = imagePathFormat.Insert(index, hv);
-                        if (MainViewModel.MainModel.PageFileType == MainModel.enumPageFileType.Cbef)
+                        if (MainViewModel.MainModel.PageFileType == MainModel.enumPageFileType.CEBX)
                             model.DefaultCEBXPath = MainViewModel.MagazineFullPath + "\\JournalData\\" +
                                                 MainViewModel.MainModel.AdBaseLoc + "\\" + pagePathFormat;
                         else
@@ -1056,7 +1056,7 @@ namespace MainFrame.ViewModel
                         index = pagePathFormat.IndexOf('#', index);
                         pagePathFormat = pagePathFormat.Remove(index, 1);
                         pagePathFormat = pagePathFormat.Insert(index, hv);
-                        if (MainViewModel.MainModel.PageFileType == MainModel.enumPageFileType.Cbef)
+                        if (MainViewModel.MainModel.PageFileType == MainModel.enumPageFileType.CEBX)
                             model.DefaultCEBXPath = MainViewModel.MagazineFullPath + "\\JournalData\\" +
                                  MainViewModel.MainModel.PageBaseLoc + "\\" + pagePathFormat;
                         else
@@ -1098,7 +1098,7 @@ namespace MainFrame.ViewModel
                         pagePathFormat = pagePathFormat.Remove(index, 1);
                         pagePathFormat = pagePathFormat.Insert(index, hv);
 
-                        if (MainViewModel.MainModel.PageFileType == MainModel.enumPageFileType.Cbef)
+                        if (MainViewModel.MainModel.PageFileType == MainModel.enumPageFileType.CEBX)
                             model.DefaultCEBXPath = MainViewModel.MagazineFullPath + "\\JournalData\\" +
                                  MainViewModel.MainModel.PageBaseLoc + "\\" + pagePathFormat;
                         else

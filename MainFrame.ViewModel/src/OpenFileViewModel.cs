@@ -221,7 +221,7 @@ namespace MainFrame.ViewModel
 
             if (pagepath != string.Empty && pagepath.Substring(pagepath.Length - 4, 4) == ".xml")
             {
-                MainViewModel.MainModel.PageFileType = MainModel.enumPageFileType.Xml;
+                MainViewModel.MainModel.PageFileType = MainModel.enumPageFileType.XML;
             }
 
             Helper.WriteFPCViewerlog("Page Type is :" + MainViewModel.MainModel.PageFileType.ToString());

@@ -271,7 +271,7 @@ namespace MainFrame.ViewModel
         public void OnSelectedPage(object sender, SelectedPageEventArgs e)
         {
             //增加如下代码是因为关闭文档包时，关闭CheckValidUrl中打开的CEBX文件句柄并删除其在临时文件夹中的缓存
-            if (MainViewModel.MainModel.PageFileType == MainModel.enumPageFileType.Cbef)
+            if (MainViewModel.MainModel.PageFileType == MainModel.enumPageFileType.CEBX)
             {
                 if (CurrentPageModel != null)
                 {
@@ -281,7 +281,7 @@ namespace MainFrame.ViewModel
 
             CurrentPageModel = e.PageModel;
 
-            if (MainViewModel.MainModel.PageFileType == MainModel.enumPageFileType.Cbef)
+            if (MainViewModel.MainModel.PageFileType == MainModel.enumPageFileType.CEBX)
             {
                 CEBXParser.CreateCEBXFile(CurrentPageModel.CEBXPath);
             }
@@ -377,7 +377,7 @@ namespace MainFrame.ViewModel
             ThumbImage = pageModel.ThumbPath;
 
             List<string> exfcImagesList = null;
-            if (MainViewModel.MainModel.PageFileType == MainModel.enumPageFileType.Cbef)
+            if (MainViewModel.MainModel.PageFileType == MainModel.enumPageFileType.CEBX)
             {
                 string cebxFullPath = pageModel.CEBXPath.Replace('/', '\\');
 
