@@ -55,7 +55,7 @@ namespace MainFrame.View
 			// assigned.
 			if (this.closeButtonClickEvent != null)
 			{
-				var content = (ContentControl.Content);
+				var content = ContentControl.Content;
 				if (content is MediaElement)
 				{
 					this.controlBGMusicEvent(this, new ControlBGMusicEventArgs(false));
@@ -97,14 +97,14 @@ namespace MainFrame.View
 
 		private void OnRendered(object sender, EventArgs e)
 		{
-			var content = (ContentControl.Content);
+			var content = ContentControl.Content;
 			// After rendering, a hosted panorama's OpenGL control is invalidated so it repaints.
 			// The host's Tag must hold a PanorView whose DataContext is a PanorViewModel.
 			if (content is WindowsFormsHost)
 			{
 				WindowsFormsHost wHost = content as WindowsFormsHost;
 				PanorView panorView = wHost.Tag as PanorView;
-				PanorViewModel panorViewModel = (panorView as FrameworkElement).DataContext as PanorViewModel;
+				PanorViewModel panorViewModel = panorView.DataContext as PanorViewModel;
 				OpenGLUserControl panorSource = panorViewModel.PanorSource;
 				if (null != panorSource)
 				{

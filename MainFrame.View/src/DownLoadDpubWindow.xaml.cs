@@ -32,7 +32,7 @@ namespace MainFrame.View
         {
             this.Close();
             // Ends the whole process, not only this dialog.
-            System.Environment.Exit(0);
+            Environment.Exit(0);
         }
 
     }
