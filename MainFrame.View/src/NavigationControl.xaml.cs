@@ -55,9 +55,9 @@ namespace MainFrame.View
                 // Each thumbnail column is 200 wide, so column loc is centred at loc*200-100. Page
                 // 3 gives 500; with a 600-wide viewer, 500-300 scrolls to 200. A result of zero or
                 // less leaves the offset unchanged.
-                double centerHeight = loc * hLength - 100;
-                double vCenterHeight = pageScrollViewer.ActualWidth / 2;
-                level = centerHeight - vCenterHeight;
+                double columnCenter = loc * hLength - 100;
+                double viewerCenter = pageScrollViewer.ActualWidth / 2;
+                level = columnCenter - viewerCenter;
 
                 if (level > 0)	pageScrollViewer.ScrollToHorizontalOffset(level);
             }
@@ -66,23 +66,23 @@ namespace MainFrame.View
                 int index = 0; // index from 0
                 int iPage = 0;
 
-                bool locked = false;
+                bool found = false;
                 // Finds the article that holds the current page and its position inside that
                 // article. If no page matches, index ends at the article count.
                 for (index = 0; index < nv.DisplayingArticleViewModel.Count; index++)
                 {
-                    ArticleViewModel pmArrayItem = nv.DisplayingArticleViewModel[index];
-                    for (iPage = 0; iPage < pmArrayItem.PageList.Count; iPage++)
+                    ArticleViewModel articleItem = nv.DisplayingArticleViewModel[index];
+                    for (iPage = 0; iPage < articleItem.PageList.Count; iPage++)
                     {
-                        PageModel loopPage = pmArrayItem.PageList[iPage];
+                        PageModel loopPage = articleItem.PageList[iPage];
                         if (loopPage.PageID == nv.CurrentPageModel.PageID)
                         {
-                            locked = true;
+                            found = true;
                             break;
                         }
                     }
 
-                    if (locked)
+                    if (found)
                         break;
                 }
 
@@ -91,14 +91,14 @@ namespace MainFrame.View
 
                 const int hLength = 200;
 
-                double centerHeight = loc * hLength - 100;
-                double vCenterHeight = pageScrollViewer.ActualWidth / 2;
+                double columnCenter = loc * hLength - 100;
+                double viewerCenter = pageScrollViewer.ActualWidth / 2;
 
                 // An ActualWidth of zero means the viewer has no width yet, so no centring is
                 // attempted.
                 if (pageScrollViewer.ActualWidth != 0)
                 {
-                    level = centerHeight - vCenterHeight;
+                    level = columnCenter - viewerCenter;
                 }
                 else
                 {
@@ -197,12 +197,12 @@ namespace MainFrame.View
 					// The offsets move opposite to the mouse delta, so the content follows the
 					// pointer. The origin is updated afterwards so each move applies only its own
 					// increment.
-					double X = e.GetPosition(null).X - this.mousePosition.X;
-					double Y = e.GetPosition(null).Y - this.mousePosition.Y;
-					double lfX = this.pageScrollViewer.HorizontalOffset - X;
-					double lfY = this.pageScrollViewer.VerticalOffset - Y;
-					this.pageScrollViewer.ScrollToHorizontalOffset(lfX);
-					this.pageScrollViewer.ScrollToVerticalOffset(lfY);
+					double deltaX = e.GetPosition(null).X - this.mousePosition.X;
+					double deltaY = e.GetPosition(null).Y - this.mousePosition.Y;
+					double offsetX = this.pageScrollViewer.HorizontalOffset - deltaX;
+					double offsetY = this.pageScrollViewer.VerticalOffset - deltaY;
+					this.pageScrollViewer.ScrollToHorizontalOffset(offsetX);
+					this.pageScrollViewer.ScrollToVerticalOffset(offsetY);
 					this.mousePosition = e.GetPosition(null);
 					IsMoving = true;
 				}
