@@ -44,9 +44,8 @@ namespace MainFrame.View
         /// Returns an empty string if the config file, the LastPackagePath node or the named
         /// directory does not exist. External resources are not resolved while loading.
         /// </summary>
-        private string ReadLasPackagePath(string xmlPath)
+        private string ReadLasPackagePath(string configPath)
         {
-            string configPath = xmlPath;
             string lastPackagePath = string.Empty;
             if (File.Exists(configPath))
             {
@@ -106,7 +105,7 @@ namespace MainFrame.View
 
         private void OnKeyDown(object sender, KeyEventArgs e)
         {
-            if ((Keyboard.Modifiers & ModifierKeys.Alt) == ModifierKeys.Alt && e.SystemKey == Key.F4) // F4 = System.Windows.Input.Key.F4
+            if ((Keyboard.Modifiers & ModifierKeys.Alt) == ModifierKeys.Alt && e.SystemKey == Key.F4)
             {
                 this.keyEventHandler(sender, e);
             }
