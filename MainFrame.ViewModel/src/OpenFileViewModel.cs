@@ -238,66 +238,66 @@ namespace MainFrame.ViewModel
             List<BaseModel> modelList = new List<BaseModel>();
             string mainFilePath = magFullPath + "\\Main.xml";
             
-            if (!System.IO.File.Exists(mainFilePath))
+            if (!File.Exists(mainFilePath))
             {
                 return null;
             }
-            MainModel model1 = (MainModel)XMLParser.GenerateMainModel(mainFilePath);
+            MainModel mainModel = (MainModel)XMLParser.GenerateMainModel(mainFilePath);
 
-            if (model1.Resolution == 0)
+            if (mainModel.Resolution == 0)
             {
-                string viewSize = (model1.VerticalViewSize == null) ? model1.HorizontalViewSize : model1.VerticalViewSize;
+                string viewSize = (mainModel.VerticalViewSize == null) ? mainModel.HorizontalViewSize : mainModel.VerticalViewSize;
                 if (viewSize.IndexOf("768") != -1)
                 {
-                    model1.Resolution = 72;
+                    mainModel.Resolution = 72;
                 }
                 else
                 {
                     //现有页面默认设定为144dpi
-                    model1.Resolution = 144;
+                    mainModel.Resolution = 144;
                 }
             }
-            modelList.Add(model1);
+            modelList.Add(mainModel);
 
-            if (model1.DocInfoName != null)
+            if (mainModel.DocInfoName != null)
             {
-                string strDocFilePath = magFullPath + "\\JournalData\\" + model1.DocBaseLoc + "\\" + model1.DocInfoName;
-                if (!System.IO.File.Exists(strDocFilePath))
+                string strDocFilePath = magFullPath + "\\JournalData\\" + mainModel.DocBaseLoc + "\\" + mainModel.DocInfoName;
+                if (!File.Exists(strDocFilePath))
                 {
                     return null;
                 }
-                StructInfoModel model2 = (StructInfoModel)XMLParser.GenerateStructInfoModel(strDocFilePath);
-                modelList.Add(model2);
+                StructInfoModel structInfoModel = (StructInfoModel)XMLParser.GenerateStructInfoModel(strDocFilePath);
+                modelList.Add(structInfoModel);
             }
             else
             {
                 modelList.Add(null);
             }
 
-            if (model1.PageInfoName != null)
+            if (mainModel.PageInfoName != null)
             {
-                string strPagerFilePath = magFullPath + "\\JournalData\\" + model1.PageBaseLoc + "\\" + model1.PageInfoName;
-                if (!System.IO.File.Exists(strPagerFilePath))
+                string strPagerFilePath = magFullPath + "\\JournalData\\" + mainModel.PageBaseLoc + "\\" + mainModel.PageInfoName;
+                if (!File.Exists(strPagerFilePath))
                 {
                     return null;
                 }
-                PageInfoModel model3 = (PageInfoModel)XMLParser.GeneratePageInfoModel(strPagerFilePath);
-                modelList.Add(model3);
+                PageInfoModel pageInfoModel = (PageInfoModel)XMLParser.GeneratePageInfoModel(strPagerFilePath);
+                modelList.Add(pageInfoModel);
             }
             else
             {
                 modelList.Add(null);
             }
 
-            if (model1.AdPageInfoName != null)
+            if (mainModel.AdPageInfoName != null)
             {
-                string strAdPagerFilePath = magFullPath + "\\JournalData\\" + model1.AdBaseLoc + "\\" + model1.AdPageInfoName;
-                if (!System.IO.File.Exists(strAdPagerFilePath))
+                string strAdPagerFilePath = magFullPath + "\\JournalData\\" + mainModel.AdBaseLoc + "\\" + mainModel.AdPageInfoName;
+                if (!File.Exists(strAdPagerFilePath))
                 {
                     return null;
                 }
-                AdInfoModel model4 = (AdInfoModel)XMLParser.GenerateAdInfoModel(strAdPagerFilePath);
-                modelList.Add(model4);
+                AdInfoModel adInfoModel = (AdInfoModel)XMLParser.GenerateAdInfoModel(strAdPagerFilePath);
+                modelList.Add(adInfoModel);
             }
             else
             {
@@ -305,12 +305,12 @@ namespace MainFrame.ViewModel
             }
 
             string extendFilePath = magFullPath + "\\FX.XML";
-            FXModel model5 = new FXModel();
-            if (System.IO.File.Exists(extendFilePath))
+            FXModel fxModel = new FXModel();
+            if (File.Exists(extendFilePath))
             {
-                model5 = (FXModel)XMLParser.GenerateFxModel(extendFilePath);
+                fxModel = (FXModel)XMLParser.GenerateFxModel(extendFilePath);
             }
-            modelList.Add(model5);
+            modelList.Add(fxModel);
 
             return modelList;
         }
