@@ -13,7 +13,6 @@ using CustomControls.Common;
 using System.Windows.Forms;
 using CalroRen.Service;
 using Service;
-using CEBXParser = Service.CebxParser;
 
 namespace MainFrame.ViewModel
 {
@@ -248,8 +247,8 @@ namespace MainFrame.ViewModel
 
         public event EventHandler<GetControlListEventArgs> getControlListEvent;
 
-        public event EventHandler<UpdatePageLocationEventArgs> updatePageLocationEventArgs;
-        public event EventHandler<GoToPageEventArgs> goToPageEventArgs;
+        public event EventHandler<UpdatePageLocationEventArgs> updatePageLocationEvent;
+        public event EventHandler<GoToPageEventArgs> goToPageEvent;
 
         /// <summary>
         /// nothing
@@ -275,7 +274,7 @@ namespace MainFrame.ViewModel
             {
                 if (CurrentPageModel != null)
                 {
-                    CEBXParser.DestroyCEBXFile();
+                    CebxParser.DestroyCEBXFile();
                 }
             }
 
@@ -283,7 +282,7 @@ namespace MainFrame.ViewModel
 
             if (MainViewModel.MainModel.PageFileType == MainModel.enumPageFileType.Cbef)
             {
-                CEBXParser.CreateCEBXFile(CurrentPageModel.CEBXPath);
+                CebxParser.CreateCEBXFile(CurrentPageModel.CEBXPath);
             }
 
             CreatePage(CurrentPageModel); 
@@ -381,9 +380,9 @@ namespace MainFrame.ViewModel
             {
                 string cebxFullPath = pageModel.CEBXPath.Replace('/', '\\');
 
-                CebxSize = CEBXParser.GetCEBXSize(cebxFullPath);
+                CebxSize = CebxParser.GetCEBXSize(cebxFullPath);
 
-                exfcImagesList = CEBXParser.GetPageExFuncOptionsURI(cebxFullPath);
+                exfcImagesList = CebxParser.GetPageExFuncOptionsURI(cebxFullPath);
             }
             else
             {
@@ -407,7 +406,7 @@ namespace MainFrame.ViewModel
 
         public void UpdatePageTransform( Vector moveVec, Vector sizeVec)
         {
-            EventHandler<UpdatePageLocationEventArgs> eventHandler = this.updatePageLocationEventArgs;
+            EventHandler<UpdatePageLocationEventArgs> eventHandler = this.updatePageLocationEvent;
             if (eventHandler != null)
             {
                 eventHandler(this, new UpdatePageLocationEventArgs(moveVec, sizeVec));
@@ -416,7 +415,7 @@ namespace MainFrame.ViewModel
 
         public void GoToPageID(int id)
         {
-            EventHandler<GoToPageEventArgs> eventHandler = this.goToPageEventArgs;
+            EventHandler<GoToPageEventArgs> eventHandler = this.goToPageEvent;
             if( eventHandler != null )
             {
                 eventHandler(this, new GoToPageEventArgs(id));

@@ -233,8 +233,8 @@ namespace MainFrame
             mainVM.NavigationViewModel.reverseEvent += this.navigationControl.OnNavigationChecked;
 
             mainVM.WorkSpaceViewModel.getControlListEvent += pageViewControl.OnGetControlList;
-            mainVM.WorkSpaceViewModel.updatePageLocationEventArgs += pageViewControl.OnUpdatePageLocation;
-            mainVM.WorkSpaceViewModel.goToPageEventArgs += mainVM.NavigationViewModel.OnGoToPage;
+            mainVM.WorkSpaceViewModel.updatePageLocationEvent += pageViewControl.OnUpdatePageLocation;
+            mainVM.WorkSpaceViewModel.goToPageEvent += mainVM.NavigationViewModel.OnGoToPage;
 
 
 
