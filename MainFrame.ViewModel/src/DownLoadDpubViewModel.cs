@@ -32,8 +32,7 @@ namespace MainFrame.ViewModel
 
         public void StartDownLoad()
         {            
-            double mUrlTotleFileSize = DownLoadDpub.GetUrlFileSize(UrlDpubPath);   //dpub文件大小
-            TotleFileSize = mUrlTotleFileSize;
+            TotleFileSize = DownLoadDpub.GetUrlFileSize(UrlDpubPath);   //dpub文件大小
             DownLoadDpub.DownLoaddpub(UrlDpubPath, TempDpubPath);
             if (Directory.Exists(TempUnzipDpubPath))
             {
@@ -54,8 +53,7 @@ namespace MainFrame.ViewModel
             if (File.Exists(TempDpubPath))
             {
                 FileInfo fileInfo = new FileInfo(TempDpubPath);
-                double nowfilesize = fileInfo.Length;
-                NowFileSize = nowfilesize;
+                NowFileSize = fileInfo.Length;
                 if (TotleFileSize == NowFileSize&&TotleFileSize!=0)
                 {
                     readfilesize.Stop();
