@@ -1194,17 +1194,16 @@ namespace MainFrame.ViewModel
 
         public List<ArticleViewModel> GroupMainDirectionPagesToArticles(List<PageModel> modelList)
         {
-            List<PageModel> temModelList = modelList;
 
             List<ArticleViewModel> articleList = new List<ArticleViewModel>();
 
             if (MainViewModel.StructInfoModel.ArticleList.Count == 0)
             {
                 TitleGridVisibility = Visibility.Collapsed;
-                for (int i = 0; i < temModelList.Count; i++)
+                for (int i = 0; i < modelList.Count; i++)
                 {
                     ArticleViewModel article = new ArticleViewModel();
-                    PageModel model = temModelList[i];
+                    PageModel model = modelList[i];
                     article.ArticleTitle = "";
                     article.TitleImage = "";
                     List<PageModel> lstTemp = new List<PageModel>();
@@ -1242,7 +1241,7 @@ namespace MainFrame.ViewModel
                                                          + MainViewModel.StructInfoModel.TitleImgBaseLoc + "\\"
                                                          + originArticle.TitleImage;
                                     article.IsAds = false;
-                                    IEnumerable<PageModel> pageResults = temModelList.Where(
+                                    IEnumerable<PageModel> pageResults = modelList.Where(
                                                                             page => page.PageIndex == Convert.ToInt32(
                                                                             pageIndexs[k])
                                                                          );
@@ -1277,7 +1276,7 @@ namespace MainFrame.ViewModel
                                     for (int k = 0; k < pageIndexs.Count(); k++)
                                     {
                                         {
-                                            IEnumerable<PageModel> pageResults = temModelList.Where(
+                                            IEnumerable<PageModel> pageResults = modelList.Where(
                                                                             page => page.PageIndex == Convert.ToInt32(
                                                                             pageIndexs[k])
                                                                          );
@@ -1317,7 +1316,7 @@ namespace MainFrame.ViewModel
                                                         + originArticle.AdTitleImage;
                                 article.Note = originArticle.AdNote;
                                 article.IsAds = true;
-                                IEnumerable<PageModel> pageResults = temModelList.Where(
+                                IEnumerable<PageModel> pageResults = modelList.Where(
                                                                         page => page.PageIndex == Convert.ToInt32(
                                                                         pageIndexs[k])
                                                                      );
@@ -1350,7 +1349,7 @@ namespace MainFrame.ViewModel
                             List<PageModel> pages = new List<PageModel>();
                             for (int k = 0; k < pageIndexs.Count(); k++)
                             {
-                                IEnumerable<PageModel> pageResults = temModelList.Where(
+                                IEnumerable<PageModel> pageResults = modelList.Where(
                                                                         page => page.PageIndex == Convert.ToInt32(
                                                                         pageIndexs[k])
                                                                      );
@@ -1370,9 +1369,8 @@ namespace MainFrame.ViewModel
             return articleList;
         }
 
-        public List<ArticleViewModel> GroupSubDirectionPagesToArticles(List<PageModel> lst)
+        public List<ArticleViewModel> GroupSubDirectionPagesToArticles(List<PageModel> modelList)
         {
-            List<PageModel> modelList = lst;
             List<ArticleViewModel> articleList = new List<ArticleViewModel>();
             List<int> mapList = this.PageMapList;
             if (mapList.Count != 0)
@@ -1552,8 +1550,7 @@ namespace MainFrame.ViewModel
 
         public void OnGoToPage(object sender, GoToPageEventArgs e)
         {
-            int t = e.PageID;
-            var results = AllPages.Where(page => page.PageID == t);
+            var results = AllPages.Where(page => page.PageID == e.PageID);
             if (results.Count() != 0)
             {
                 List<PageModel> result = results.ToList<PageModel>();
