@@ -303,24 +303,24 @@ namespace MainFrame.ViewModel
         public void OnAllAds()
         {
             this.PageType = 2;
-            IEnumerable<ArticleViewModel> temp = new List<ArticleViewModel>();
+            IEnumerable<ArticleViewModel> ads = new List<ArticleViewModel>();
             if (IsMainDirection)
-                temp = MainDirectionArticleViewModel.Where(article => article.IsAds == true);
+                ads = MainDirectionArticleViewModel.Where(article => article.IsAds == true);
             else
-                temp = SubDirectioArticleViewModel.Where(article => article.IsAds == true);
-            DisplayingArticleViewModel = temp.ToList();
+                ads = SubDirectioArticleViewModel.Where(article => article.IsAds == true);
+            DisplayingArticleViewModel = ads.ToList();
         }
 
         /// <summary>显示所有文章</summary>
         public void OnAllArticles()
         {
             this.PageType = 1;
-            IEnumerable<ArticleViewModel> temp = new List<ArticleViewModel>();
+            IEnumerable<ArticleViewModel> articles = new List<ArticleViewModel>();
             if (IsMainDirection)
-                temp = MainDirectionArticleViewModel.Where(article => article.IsAds == false);
+                articles = MainDirectionArticleViewModel.Where(article => article.IsAds == false);
             else
-                temp = SubDirectioArticleViewModel.Where(article => article.IsAds == false);
-            DisplayingArticleViewModel = temp.ToList();
+                articles = SubDirectioArticleViewModel.Where(article => article.IsAds == false);
+            DisplayingArticleViewModel = articles.ToList();
         }
 
         public void OnDirNavigationClicked(object sender, EventArgs e)
@@ -354,7 +354,7 @@ namespace MainFrame.ViewModel
 
         public void NextPage(object sender, EventArgs e)
         {
-            PageModel temp;
+            PageModel nextPage;
             if (MainViewModel.MainModel.PagesLayout == "0" || MainViewModel.StructInfoModel.ArticleList.Count == 0)
             {
                 int currentPageIndex = 0;
@@ -372,8 +372,8 @@ namespace MainFrame.ViewModel
                         lastPageEvent(this, EventArgs.Empty);
                     return;
                 }
-                temp = DisplayingArticleViewModel[currentPageIndex + 1].PageList[0];
-                SelectedPage(temp);
+                nextPage = DisplayingArticleViewModel[currentPageIndex + 1].PageList[0];
+                SelectedPage(nextPage);
             }
             else
             {
@@ -395,14 +395,14 @@ namespace MainFrame.ViewModel
                         lastPageEvent(this, EventArgs.Empty);
                     return;
                 }
-                temp = DisplayingArticleViewModel[i].PageList[j + 1];
-                SelectedPage(temp);
+                nextPage = DisplayingArticleViewModel[i].PageList[j + 1];
+                SelectedPage(nextPage);
             }
         }
 
         public void PreviousPage(object sender, EventArgs e)
         {
-            PageModel temp;
+            PageModel previousPage;
             if (MainViewModel.MainModel.PagesLayout == "0" || MainViewModel.StructInfoModel.ArticleList.Count == 0)
             {
                 int currentPageIndex = 0;
@@ -420,8 +420,8 @@ namespace MainFrame.ViewModel
                         firstPageEvent(this, EventArgs.Empty);
                     return;
                 }
-                temp = DisplayingArticleViewModel[currentPageIndex - 1].PageList[0];
-                SelectedPage(temp);
+                previousPage = DisplayingArticleViewModel[currentPageIndex - 1].PageList[0];
+                SelectedPage(previousPage);
             }
             else
             {
@@ -443,8 +443,8 @@ namespace MainFrame.ViewModel
                         firstPageEvent(this, EventArgs.Empty);
                     return;
                 }
-                temp = DisplayingArticleViewModel[i].PageList[j - 1];
-                SelectedPage(temp);
+                previousPage = DisplayingArticleViewModel[i].PageList[j - 1];
+                SelectedPage(previousPage);
             }
         }
 
@@ -504,7 +504,7 @@ namespace MainFrame.ViewModel
         {
             int pageID = CurrentPageModel.PageID;
             int pageIndex = CurrentPageModel.PageIndex;
-            IEnumerable<PageModel> temp;
+            IEnumerable<PageModel> mappedPages;
             if (IsMainDirection)
             {
                 int mapID = this.PageMapList[pageIndex - 1];
@@ -518,8 +518,8 @@ namespace MainFrame.ViewModel
                         AllPages = AllSubDirectionPage;
                     }
                     DisplayingArticleViewModel = SubDirectioArticleViewModel;
-                    temp = DisplayingArticleViewModel.SelectMany(article => article.PageList, (article, model) => new { article, model }).Where(de => de.model.PageID == mapID).Select(dh => dh.model);
-                    SelectedPage(temp.ToList<PageModel>()[0]);
+                    mappedPages = DisplayingArticleViewModel.SelectMany(article => article.PageList, (article, model) => new { article, model }).Where(pair => pair.model.PageID == mapID).Select(pair => pair.model);
+                    SelectedPage(mappedPages.ToList<PageModel>()[0]);
                     if (reverseEvent != null)
                         reverseEvent(this, EventArgs.Empty);
                 }
@@ -535,8 +535,8 @@ namespace MainFrame.ViewModel
                     AllPages = AllMainDirectionPage;
                 }
                 DisplayingArticleViewModel = MainDirectionArticleViewModel;
-                temp = DisplayingArticleViewModel.SelectMany(article => article.PageList, (article, model) => new { article, model }).Where(dk => dk.model.PageID == mapID).Select(dl => dl.model);
-                SelectedPage(temp.ToList<PageModel>()[0]);
+                mappedPages = DisplayingArticleViewModel.SelectMany(article => article.PageList, (article, model) => new { article, model }).Where(pair => pair.model.PageID == mapID).Select(pair => pair.model);
+                SelectedPage(mappedPages.ToList<PageModel>()[0]);
                 if (reverseEvent != null)
                     reverseEvent(this, EventArgs.Empty);
             }
@@ -580,14 +580,14 @@ namespace MainFrame.ViewModel
         /// <param name="direction">需要变换状态的页面所在的方向</param>
         public void UpdatePageInfo(int pageID, EnumDirection direction)
         {
-            PageModel temp;
+            PageModel page;
             if (MainViewModel.StructInfoModel.PageMainDirection == EnumPageMainDirection.LANDSCAPE)
             {
                 if (direction == EnumDirection.Horizontal)
                 {
                     lock (AllMainDirectionPage)
                     {
-                        temp = AllMainDirectionPage.Find(
+                        page = AllMainDirectionPage.Find(
                                    delegate(PageModel e)
                                    {
                                        return e.PageID == pageID;
@@ -599,7 +599,7 @@ namespace MainFrame.ViewModel
                 {
                     lock (AllSubDirectionPage)
                     {
-                        temp = AllSubDirectionPage.Find(
+                        page = AllSubDirectionPage.Find(
                                    delegate(PageModel e)
                                    {
                                        return e.PageID == pageID;
@@ -614,7 +614,7 @@ namespace MainFrame.ViewModel
                 {
                     lock (AllSubDirectionPage)
                     {
-                        temp = AllSubDirectionPage.Find(
+                        page = AllSubDirectionPage.Find(
                                    delegate(PageModel e)
                                    {
                                        return e.PageID == pageID;
@@ -626,7 +626,7 @@ namespace MainFrame.ViewModel
                 {
                     lock (AllMainDirectionPage)
                     {
-                        temp = AllMainDirectionPage.Find(
+                        page = AllMainDirectionPage.Find(
                                    delegate(PageModel e)
                                    {
                                        return e.PageID == pageID;
@@ -636,13 +636,13 @@ namespace MainFrame.ViewModel
                 }
             }
 
-            if (temp != null)
+            if (page != null)
             {
-                temp.UpdatePageResInfo();
-                if (temp.IsSelected)
+                page.UpdatePageResInfo();
+                if (page.IsSelected)
                 {
                     if (selectedPageEvent != null)
-                        selectedPageEvent(this, new SelectedPageEventArgs(temp));
+                        selectedPageEvent(this, new SelectedPageEventArgs(page));
                 }
             }
         }
@@ -1173,10 +1173,10 @@ namespace MainFrame.ViewModel
 
             for (int i = 0; i < pageModelList.Count; i++)
             {
-                int realPageid = realPageID.IndexOf(pageModelList[i].PageID) + 1;
+                int pageNum = realPageID.IndexOf(pageModelList[i].PageID) + 1;
                 for (int j = 0; j < BGMusicList.Count; j++)
                 {
-                    if (BGMusicList[j].PageNumList.Contains(realPageid))
+                    if (BGMusicList[j].PageNumList.Contains(pageNum))
                     {
                         pageModelList[i].BGMusicNameInPages = MainViewModel.MagazineFullPath + "\\JournalData\\StructInfo\\" +
                                                         MainViewModel.StructInfoModel.BGMusicBaseLoc + "\\" +
@@ -1464,22 +1464,22 @@ namespace MainFrame.ViewModel
 
         public List<BGMusicModel> GetBGMusicList()
         {
-            List<BGMusicModel> temp = MainViewModel.StructInfoModel.BGMusicList;
+            List<BGMusicModel> musicList = MainViewModel.StructInfoModel.BGMusicList;
             List<BGMusicModel> returnList = new List<BGMusicModel>();
 
-            for (int i = 0; i < temp.Count; i++)
+            for (int i = 0; i < musicList.Count; i++)
             {
-                BGMusicModel model = temp[i];
-                List<int> intTemp = new List<int>();
-                string range = temp[i].PageNumRange;
+                BGMusicModel model = musicList[i];
+                List<int> pageNums = new List<int>();
+                string range = musicList[i].PageNumRange;
                 string[] pageNum = range.Split(new Char[] { ',', ' ' });
                 int startIndex = Convert.ToInt32(pageNum[0]);
                 int endIndex = Convert.ToInt32(pageNum[1]);
                 for (int j = startIndex; j <= endIndex; j++)
                 {
-                    intTemp.Add(j);
+                    pageNums.Add(j);
                 }
-                model.PageNumList = intTemp;
+                model.PageNumList = pageNums;
 
                 returnList.Add(model);
             }
@@ -1489,7 +1489,7 @@ namespace MainFrame.ViewModel
         /// <summary>获取插入广告图片时，该广告添加在第几页</summary>
         public List<int> GetEndorseImageNumList(string DirectionType)
         {
-            List<int> temp = new List<int> { };
+            List<int> pageIDs = new List<int> { };
             string EndorseImageNumList = MainViewModel.StructInfoModel.EndorsePageList;
             if (DirectionType == "SUB")
             {
@@ -1498,9 +1498,9 @@ namespace MainFrame.ViewModel
             string[] EndorseImageList = EndorseImageNumList.Split(new char[] { ' ' });
             foreach (string PageNum in EndorseImageList)
             {
-                temp.Add(Convert.ToInt32(PageNum));
+                pageIDs.Add(Convert.ToInt32(PageNum));
             }
-            return temp;
+            return pageIDs;
         }
 
         /// <summary>将广告图片路径写入PageModel中</summary>
