@@ -104,8 +104,8 @@ namespace MainFrame
             {
                 string sfilename = ImagePath.Substring(ImagePath.LastIndexOf("\\") + 1, ImagePath.Length - ImagePath.LastIndexOf("\\") - 1);
                 // The last four characters must be .jpg or .png in any letter case.
-                string shou = ImagePath.Substring(ImagePath.Length - 4, 4);
-                if ((!shou.Equals(".jpg", StringComparison.OrdinalIgnoreCase) && !shou.Equals(".png", StringComparison.OrdinalIgnoreCase)) || !ServiceFun.IsFileNameValid(sfilename))
+                string extension = ImagePath.Substring(ImagePath.Length - 4, 4);
+                if ((!extension.Equals(".jpg", StringComparison.OrdinalIgnoreCase) && !extension.Equals(".png", StringComparison.OrdinalIgnoreCase)) || !ServiceFun.IsFileNameValid(sfilename))
                     errorcode = -1;
             }
             // Checked even after an earlier failure. The output size must be 1 to 5000 on each
@@ -247,8 +247,8 @@ namespace MainFrame
             if (errorcode == 0)
             {
                 string sfilename = ImagePath.Substring(ImagePath.LastIndexOf("\\") + 1, ImagePath.Length - ImagePath.LastIndexOf("\\") - 1);
-                string shou = ImagePath.Substring(ImagePath.Length - 4, 4);
-                if ((!shou.Equals(".jpg", StringComparison.OrdinalIgnoreCase) && !shou.Equals(".png", StringComparison.OrdinalIgnoreCase)) || !ServiceFun.IsFileNameValid(sfilename))
+                string extension = ImagePath.Substring(ImagePath.Length - 4, 4);
+                if ((!extension.Equals(".jpg", StringComparison.OrdinalIgnoreCase) && !extension.Equals(".png", StringComparison.OrdinalIgnoreCase)) || !ServiceFun.IsFileNameValid(sfilename))
                 {
                     errorcode = -1;
                     System.Windows.MessageBox.Show("错误信息：生成图片名称异常!");
@@ -309,7 +309,7 @@ namespace MainFrame
                 }
             }
             //from mm to px
-            Rect pp = new Rect((int)(boxRect.Left * dpi / 25.4d + 0.5),(int)(boxRect.Top * dpi / 25.4d + 0.5),
+            Rect pixelRect = new Rect((int)(boxRect.Left * dpi / 25.4d + 0.5),(int)(boxRect.Top * dpi / 25.4d + 0.5),
                 (int)(boxRect.Width * dpi / 25.4d + 0.5), (int)(boxRect.Height * dpi / 25.4d + 0.5));
             
             //关闭cebx
@@ -368,10 +368,10 @@ namespace MainFrame
                         // Scales the trimmed capture to the box width; for example, a 1004-pixel
                         // capture into a 400-pixel box uses 400 / 1004 ≈ 0.398. A taller result is
                         // then cut to the box height.
-                        ImageProcess.ZoomPicture1(ImagePath, (double)(pp.Width) / (iWebWidth-20), ImagePath); ///对图片进行缩放
-                        if ((double)iWebHeight / (iWebWidth - 20) > (double)(pp.Height) / (pp.Width))//图片高宽比大于窗口高宽比
+                        ImageProcess.ZoomPicture1(ImagePath, pixelRect.Width / (iWebWidth-20), ImagePath); ///对图片进行缩放
+                        if ((double)iWebHeight / (iWebWidth - 20) > pixelRect.Height / pixelRect.Width)//图片高宽比大于窗口高宽比
                         {
-                            ImageProcess.CutPicture(ImagePath, 0, 0, (int)pp.Width, (int)pp.Height, ImagePath);
+                            ImageProcess.CutPicture(ImagePath, 0, 0, (int)pixelRect.Width, (int)pixelRect.Height, ImagePath);
                         }
                         if (NeedNavBar)
                         {
@@ -384,16 +384,16 @@ namespace MainFrame
                             // A scaled capture shorter than the box is first laid over a box-sized
                             // canvas, so the icons placed against the bottom edge land inside the
                             // image. The canvas path is then reused for the home icon.
-                            if (iWebHeight * pp.Width / (iWebWidth - 20) < pp.Height)
+                            if (iWebHeight * pixelRect.Width / (iWebWidth - 20) < pixelRect.Height)
                             {
-                                ImageProcess.Creatbox((int)pp.Width, (int)pp.Height, ghome);
+                                ImageProcess.Creatbox((int)pixelRect.Width, (int)pixelRect.Height, ghome);
                                 ImageProcess.CombinePicture(ghome, ImagePath, 0, 0, ImagePath);
                             }
                             // Each property read makes a new bitmap, so the one saved is the one disposed.
                             using (Bitmap home = Resource1.Hy_home) home.Save(ghome);
                             using (Bitmap back = Resource1.Hy_back) back.Save(gback);
-                            ImageProcess.CombinePicture(ImagePath, ghome, 0, (int)pp.Height - navHei, ImagePath);
-                            ImageProcess.CombinePicture(ImagePath, gback, (int)pp.Width - navWid, (int)pp.Height - navHei, ImagePath);
+                            ImageProcess.CombinePicture(ImagePath, ghome, 0, (int)pixelRect.Height - navHei, ImagePath);
+                            ImageProcess.CombinePicture(ImagePath, gback, (int)pixelRect.Width - navWid, (int)pixelRect.Height - navHei, ImagePath);
                             System.IO.File.Delete(ghome);
                             System.IO.File.Delete(gback); 
                         }
@@ -402,18 +402,18 @@ namespace MainFrame
                     {
                         // Without scaling, the capture is cut from its top-left corner to at most
                         // the box size.
-                        if (iWebWidth - 20 > pp.Width)
+                        if (iWebWidth - 20 > pixelRect.Width)
                         {
-                            ImageProcess.CutPicture(ImagePath, 0, 0, (int)pp.Width, iWebHeight, ImagePath);
+                            ImageProcess.CutPicture(ImagePath, 0, 0, (int)pixelRect.Width, iWebHeight, ImagePath);
                         }
-                        if (iWebHeight > pp.Height)
+                        if (iWebHeight > pixelRect.Height)
                         {
-                            ImageProcess.CutPicture(ImagePath, 0, 0, (int)pp.Width, (int)pp.Height, ImagePath);
+                            ImageProcess.CutPicture(ImagePath, 0, 0, (int)pixelRect.Width, (int)pixelRect.Height, ImagePath);
                         }
                     }
                     webimg.Dispose();
                     //生成最终图片
-                    ImageProcess.CombinePicture(PagePngPath, ImagePath, (int)pp.Left, (int)pp.Top, ImagePath);
+                    ImageProcess.CombinePicture(PagePngPath, ImagePath, (int)pixelRect.Left, (int)pixelRect.Top, ImagePath);
                     // The scaled page goes to PagePngPath and is re-encoded as JPEG into
                     // ImagePath, whatever extension ImagePath has.
                     ImageProcess.ZoomPicture1(ImagePath, scaletimes, PagePngPath);
@@ -425,7 +425,7 @@ namespace MainFrame
                 else
                 {
                     //生成最终图片
-                    ImageProcess.CombinePicture(PagePngPath, "", (int)pp.Left, (int)pp.Top, ImagePath);
+                    ImageProcess.CombinePicture(PagePngPath, "", (int)pixelRect.Left, (int)pixelRect.Top, ImagePath);
                     ImageProcess.ZoomPicture1(ImagePath, scaletimes, PagePngPath);
                     System.Drawing.Image pimage = System.Drawing.Image.FromFile(PagePngPath);
                     pimage.Save(ImagePath, System.Drawing.Imaging.ImageFormat.Jpeg);
@@ -476,9 +476,7 @@ namespace MainFrame
         public int GenEmptyCebx(Int32 CebxPixelWidth, Int32 CebxPixelHeight, Int32 dpi, string ExfcPath, string CebxPath)
         {
             // Passes the arguments straight to the native call; nonzero means failure.
-            int errorcode = 0;
-            errorcode = GenPrePostImg.GenEmptyCebxWithExfc(CebxPixelWidth, CebxPixelHeight, dpi, ExfcPath, CebxPath);
-            return errorcode;
+            return GenPrePostImg.GenEmptyCebxWithExfc(CebxPixelWidth, CebxPixelHeight, dpi, ExfcPath, CebxPath);
         }
         /// <summary>
         /// 将单页cebx渲染成jpg
@@ -525,7 +523,7 @@ namespace MainFrame
                         string[] wh = pagexml.PageSize.Split(new char[] { ' ', ',' });
                         double w = Convert.ToDouble(wh[0]) * dpi / 25.4d;
                         double h = Convert.ToDouble(wh[1]) * dpi / 25.4d;
-                        errorcode = ImageProcess.CreatWhitebox((int)(w + 0.5d), (int)(h + 000.5d), JpgPath);
+                        errorcode = ImageProcess.CreatWhitebox((int)(w + 0.5d), (int)(h + 0.5d), JpgPath);
                     }
                     else
                         errorcode = -1;
