@@ -62,7 +62,7 @@ namespace MainFrame
             // Each step overwrites the same file.
             errorcode = GenSingleImage(szJournalPath, Cebxpath, szPreviewImageName, Scale, EncryptedExfc, EncryptedPluginRes, AbsolutePluginResPath, dpi);
             ImageProcess.CutPicture(szPreviewImageName, (int)titleRect.Left, (int)titleRect.Top, (int)titleRect.Width, (int)titleRect.Height, szPreviewImageName);
-            ImageProcess.ZoomPicture0(szPreviewImageName, titwid, tithei, szPreviewImageName);
+            ImageProcess.ZoomPictureToSize(szPreviewImageName, titwid, tithei, szPreviewImageName);
 
             return errorcode;
         }
@@ -157,7 +157,7 @@ namespace MainFrame
                 ImageProcess.CutPicture(ImagePath, 0, 0, iWebWidth - 20, iWebHeight, ImagePath);
                 if (ScaleToFit)
                 {
-                    ImageProcess.ZoomPicture0(ImagePath, width, height, ImagePath);
+                    ImageProcess.ZoomPictureToSize(ImagePath, width, height, ImagePath);
                 }
                 else///网页不缩放
                 {
@@ -173,7 +173,7 @@ namespace MainFrame
                         else
                         {
                             ImageProcess.CutPicture(ImagePath, 0, 0, iWebWidth - 20, (iWebWidth - 20) * height / width, ImagePath);
-                            ImageProcess.ZoomPicture0(ImagePath, width, height, ImagePath);
+                            ImageProcess.ZoomPictureToSize(ImagePath, width, height, ImagePath);
                         }
                     }
                     else//图片高宽比小于窗口高宽比
@@ -186,7 +186,7 @@ namespace MainFrame
                         {
                             // A wider capture is scaled to the target width and laid over a
                             // width-by-height box, so the output is exactly width by height.
-                            ImageProcess.ZoomPicture1(ImagePath, (double)width / (iWebWidth - 20), ImagePath);
+                            ImageProcess.ZoomPictureByTransform(ImagePath, (double)width / (iWebWidth - 20), ImagePath);
                             ImageProcess.Creatbox(width, height, ImagePath + ".png");
                             ImageProcess.CombinePicture(ImagePath + ".png", ImagePath, 0, 0, ImagePath);
                         }
@@ -368,7 +368,7 @@ namespace MainFrame
                         // Scales the trimmed capture to the box width; for example, a 1004-pixel
                         // capture into a 400-pixel box uses 400 / 1004 ≈ 0.398. A taller result is
                         // then cut to the box height.
-                        ImageProcess.ZoomPicture1(ImagePath, pixelRect.Width / (iWebWidth-20), ImagePath); ///对图片进行缩放
+                        ImageProcess.ZoomPictureByTransform(ImagePath, pixelRect.Width / (iWebWidth-20), ImagePath); ///对图片进行缩放
                         if ((double)iWebHeight / (iWebWidth - 20) > pixelRect.Height / pixelRect.Width)//图片高宽比大于窗口高宽比
                         {
                             ImageProcess.CutPicture(ImagePath, 0, 0, (int)pixelRect.Width, (int)pixelRect.Height, ImagePath);
@@ -416,7 +416,7 @@ namespace MainFrame
                     ImageProcess.CombinePicture(PagePngPath, ImagePath, (int)pixelRect.Left, (int)pixelRect.Top, ImagePath);
                     // The scaled page goes to PagePngPath and is re-encoded as JPEG into
                     // ImagePath, whatever extension ImagePath has.
-                    ImageProcess.ZoomPicture1(ImagePath, scaletimes, PagePngPath);
+                    ImageProcess.ZoomPictureByTransform(ImagePath, scaletimes, PagePngPath);
                     // Disposed here so that PagePngPath is no longer locked when it is deleted.
                     System.Drawing.Image pimage = System.Drawing.Image.FromFile(PagePngPath);
                     pimage.Save(ImagePath, System.Drawing.Imaging.ImageFormat.Jpeg);
@@ -426,7 +426,7 @@ namespace MainFrame
                 {
                     //生成最终图片
                     ImageProcess.CombinePicture(PagePngPath, "", (int)pixelRect.Left, (int)pixelRect.Top, ImagePath);
-                    ImageProcess.ZoomPicture1(ImagePath, scaletimes, PagePngPath);
+                    ImageProcess.ZoomPictureByTransform(ImagePath, scaletimes, PagePngPath);
                     System.Drawing.Image pimage = System.Drawing.Image.FromFile(PagePngPath);
                     pimage.Save(ImagePath, System.Drawing.Imaging.ImageFormat.Jpeg);
                     pimage.Dispose();

@@ -227,7 +227,7 @@ namespace MainFrame
                     }
                     else if (dCoverScale[0] < dPreviewScale)
                     {
-                        Service.ImageProcess.ZoomPicture1(szPreviewImageName, dCoverScale[0] / dPreviewScale, szCoverImagePath[0]);
+                        ImageProcess.ZoomPictureByTransform(szPreviewImageName, dCoverScale[0] / dPreviewScale, szCoverImagePath[0]);
                     }
                     else
                     {
@@ -251,7 +251,7 @@ namespace MainFrame
                 // needs at least as many entries as CoverScale.
                 for (int i = 1; i < dCoverScale.Count(); i++)//多倍率的图片放缩
                 {
-                    ImageProcess.ZoomPicture1(szCoverImagePath[0], dCoverScale[i] / dCoverScale[0], szCoverImagePath[i]);
+                    ImageProcess.ZoomPictureByTransform(szCoverImagePath[0], dCoverScale[i] / dCoverScale[0], szCoverImagePath[i]);
                 }
             }
             #endregion
@@ -265,7 +265,7 @@ namespace MainFrame
                 // it when equal, otherwise render.
                 if (ThisCebx.HavePreviewImg && dPreviewScale > dThumbScale)
                 {
-                        Service.ImageProcess.ZoomPicture1(szPreviewImageName, dThumbScale / dPreviewScale, szThumbImageName);
+                        ImageProcess.ZoomPictureByTransform(szPreviewImageName, dThumbScale / dPreviewScale, szThumbImageName);
                 }
                 else if (ThisCebx.HavePreviewImg && dPreviewScale == dThumbScale)
                 {
@@ -307,21 +307,21 @@ namespace MainFrame
                     Service.ImageProcess.CutPicture(szThumbImageName, (int)(X * dScaleForTitle), (int)(Y * dScaleForTitle), (int)(Width * dScaleForTitle), (int)(Height * dScaleForTitle), szTitleImageName);
                     // Source and target are the same file, so the crop is replaced by the zoomed
                     // result.
-                    Service.ImageProcess.ZoomPicture0(szTitleImageName, TitleWidth, TitleHight, szTitleImageName);
+                    ImageProcess.ZoomPictureToSize(szTitleImageName, TitleWidth, TitleHight, szTitleImageName);
                 }
                 else if (ThisCebx.HavePreviewImg)
                 {
                     dScaleForTitle = dPreviewScale;
                     Service.ImageProcess.CutPicture(szPreviewImageName, (int)(X * dScaleForTitle), (int)(Y * dScaleForTitle), (int)(Width * dScaleForTitle), (int)(Height * dScaleForTitle), szTitleImageName);
                     //标题图要放缩
-                    Service.ImageProcess.ZoomPicture0(szTitleImageName, TitleWidth, TitleHight, szTitleImageName);
+                    ImageProcess.ZoomPictureToSize(szTitleImageName, TitleWidth, TitleHight, szTitleImageName);
                 }
                 else if (ThisCebx.HaveCoverImg)
                 {
                     dScaleForTitle = dCoverScale[0];
                     Service.ImageProcess.CutPicture(szCoverImagePath[0], (int)(X * dScaleForTitle), (int)(Y * dScaleForTitle), (int)(Width * dScaleForTitle), (int)(Height * dScaleForTitle), szTitleImageName);
                     //标题图要放缩
-                    Service.ImageProcess.ZoomPicture0(szTitleImageName, TitleWidth, TitleHight, szTitleImageName);
+                    ImageProcess.ZoomPictureToSize(szTitleImageName, TitleWidth, TitleHight, szTitleImageName);
                 }
                 else
                 {
@@ -335,7 +335,7 @@ namespace MainFrame
                     }
                     Service.ImageProcess.CutPicture(szTitleImageName, X, Y, Width, Height, szTitleImageName);
                     //标题图要放缩
-                    Service.ImageProcess.ZoomPicture0(szTitleImageName, TitleWidth, TitleHight, szTitleImageName);
+                    ImageProcess.ZoomPictureToSize(szTitleImageName, TitleWidth, TitleHight, szTitleImageName);
                 }
             }
             #endregion

@@ -108,7 +108,7 @@ namespace Service
             return ret;
         }
 
-        public static int ZoomPicture0(string filein, double newwidth, double newheight, string fileout)
+        public static int ZoomPictureToSize(string filein, double newwidth, double newheight, string fileout)
         {
             int ret = 0;
             try
@@ -183,7 +183,7 @@ namespace Service
             return ret;
         }
 
-        public static int ZoomPicture1(string filein, double times, string fileout)
+        public static int ZoomPictureByTransform(string filein, double times, string fileout)
         {
             int ret = 0;
             try
@@ -355,7 +355,7 @@ namespace Service
             ms.Dispose();
         }
 
-        public static void AddText1(string filein, string textcontent, string fontname,
+        public static void AddText(string filein, string textcontent, string fontname,
             double fontsize, byte textcolorr, byte textcolorg, byte textcolorb,
             string alignment, int posx, int posy, int textwidth, string fileout)
         {
@@ -388,7 +388,7 @@ namespace Service
             drawtext.Trimming = TextTrimming.None;
             drawContext.DrawText(drawtext, new System.Windows.Point(posx, posy));
             drawContext.Close();
-            RenderTargetBitmap drawbmp = new RenderTargetBitmap((int)bmp.PixelWidth, (int)bmp.PixelHeight, 0, 0, PixelFormats.Pbgra32);
+            RenderTargetBitmap drawbmp = new RenderTargetBitmap(bmp.PixelWidth, bmp.PixelHeight, 0, 0, PixelFormats.Pbgra32);
             drawbmp.Render(drawVisual);     
             PngBitmapEncoder encoder = new System.Windows.Media.Imaging.PngBitmapEncoder();   
             encoder.Frames.Add(BitmapFrame.Create(drawbmp));       
@@ -450,7 +450,7 @@ namespace Service
             return 0;
         }
 
-        public static int Drawtxtlayer1(ref DrawingContext drawContect, string textcontent, string fontname,
+        public static int Drawtxtlayer(ref DrawingContext drawContect, string textcontent, string fontname,
             double fontsize, RGBColor rgbcolor, string alignment, int posx, int posy, int textwidth)
         {
             SolidColorBrush drawbrush = new SolidColorBrush();
