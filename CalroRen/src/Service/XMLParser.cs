@@ -92,13 +92,11 @@ namespace Service
         // 根据plist文件生成 模型属性
         public static object GenerateGeneralModel( string XMLFilePath,EnumGeneralModelType modeltype )
         {
-            Assembly mscorlib = Assembly.GetExecutingAssembly();
             // The enum member name is used as the class name, so every EnumGeneralModelType member
             // must match a type in Model.GeneralModel exactly.
             string typeStr = "Model.GeneralModel." + modeltype.ToString();
             PlistSerializer ser = new PlistSerializer();
-            object obj = ser.Deserialize( XMLFilePath, typeStr );
-            return obj;
+            return ser.Deserialize( XMLFilePath, typeStr );
         }
 
         /// <summary>

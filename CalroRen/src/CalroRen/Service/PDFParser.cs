@@ -22,20 +22,17 @@ namespace CalroRen.Service
 
         public static Int32 RipPdfEnvInitial(string Pdfpath)
          {
-             Int32 iSuccess = LoadRipPdf( Pdfpath);
-             return iSuccess;
+             return LoadRipPdf( Pdfpath);
          }
 
          public static Int32 RenderPdf(string ImgPath, Int32 Dpi, Int32 nPageNum)
          {
-             Int32 iSuccess = RenderPdfByPage(ImgPath, Dpi, nPageNum);
-             return iSuccess;
+             return RenderPdfByPage(ImgPath, Dpi, nPageNum);
         }
 
         public static Int32 RipPdfEnvDestroy()
         {
-            Int32 iSuccess = FreeRipPdf();
-            return iSuccess;
+            return FreeRipPdf();
         }
     }
 
