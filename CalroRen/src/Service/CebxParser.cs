@@ -41,55 +41,55 @@ namespace Service
         //解析cebx,解析出exfc，赋值到pageModel的ExfcPath
         public static Model.GeneralModel.PageModel ParseExfc(Model.GeneralModel.PageModel pageModel)
         {
-            int nChildObject = 0;
+            int nResult = 0;
             int nlength = 1024;
             StringBuilder outFilename = new StringBuilder(nlength);//exfc的路径
             outFilename.Append(@"no exfc");
-            if (nChildObject == 0 && File.Exists(pageModel.CebxPath))
+            if (nResult == 0 && File.Exists(pageModel.CebxPath))
             {
                 int initResult = CebxInitial(pageModel.CebxPath);
                 if (initResult == -1)
                 {
-                    nChildObject = -13;
+                    nResult = -13;
                     System.Windows.Forms.MessageBox.Show("错误信息：cebx初始化失败，文件内容异常!" + "出错页面：" + pageModel.CebxPath);
                 }
             }
             else
             {
                 // A missing file is never initialised, so nothing is read from it or destroyed.
-                nChildObject = -13;
+                nResult = -13;
             }
-            if (nChildObject == 0)
+            if (nResult == 0)
             {
                 //用于设置标记指针，cebxinitialed指示SimpleViewerWPF已经执行cebxinitial方法，为下面的cebxdestory提供条件（与SimpleViewWPF类似）
                 pageModel.cebxinitialed = true;
-                nChildObject = CebxGetExfc(outFilename, outFilename.Capacity);
-                while (nChildObject == -2)
+                nResult = CebxGetExfc(outFilename, outFilename.Capacity);
+                while (nResult == -2)
                 {
                     nlength *= 2;
                     outFilename = new StringBuilder(nlength);
-                    nChildObject = CebxGetExfc(outFilename, outFilename.Capacity);
+                    nResult = CebxGetExfc(outFilename, outFilename.Capacity);
                 }
-                if (nChildObject == -1)
+                if (nResult == -1)
                 {
-                    nChildObject = -15;
+                    nResult = -15;
                     System.Windows.Forms.MessageBox.Show("错误信息：解析exfc路径出错!" + "出错页面：" + pageModel.CebxPath);
                 }
             }
-            if (outFilename.ToString() != "no exfc" || nChildObject != 0) //刚打开内容展示区时只执行了openfilec方法，nChildObject为0,cebxinitialed为false.
+            if (outFilename.ToString() != "no exfc" || nResult != 0) //刚打开内容展示区时只执行了openfilec方法，nResult为0,cebxinitialed为false.
             {
-                if (outFilename.ToString() != "no exfc" && nChildObject == 0)
+                if (outFilename.ToString() != "no exfc" && nResult == 0)
                 {
-                    string[] str = outFilename.ToString().Split(',');//字符串分割成数组
+                    string[] exfcPaths = outFilename.ToString().Split(',');//字符串分割成数组
                     pageModel.ExfcPath = new List<string>();
-                    for (int j = 0; j < str.Length - 1; j++)
+                    for (int j = 0; j < exfcPaths.Length - 1; j++)
                     {
                         //去除尾部的exfc,为了添加exfc.XML文件名
                         string exfcDirectory = pageModel.CebxPath.Substring(0, pageModel.CebxPath.LastIndexOf("\\") + 1);
-                        str[j] = exfcDirectory + str[j];//加上拼出的字符串是文件在计算机上唯一的路径名
-                        str[j] = str[j].Replace("/", @"\");//替换字符串中的指定字符为另一指定字符
+                        exfcPaths[j] = exfcDirectory + exfcPaths[j];//加上拼出的字符串是文件在计算机上唯一的路径名
+                        exfcPaths[j] = exfcPaths[j].Replace("/", @"\");//替换字符串中的指定字符为另一指定字符
 
-                        pageModel.ExfcPath.Add(str[j]);
+                        pageModel.ExfcPath.Add(exfcPaths[j]);
                     }
                 }
             }
