@@ -440,9 +440,9 @@ namespace MainFrame
                     // An image that cannot be decoded falls back to 1024 by 768.
                     try
                     {
-                        BitmapImage j = new BitmapImage(new Uri(CebxModel.BackImgPath));
-                        dWidth = j.Width;
-                        dHeight = j.Height;
+                        BitmapImage backImg = new BitmapImage(new Uri(CebxModel.BackImgPath));
+                        dWidth = backImg.Width;
+                        dHeight = backImg.Height;
                     }
                     catch (Exception)
                     {
@@ -460,9 +460,9 @@ namespace MainFrame
                 {
                     try
                     {
-                        BitmapImage j = new BitmapImage(new Uri(CebxModel.BackImgPath));
-                        dWidth = j.Width;
-                        dHeight = j.Height;
+                        BitmapImage backImg = new BitmapImage(new Uri(CebxModel.BackImgPath));
+                        dWidth = backImg.Width;
+                        dHeight = backImg.Height;
                     }
                     catch (Exception)
                     {
@@ -487,7 +487,7 @@ namespace MainFrame
             System.Windows.Rect r = new System.Windows.Rect(0, 0, dWidth, dHeight);
             // The picture is rendered first to a temporary name with an extra ".jpg", then
             // re-saved to the requested name, and the temporary file is deleted.
-            string szPreviewImageName1 = szPreviewImageName + ".jpg";
+            string szTempImageName = szPreviewImageName + ".jpg";
             DrawingVisual drawingVisual = new DrawingVisual();
             DrawingContext drawingContext = drawingVisual.RenderOpen();
             
@@ -541,15 +541,15 @@ namespace MainFrame
             }
             // The output pixel size is the page size times Scale, truncated, e.g. 1024 by 768 at
             // 0.5 gives 512 by 384.
-            ImageProcess.Save(drawingVisual, (int)(r.Width * Scale), (int)(r.Height * Scale), szPreviewImageName1);
-            if (File.Exists(szPreviewImageName1))
+            ImageProcess.Save(drawingVisual, (int)(r.Width * Scale), (int)(r.Height * Scale), szTempImageName);
+            if (File.Exists(szTempImageName))
             {
                 //流使图片成为已打开状态，需要进行以下转换
                 // Image.FromFile keeps the file locked until Dispose, so Dispose must come before
                 // the Delete; the using also releases it when Save throws.
-                using (System.Drawing.Image tm = System.Drawing.Image.FromFile(szPreviewImageName1))
-                    tm.Save(szPreviewImageName, System.Drawing.Imaging.ImageFormat.Jpeg);
-                File.Delete(szPreviewImageName1);
+                using (System.Drawing.Image tempImage = System.Drawing.Image.FromFile(szTempImageName))
+                    tempImage.Save(szPreviewImageName, System.Drawing.Imaging.ImageFormat.Jpeg);
+                File.Delete(szTempImageName);
             }
             System.GC.Collect();
             return iReturn;
