@@ -99,10 +99,10 @@ namespace MainFrame
         bool ReceivedCloseMsg = false;
         readonly object CloseMsgLock = new object();
 
-        ThreadStart ts;
-        Thread t;
-        ThreadStart tcs;
-        Thread tc;
+        ThreadStart readyThreadStart;
+        Thread readyThread;
+        ThreadStart closeThreadStart;
+        Thread closeThread;
         public MainWindow()
         {
             InitializeComponent();
@@ -217,15 +217,15 @@ namespace MainFrame
                    genimages.Interval = 100;
                    // Both threads are foreground threads blocking on named events. The process
                    // ends through Environment.Exit rather than by closing the window.
-                   tcs = new ThreadStart(waitclosepro);
-                   tc = new Thread(tcs);
-                   tc.Priority = ThreadPriority.AboveNormal;
+                   closeThreadStart = new ThreadStart(waitclosepro);
+                   closeThread = new Thread(closeThreadStart);
+                   closeThread.Priority = ThreadPriority.AboveNormal;
                    
-                   tc.Start();
-                   ts = new ThreadStart(testwaitpro);
-                   t = new Thread(ts);
-                   t.Priority = ThreadPriority.AboveNormal;
-                   t.Start();
+                   closeThread.Start();
+                   readyThreadStart = new ThreadStart(waitreadypro);
+                   readyThread = new Thread(readyThreadStart);
+                   readyThread.Priority = ThreadPriority.AboveNormal;
+                   readyThread.Start();
 
                 }
                 else
@@ -245,7 +245,7 @@ namespace MainFrame
             }
         }
         const uint WAIT_OBJECT_0 = 0x00000000;
-        void testwaitpro()
+        void waitreadypro()
         {
             // The other application's named event is signalled first. In preview mode nothing is
             // generated until the PCThumbImages event below is set.
@@ -257,9 +257,9 @@ namespace MainFrame
                 // This is an auto-reset event, waited on for at most 3600 * 1000 = 3,600,000 ms,
                 // one hour. On timeout ReceivedReadyMsg stays false and preview ticks keep
                 // returning without work.
-                uint uModiResult2 = WaitForSingleObject(hevent2, 3600 * 1000);
-                System.Diagnostics.Trace.WriteLine("waitres=" + uModiResult2.ToString());
-                if (uModiResult2 == WAIT_OBJECT_0)
+                uint waitResult = WaitForSingleObject(hevent2, 3600 * 1000);
+                System.Diagnostics.Trace.WriteLine("waitres=" + waitResult.ToString());
+                if (waitResult == WAIT_OBJECT_0)
                 {
                     ReceivedReadyMsg = true;
                     System.Diagnostics.Trace.WriteLine("ready消息收到了！");
@@ -273,7 +273,7 @@ namespace MainFrame
             IntPtr hevent = CreateEvent(IntPtr.Zero, false, false, "Global\\PCThumbImagesForClose");
             // This waits at most 3600 * 24 * 1000 = 86,400,000 ms, one day. The result is not
             // checked, so a timeout is treated the same as a close signal.
-            uint uModiResult2 = WaitForSingleObject(hevent, (uint)(3600 * 24 * 1000));
+            uint waitResult = WaitForSingleObject(hevent, 3600 * 24 * 1000);
             lock (CloseMsgLock)
             {
                 ReceivedCloseMsg = true;
@@ -301,26 +301,26 @@ namespace MainFrame
                     int pageid = wParam.ToInt32();
 
                     enumPageOrientation hv = enumPageOrientation.H;
-                    int tmp = lParam.ToInt32();//1为横向，0为纵向
-                    if (tmp == 0)
+                    int hvParam = lParam.ToInt32();//1为横向，0为纵向
+                    if (hvParam == 0)
                         hv = enumPageOrientation.V;
-                    else if (tmp == 1)
+                    else if (hvParam == 1)
                         hv = enumPageOrientation.H;
                     else
                     {
-                        System.Diagnostics.Trace.WriteLine("飞翔逐页消息参数错误！接收到消息为 ：PageID:" + pageid + "HV:" + tmp);
+                        System.Diagnostics.Trace.WriteLine("飞翔逐页消息参数错误！接收到消息为 ：PageID:" + pageid + "HV:" + hvParam);
                         break;
                     }
 
                     System.Diagnostics.Trace.WriteLine("接收消息 ：PageID:" + pageid + "HV:" + hv);
 
-                    HandlePageMsg pp = new HandlePageMsg();
-                    pp.PageID = pageid;
-                    pp.HV = hv;
+                    HandlePageMsg pageMsg = new HandlePageMsg();
+                    pageMsg.PageID = pageid;
+                    pageMsg.HV = hv;
                     lock (HandleList.SyncRoot)
                     {
                         // A repeated page and orientation pair is queued again and rendered again.
-                        HandleList.Add(pp);
+                        HandleList.Add(pageMsg);
                     }
                     break;
                 case WM_END:
