@@ -256,10 +256,10 @@ namespace Service
             string ThumbPath = null;
             double ThumbScale = 0.5;
             string scalestring = null;
-            string KeyValue4 = null;
+            string HIDstring = null;
             string[] HIDlist = null;
             int[] HIDArray = null;
-            string KeyValue5 = null;
+            string VIDstring = null;
             string[] VIDlist = null;
             int[] VIDArray = null;
             //缩略图节点
@@ -276,16 +276,16 @@ namespace Service
                 iResult = -1;
             }
             // Reads after a parse use |= so that a -1 from a failed parse is kept to the end.
-            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "PAGEHIDLIST", out KeyValue4);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "PAGEHIDLIST", out HIDstring);
             // Splitting an empty string would produce one empty entry that fails Convert.ToInt32,
             // so an empty list is left null instead. For example, "1,4,7" becomes {1, 4, 7}.
             // Convert.ToInt32 accepts surrounding spaces, so "1, 4, 7" gives the same result. A
             // trailing comma leaves an empty last entry, which throws.
-            if (KeyValue4 != "")
+            if (HIDstring != "")
             {
                 try
                 {
-                    HIDlist = KeyValue4.Split(new char[] { ',' });
+                    HIDlist = HIDstring.Split(new char[] { ',' });
                     // The array is assigned before the loop, so if an entry fails to parse, the
                     // array stays non-null and holds zeros from the failed entry onward; the -1
                     // set below then rejects the section.
@@ -300,12 +300,12 @@ namespace Service
                     iResult = -1;
                 }
             }
-            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "PAGEVIDLIST", out KeyValue5);
-            if (KeyValue5 != "")
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "PAGEVIDLIST", out VIDstring);
+            if (VIDstring != "")
             {
                 try
                 {
-                    VIDlist = KeyValue5.Split(new char[] { ',' });
+                    VIDlist = VIDstring.Split(new char[] { ',' });
                     VIDArray = new int[VIDlist.Count()];
                     for (int i = 0; i < VIDlist.Count(); i++)
                     {
@@ -347,10 +347,10 @@ namespace Service
             string PreviewPath = null;
             double PreviewScale = 1;
             string scalestring = null;
-            string KeyValue4 = null;
+            string PreviewIDstring = null;
             string[] Previewlist = null;
             int[] PreviewArray = null;
-            string KeyValue5 = null;
+            string HVstring = null;
             //预览图节点
             section = "GENERATECUTPICTURE";
             iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "PATH_PREVIEWIMAGE", out PreviewPath);
@@ -364,12 +364,12 @@ namespace Service
             {
                 iResult = -1;
             }
-            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "PAGEINDEXARRAY_PREVIEWIMAGE", out KeyValue4);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "PAGEINDEXARRAY_PREVIEWIMAGE", out PreviewIDstring);
             try
             {
-                if (KeyValue4 != "")
+                if (PreviewIDstring != "")
                 {
-                    Previewlist = KeyValue4.Split(new char[] { ',' });
+                    Previewlist = PreviewIDstring.Split(new char[] { ',' });
                     PreviewArray = new int[Previewlist.Count()];
                     for (int i = 0; i < Previewlist.Count(); i++)
                     {
@@ -382,7 +382,7 @@ namespace Service
                 iResult = -1;
             }
 
-            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "PAGEHV", out KeyValue5);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "PAGEHV", out HVstring);
 
 
             Model.GeneralModel.PreviewModel PreviewBase = new Model.GeneralModel.PreviewModel();
@@ -392,11 +392,11 @@ namespace Service
             // PAGEHV is compared case-sensitively, and only "H" or "V" places the list. Any other
             // value leaves both lists unset. The section can still pass the check below, because
             // that check tests only PreviewArray.
-            if (KeyValue5 == "H")
+            if (HVstring == "H")
             {
                 PreviewBase.PreviewHIDList = PreviewArray;
             }
-            else if (KeyValue5 == "V")
+            else if (HVstring == "V")
             {
                 PreviewBase.PreviewVIDList = PreviewArray;
             }
@@ -424,9 +424,9 @@ namespace Service
             double[] CoverScale = null;
             string scalestring = null;
             string[] ScaleList = null;
-            string KeyValue4 = null;
+            string CoverIDstring = null;
             int CoverIndex = 1;
-            string KeyValue5 = null;
+            string HVstring = null;
             section = "GENERATECUTPICTURE_COVER";
             iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "PATHNAME_COVER", out CoverPath);
             // A missing key gives "", which splits into one empty name rather than an empty array.
@@ -448,29 +448,29 @@ namespace Service
                     iResult = -1;
                 }
             }
-            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "COVERIDLIST", out KeyValue4);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "COVERIDLIST", out CoverIDstring);
             try
             {
                 // COVERIDLIST is read as a single integer, so "3,4" does not parse. An empty or
                 // unparsed value rejects the section.
-                CoverIndex = Convert.ToInt32(KeyValue4);
+                CoverIndex = Convert.ToInt32(CoverIDstring);
             }
             catch
             {
                 iResult = -1;
             }
-            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "PAGEHV", out KeyValue5);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "PAGEHV", out HVstring);
 
             Model.GeneralModel.CoverModel CoverBase = new Model.GeneralModel.CoverModel();
             CoverBase.CoverImgPathName = PathnameList;
             CoverBase.CoverScale = CoverScale;
             // As in the other sections, only an exact "H" or "V" stores the index; any other
             // PAGEHV leaves both unset.
-            if (KeyValue5 == "H")
+            if (HVstring == "H")
             {
                 CoverBase.CoverHID = CoverIndex;
             }
-            else if (KeyValue5 == "V")
+            else if (HVstring == "V")
             {
                 CoverBase.CoverVID = CoverIndex;
             }
@@ -497,11 +497,11 @@ namespace Service
             double TitleHeight = 64.0;
             string widthstring = null;
             string heightstring = null;
-            string KeyValue3 = null;
+            string PageNumstring = null;
             string[] PageNumList = null;
             int[] PageNum = null;
-            string KeyValue5 = null;
-            string KeyValue6 = null;
+            string HVstring = null;
+            string Rectstring = null;
             string[] TitlePosList = null;
             int[] xpos = null;
             int[] ypos = null;
@@ -527,12 +527,12 @@ namespace Service
             {
                 iResult = -1;
             }
-            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "PAGENUMARRAY", out KeyValue3);
-            if (KeyValue3 != "")
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "PAGENUMARRAY", out PageNumstring);
+            if (PageNumstring != "")
             {
                 try
                 {
-                    PageNumList = KeyValue3.Split(new char[] { ',' });
+                    PageNumList = PageNumstring.Split(new char[] { ',' });
                     PageNum = new int[PageNumList.Count()];
                     for (int i = 0; i < PageNumList.Count(); i++)
                     {
@@ -544,8 +544,8 @@ namespace Service
                     iResult = -1;
                 }
             }
-            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "PAGEHV", out KeyValue5);
-            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "RECTARRAY", out KeyValue6);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "PAGEHV", out HVstring);
+            iResult |= Service.IniParser.GetIniKeyValue(IniFilePath, section, "RECTARRAY", out Rectstring);
 
             try
             {
@@ -553,7 +553,7 @@ namespace Service
                 // separated by single spaces: x, y, width, height. For example, "10 20 300 40,10
                 // 80 300 40" gives xpos {10,10}, ypos {20,80}, width {300,300} and height {40,40}.
                 // The four arrays are parallel and indexed by rectangle.
-                TitlePosList = KeyValue6.Split(new char[] { ',' });
+                TitlePosList = Rectstring.Split(new char[] { ',' });
                 xpos = new int[TitlePosList.Count()];
                 ypos = new int[TitlePosList.Count()];
                 width = new int[TitlePosList.Count()];
@@ -563,18 +563,18 @@ namespace Service
                     // Splitting on a single space means that a space after a comma, or a double
                     // space, produces an empty token and a count other than 4. In "10 20 300 40,
                     // 10 80 300 40" the second entry is rejected.
-                    string[] KeyValue6Sub = TitlePosList[i].Split(new char[] { ' ' });
-                    if (KeyValue6Sub.Count() != 4)
+                    string[] RectValues = TitlePosList[i].Split(new char[] { ' ' });
+                    if (RectValues.Count() != 4)
                     {
                         iResult = -1;
                         // A malformed entry leaves zeros at its index in all four arrays, and the
                         // loop continues with the next entry.
                         continue;
                     }
-                    xpos[i] = Convert.ToInt32(KeyValue6Sub[0]);
-                    ypos[i] = Convert.ToInt32(KeyValue6Sub[1]);
-                    width[i] = Convert.ToInt32(KeyValue6Sub[2]);
-                    height[i] = Convert.ToInt32(KeyValue6Sub[3]);
+                    xpos[i] = Convert.ToInt32(RectValues[0]);
+                    ypos[i] = Convert.ToInt32(RectValues[1]);
+                    width[i] = Convert.ToInt32(RectValues[2]);
+                    height[i] = Convert.ToInt32(RectValues[3]);
                 }
             }
             catch
@@ -586,11 +586,11 @@ namespace Service
             TitleBase.TitleImgPath = TitlePath;
             TitleBase.TitleWidth = TitleWidth;
             TitleBase.TitleHeight = TitleHeight;
-            if (KeyValue5 == "H")
+            if (HVstring == "H")
             {
                 TitleBase.TitleHIDList = PageNum;
             }
-            else if (KeyValue5 == "V")
+            else if (HVstring == "V")
             {
                 TitleBase.TitleVIDList = PageNum;
             }
@@ -1175,10 +1175,10 @@ namespace Service
             // The path is not checked, and the model is always assigned, even with an empty value.
             iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "OBJPATHFILENAME", out ObjFilePath);
 
-            Model.GeneralModel.Optimize3DModel ThumbBase = new Model.GeneralModel.Optimize3DModel();
-            ThumbBase.ObjFilePath = ObjFilePath;
+            Model.GeneralModel.Optimize3DModel Optimize3DBase = new Model.GeneralModel.Optimize3DModel();
+            Optimize3DBase.ObjFilePath = ObjFilePath;
 
-            IniModel.Optimize3DModel = ThumbBase;
+            IniModel.Optimize3DModel = Optimize3DBase;
 
             return iResult;
         }
@@ -1196,10 +1196,10 @@ namespace Service
             // The path is not checked, and the model is always assigned, even with an empty value.
             iResult = Service.IniParser.GetIniKeyValue(IniFilePath, section, "FILEPATH", out FilePath);
 
-            Model.GeneralModel.EvriVia ThumbBase = new Model.GeneralModel.EvriVia();
-            ThumbBase.FilePath = FilePath;
+            Model.GeneralModel.EvriVia ExportBase = new Model.GeneralModel.EvriVia();
+            ExportBase.FilePath = FilePath;
 
-            IniModel.EvriVia = ThumbBase;
+            IniModel.EvriVia = ExportBase;
 
             return iResult;
         }
@@ -1258,13 +1258,13 @@ namespace Service
             // untouched otherwise.
             if (iResult == 0)
             {
-                Model.GeneralModel.EmptyCebxModel CebxPrivew = new Model.GeneralModel.EmptyCebxModel();
-                CebxPrivew.CebxPath = EmptyCebxPath;
-                CebxPrivew.ExfcPath = EmptyExfcPath;
-                CebxPrivew.CebxPixelWidth = cebxPixelWidth;
-                CebxPrivew.CebxPixelHeight = cebxPixelHeight;
-                CebxPrivew.dpi = dpi;
-                IniModel.EmptyCebxModel = CebxPrivew;
+                Model.GeneralModel.EmptyCebxModel EmptyCebxBase = new Model.GeneralModel.EmptyCebxModel();
+                EmptyCebxBase.CebxPath = EmptyCebxPath;
+                EmptyCebxBase.ExfcPath = EmptyExfcPath;
+                EmptyCebxBase.CebxPixelWidth = cebxPixelWidth;
+                EmptyCebxBase.CebxPixelHeight = cebxPixelHeight;
+                EmptyCebxBase.dpi = dpi;
+                IniModel.EmptyCebxModel = EmptyCebxBase;
             }
             return iResult;
         }
@@ -1301,11 +1301,11 @@ namespace Service
             // untouched otherwise.
             if (iResult == 0)
             {
-                Model.GeneralModel.RenderCebxModel CebxPrivew = new Model.GeneralModel.RenderCebxModel();
-                CebxPrivew.CebxPath = CebxPath;
-                CebxPrivew.JpgPath = JpgPath;
-                CebxPrivew.dpi = dpi;
-                IniModel.RenderCebxModel = CebxPrivew;
+                Model.GeneralModel.RenderCebxModel RenderCebxBase = new Model.GeneralModel.RenderCebxModel();
+                RenderCebxBase.CebxPath = CebxPath;
+                RenderCebxBase.JpgPath = JpgPath;
+                RenderCebxBase.dpi = dpi;
+                IniModel.RenderCebxModel = RenderCebxBase;
             }
             return iResult;
         }
