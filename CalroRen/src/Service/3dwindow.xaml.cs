@@ -55,10 +55,10 @@ namespace Service
             cGroup.Children.Add(this.DirectionalLight);
 
             WavefrontObjLoader wl = new WavefrontObjLoader();
-            ModelVisual3D test = wl.LoadObjFile(filePath);
+            ModelVisual3D objVisual = wl.LoadObjFile(filePath);
             // Setting Content replaces whatever the loaded visual held with this group.
-            test.Content = cGroup;
-            obj.Children.Add(test);
+            objVisual.Content = cGroup;
+            obj.Children.Add(objVisual);
         }
 
         private void MouseWheel_In3DModel(object sender, MouseWheelEventArgs e)

@@ -6,7 +6,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using System.Windows.Controls.DataVisualization.Charting;
-using System.Collections;
 
 
 namespace Service
@@ -30,15 +29,15 @@ namespace Service
             foreach (LineItemVM item in statGraphVM.DisplayingItems)
             {
                 LineSeries lineSeries = new LineSeries();
-                lineSeries.ItemsSource = (IEnumerable)item.ItemDatas;
+                lineSeries.ItemsSource = item.ItemDatas;
                 lineSeries.IndependentValueBinding = new Binding("DataKey");
                 lineSeries.DependentValueBinding = new Binding("DataVal");
 
                 Style dataPointStyle = new Style(typeof(DataPoint));
 
-                SolidColorBrush temp = item.ItemBkColor;
+                SolidColorBrush bkColor = item.ItemBkColor;
 
-                Setter backgroundSetter = new Setter(DataPoint.BackgroundProperty, temp);
+                Setter backgroundSetter = new Setter(DataPoint.BackgroundProperty, bkColor);
                 dataPointStyle.Setters.Add(backgroundSetter);
                 lineSeries.DataPointStyle = dataPointStyle;
 
@@ -48,7 +47,7 @@ namespace Service
 
                 // Tag carries the series colour so the hover handler can reuse it as the polygon
                 // fill.
-                lineSeries.Tag = temp;
+                lineSeries.Tag = bkColor;
 
                 lineSeries.MouseEnter += new MouseEventHandler(MouseEnter_InLine);
                 lineSeries.MouseLeave += new MouseEventHandler(MouseLeave_InLine);

@@ -103,21 +103,21 @@ namespace Service {
                 // This transparent copy sits in gridTop, which is declared after gridButtom and so
                 // is drawn above it. A Transparent fill is still hit-tested, so this copy carries
                 // the slice's tooltip.
-                PieGraphItemControl pieGraphItemControl0 = new PieGraphItemControl();
-                pieGraphItemControl0.arc.StartAngle = pieItemVM.ItemStartAngle;
-                pieGraphItemControl0.arc.EndAngle = pieItemVM.ItemStartAngle;
-                pieGraphItemControl0.arc.Fill = System.Windows.Media.Brushes.Transparent;
+                PieGraphItemControl tipItemControl = new PieGraphItemControl();
+                tipItemControl.arc.StartAngle = pieItemVM.ItemStartAngle;
+                tipItemControl.arc.EndAngle = pieItemVM.ItemStartAngle;
+                tipItemControl.arc.Fill = System.Windows.Media.Brushes.Transparent;
 
-                pieGraphItemControl0.ani1.Duration = pieItemVM.ItemAniDuration;
-                pieGraphItemControl0.ani1.From = pieItemVM.ItemStartAngle;
-                pieGraphItemControl0.ani1.To = pieItemVM.ItemEndAngle;
-                pieGraphItemControl0.ani1.BeginTime = pieItemVM.ItemAniBeginTime;
+                tipItemControl.ani1.Duration = pieItemVM.ItemAniDuration;
+                tipItemControl.ani1.From = pieItemVM.ItemStartAngle;
+                tipItemControl.ani1.To = pieItemVM.ItemEndAngle;
+                tipItemControl.ani1.BeginTime = pieItemVM.ItemAniBeginTime;
 
                 ToolTip toolTip = new ToolTip();
                 toolTip.Content = pieItemVM.ItemToolTip;
-                pieGraphItemControl0.arc.ToolTip = toolTip;
+                tipItemControl.arc.ToolTip = toolTip;
 
-                gridTop.Children.Add(pieGraphItemControl0);
+                gridTop.Children.Add(tipItemControl);
             }
         }
     }
