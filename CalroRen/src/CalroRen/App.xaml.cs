@@ -82,18 +82,18 @@ namespace CalroRen
                 mainFilePath = e.Args[0];
                 if(File.Exists(mainFilePath) == true)
                 {
-                    MainFrame.MainWindow MainFormTest = new MainFrame.MainWindow();
+                    MainFrame.MainWindow mainWindow = new MainFrame.MainWindow();
                     try
                     {
                         // get the ini file's path
-                        MainFormTest.MainIniFilePath = mainFilePath;
-                        MainFormTest.Show();
+                        mainWindow.MainIniFilePath = mainFilePath;
+                        mainWindow.Show();
                     }
                     catch(Exception ex)
                     {
                         Trace.WriteLine(ex.Message);
                         Trace.Flush();
-                        MainFormTest.logfile.Close();
+                        mainWindow.logfile.Close();
                         MessageBox.Show(ex.Message);
                         Shutdown();
                     }
@@ -106,9 +106,9 @@ namespace CalroRen
             }   
             else
             {
-                MainFrame.MainWindow MainFormTest = new MainFrame.MainWindow();
-                MainFormTest.MainIniFilePath = "D:\\Test\\PCViewWrap_Gen.ini";
-                MainFormTest.Show();
+                MainFrame.MainWindow mainWindow = new MainFrame.MainWindow();
+                mainWindow.MainIniFilePath = "D:\\Test\\PCViewWrap_Gen.ini";
+                mainWindow.Show();
             }        
         }
     }

@@ -112,9 +112,9 @@ namespace MainFrame
             {
                 modelObj = xmlpaser.GenerateModelObj(ExfcPath);
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
-                throw new ArgumentException(ex2.Message);
+                throw new ArgumentException(ex.Message);
             }
             int AnimationArrayNum = modelObj.Animation_Array.Count;
 
