@@ -223,7 +223,7 @@ namespace MainFrame
                     // renders the page again rather than enlarging the preview.
                     if (dCoverScale[0] == dPreviewScale)
                     {
-                        System.IO.File.Copy(szPreviewImageName, szCoverImagePath[0], true);
+                        File.Copy(szPreviewImageName, szCoverImagePath[0], true);
                     }
                     else if (dCoverScale[0] < dPreviewScale)
                     {
@@ -269,7 +269,7 @@ namespace MainFrame
                 }
                 else if (ThisCebx.HavePreviewImg && dPreviewScale == dThumbScale)
                 {
-                    System.IO.File.Copy(szPreviewImageName, szThumbImageName, true);
+                    File.Copy(szPreviewImageName, szThumbImageName, true);
 
                 }
                 else
@@ -366,7 +366,7 @@ namespace MainFrame
 
             CebxModel.PageID = Convert.ToInt32(szTemp1.Substring(szTemp1.LastIndexOf("_") + 1, szTemp1.Length - szTemp1.LastIndexOf("_") - 1));
             //提取版面
-            szTemp1 = System.IO.Path.GetFileNameWithoutExtension(Cebxpath);
+            szTemp1 = Path.GetFileNameWithoutExtension(Cebxpath);
             string szHV = szTemp1.Substring(szTemp1.Length - 1, 1);
             if (szHV != "H" && szHV != "V")
             {
@@ -384,14 +384,14 @@ namespace MainFrame
                 // Content type 0 uses a JPEG beside the page file with the same base name. Any
                 // other value renders the page from AllPages_H.pdf or AllPages_V.pdf into this
                 // instance's temp folder.
-                System.IO.Directory.CreateDirectory(pdfimgTempPath);
+                Directory.CreateDirectory(pdfimgTempPath);
                 CebxModel.BackImgPath = pdfimgTempPath + "Page_" + CebxModel.PageID.ToString() + "Page_" + szHV + ".jpg"; 
                 //赋值给背景图路径
                 string szpdfpath = szJournalPath + "\\JournalData\\Page\\" + "AllPages_#.pdf".Replace("#", szHV);
 
                 // If the PDF is missing, nothing is rendered and the page later gets a white
                 // background.
-                if (System.IO.File.Exists(szpdfpath))
+                if (File.Exists(szpdfpath))
                 {
                     // The rendering environment holds one PDF at a time. It is opened on first
                     // use, then torn down and reopened only when the PDF path differs, so each
@@ -399,7 +399,7 @@ namespace MainFrame
                     if (!mRipEnvInitialed)
                     {
                         Trace.WriteLine("进入!mRipEnvInitialed");
-                        CalroRen.Service.PDFParser.RipPdfEnvInitial(szpdfpath);
+                        PDFParser.RipPdfEnvInitial(szpdfpath);
                         this.mPDFPath = szpdfpath;
                         this.mRipEnvInitialed = true;
                     }
@@ -407,12 +407,12 @@ namespace MainFrame
                     {
                         Trace.WriteLine("进入mRipEnvInitialed && mPDFPath != pdffilepath");
                         Trace.WriteLine("pdffilepath:" + szpdfpath + " mPDFPath:" + this.mPDFPath);
-                        CalroRen.Service.PDFParser.RipPdfEnvDestroy();
-                        CalroRen.Service.PDFParser.RipPdfEnvInitial(szpdfpath);
+                        PDFParser.RipPdfEnvDestroy();
+                        PDFParser.RipPdfEnvInitial(szpdfpath);
                         this.mPDFPath = szpdfpath;
                     }
                     Trace.WriteLine("即将进入RenderPdf：pdfpath:" + this.mPDFPath + "backimgpath：" + CebxModel.BackImgPath + "pageID:" + CebxModel.PageID.ToString());
-                    CalroRen.Service.PDFParser.RenderPdf(CebxModel.BackImgPath, fxxml.MainDpi, CebxModel.PageID);
+                    PDFParser.RenderPdf(CebxModel.BackImgPath, fxxml.MainDpi, CebxModel.PageID);
                     Trace.WriteLine("执行完RenderPdf");
                 }
             }
@@ -421,11 +421,11 @@ namespace MainFrame
             // parser; any other file is read as page XML. The parser's result replaces CebxModel.
             if (CebxModel.CebxPath.Substring(CebxModel.CebxPath.Length - 4, 4) == "cebx")
             {
-                CebxModel = Service.CebxParser.ParseExfc(CebxModel);
+                CebxModel = CebxParser.ParseExfc(CebxModel);
             }
             else
             {
-                CebxModel = Service.PageXmlParser.ParseExfc(CebxModel);
+                CebxModel = PageXmlParser.ParseExfc(CebxModel);
             }
             #endregion
             #region 获取Exfc中相关信息
@@ -435,7 +435,7 @@ namespace MainFrame
             {
                 // BitmapImage Width and Height are in 1/96-inch units. They follow the JPEG's DPI
                 // metadata and equal the pixel count only at 96 DPI.
-                if (System.IO.File.Exists(CebxModel.BackImgPath))
+                if (File.Exists(CebxModel.BackImgPath))
                 {
                     // An image that cannot be decoded falls back to 1024 by 768.
                     try
@@ -454,9 +454,9 @@ namespace MainFrame
             }
             else
             {
-                PageXmlModel xml = (PageXmlModel)Service.XMLParser.GenerateGeneralModel(Cebxpath, Service.XMLParser.EnumGeneralModelType.PageXmlModel);
+                PageXmlModel xml = (PageXmlModel)XMLParser.GenerateGeneralModel(Cebxpath, XMLParser.EnumGeneralModelType.PageXmlModel);
                 if (xml != null) CebxModel.AnimationIDList = xml.AnimationIDList;
-                if (System.IO.File.Exists(CebxModel.BackImgPath))
+                if (File.Exists(CebxModel.BackImgPath))
                 {
                     try
                     {
@@ -498,7 +498,7 @@ namespace MainFrame
                 //首先绘制背景
                 try
                 {
-                    if (System.IO.File.Exists(CebxModel.BackImgPath))
+                    if (File.Exists(CebxModel.BackImgPath))
                     {
                         
                         ImageProcess.DrawImageFile(drawingContext, CebxModel.BackImgPath, r, System.Windows.Media.Stretch.Uniform);

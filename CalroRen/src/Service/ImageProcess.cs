@@ -191,8 +191,8 @@ namespace Service
                 DrawingVisual drawVisual = new DrawingVisual();
                 DrawingContext drawContext = drawVisual.RenderOpen();
                 BitmapImage bmp = new System.Windows.Media.Imaging.BitmapImage();
-                MemoryStream ms = new MemoryStream(File.ReadAllBytes(filein))
-;                bmp.CacheOption = BitmapCacheOption.OnLoad;
+                MemoryStream ms = new MemoryStream(File.ReadAllBytes(filein));
+                bmp.CacheOption = BitmapCacheOption.OnLoad;
                 bmp.BeginInit();
                 bmp.StreamSource = ms;
                 bmp.EndInit();
