@@ -223,11 +223,11 @@ namespace MainFrame
                     // renders the page again rather than enlarging the preview.
                     if (dCoverScale[0] == dPreviewScale)
                     {
-                        System.IO.File.Copy(szPreviewImageName, szCoverImagePath[0], true);
+                        File.Copy(szPreviewImageName, szCoverImagePath[0], true);
                     }
                     else if (dCoverScale[0] < dPreviewScale)
                     {
-                        Service.ImageProcess.ZoomPicture1(szPreviewImageName, dCoverScale[0] / dPreviewScale, szCoverImagePath[0]);
+                        ImageProcess.ZoomPictureByTransform(szPreviewImageName, dCoverScale[0] / dPreviewScale, szCoverImagePath[0]);
                     }
                     else
                     {
@@ -251,7 +251,7 @@ namespace MainFrame
                 // needs at least as many entries as CoverScale.
                 for (int i = 1; i < dCoverScale.Count(); i++)//多倍率的图片放缩
                 {
-                    ImageProcess.ZoomPicture1(szCoverImagePath[0], dCoverScale[i] / dCoverScale[0], szCoverImagePath[i]);
+                    ImageProcess.ZoomPictureByTransform(szCoverImagePath[0], dCoverScale[i] / dCoverScale[0], szCoverImagePath[i]);
                 }
             }
             #endregion
@@ -265,11 +265,11 @@ namespace MainFrame
                 // it when equal, otherwise render.
                 if (ThisCebx.HavePreviewImg && dPreviewScale > dThumbScale)
                 {
-                        Service.ImageProcess.ZoomPicture1(szPreviewImageName, dThumbScale / dPreviewScale, szThumbImageName);
+                        ImageProcess.ZoomPictureByTransform(szPreviewImageName, dThumbScale / dPreviewScale, szThumbImageName);
                 }
                 else if (ThisCebx.HavePreviewImg && dPreviewScale == dThumbScale)
                 {
-                    System.IO.File.Copy(szPreviewImageName, szThumbImageName, true);
+                    File.Copy(szPreviewImageName, szThumbImageName, true);
 
                 }
                 else
@@ -307,21 +307,21 @@ namespace MainFrame
                     Service.ImageProcess.CutPicture(szThumbImageName, (int)(X * dScaleForTitle), (int)(Y * dScaleForTitle), (int)(Width * dScaleForTitle), (int)(Height * dScaleForTitle), szTitleImageName);
                     // Source and target are the same file, so the crop is replaced by the zoomed
                     // result.
-                    Service.ImageProcess.ZoomPicture0(szTitleImageName, TitleWidth, TitleHight, szTitleImageName);
+                    ImageProcess.ZoomPictureToSize(szTitleImageName, TitleWidth, TitleHight, szTitleImageName);
                 }
                 else if (ThisCebx.HavePreviewImg)
                 {
                     dScaleForTitle = dPreviewScale;
                     Service.ImageProcess.CutPicture(szPreviewImageName, (int)(X * dScaleForTitle), (int)(Y * dScaleForTitle), (int)(Width * dScaleForTitle), (int)(Height * dScaleForTitle), szTitleImageName);
                     //标题图要放缩
-                    Service.ImageProcess.ZoomPicture0(szTitleImageName, TitleWidth, TitleHight, szTitleImageName);
+                    ImageProcess.ZoomPictureToSize(szTitleImageName, TitleWidth, TitleHight, szTitleImageName);
                 }
                 else if (ThisCebx.HaveCoverImg)
                 {
                     dScaleForTitle = dCoverScale[0];
                     Service.ImageProcess.CutPicture(szCoverImagePath[0], (int)(X * dScaleForTitle), (int)(Y * dScaleForTitle), (int)(Width * dScaleForTitle), (int)(Height * dScaleForTitle), szTitleImageName);
                     //标题图要放缩
-                    Service.ImageProcess.ZoomPicture0(szTitleImageName, TitleWidth, TitleHight, szTitleImageName);
+                    ImageProcess.ZoomPictureToSize(szTitleImageName, TitleWidth, TitleHight, szTitleImageName);
                 }
                 else
                 {
@@ -335,7 +335,7 @@ namespace MainFrame
                     }
                     Service.ImageProcess.CutPicture(szTitleImageName, X, Y, Width, Height, szTitleImageName);
                     //标题图要放缩
-                    Service.ImageProcess.ZoomPicture0(szTitleImageName, TitleWidth, TitleHight, szTitleImageName);
+                    ImageProcess.ZoomPictureToSize(szTitleImageName, TitleWidth, TitleHight, szTitleImageName);
                 }
             }
             #endregion
@@ -366,7 +366,7 @@ namespace MainFrame
 
             CebxModel.PageID = Convert.ToInt32(szTemp1.Substring(szTemp1.LastIndexOf("_") + 1, szTemp1.Length - szTemp1.LastIndexOf("_") - 1));
             //提取版面
-            szTemp1 = System.IO.Path.GetFileNameWithoutExtension(Cebxpath);
+            szTemp1 = Path.GetFileNameWithoutExtension(Cebxpath);
             string szHV = szTemp1.Substring(szTemp1.Length - 1, 1);
             if (szHV != "H" && szHV != "V")
             {
@@ -384,14 +384,14 @@ namespace MainFrame
                 // Content type 0 uses a JPEG beside the page file with the same base name. Any
                 // other value renders the page from AllPages_H.pdf or AllPages_V.pdf into this
                 // instance's temp folder.
-                System.IO.Directory.CreateDirectory(pdfimgTempPath);
+                Directory.CreateDirectory(pdfimgTempPath);
                 CebxModel.BackImgPath = pdfimgTempPath + "Page_" + CebxModel.PageID.ToString() + "Page_" + szHV + ".jpg"; 
                 //赋值给背景图路径
                 string szpdfpath = szJournalPath + "\\JournalData\\Page\\" + "AllPages_#.pdf".Replace("#", szHV);
 
                 // If the PDF is missing, nothing is rendered and the page later gets a white
                 // background.
-                if (System.IO.File.Exists(szpdfpath))
+                if (File.Exists(szpdfpath))
                 {
                     // The rendering environment holds one PDF at a time. It is opened on first
                     // use, then torn down and reopened only when the PDF path differs, so each
@@ -399,7 +399,7 @@ namespace MainFrame
                     if (!mRipEnvInitialed)
                     {
                         Trace.WriteLine("进入!mRipEnvInitialed");
-                        CalroRen.Service.PDFParser.RipPdfEnvInitial(szpdfpath);
+                        PDFParser.RipPdfEnvInitial(szpdfpath);
                         this.mPDFPath = szpdfpath;
                         this.mRipEnvInitialed = true;
                     }
@@ -407,12 +407,12 @@ namespace MainFrame
                     {
                         Trace.WriteLine("进入mRipEnvInitialed && mPDFPath != pdffilepath");
                         Trace.WriteLine("pdffilepath:" + szpdfpath + " mPDFPath:" + this.mPDFPath);
-                        CalroRen.Service.PDFParser.RipPdfEnvDestroy();
-                        CalroRen.Service.PDFParser.RipPdfEnvInitial(szpdfpath);
+                        PDFParser.RipPdfEnvDestroy();
+                        PDFParser.RipPdfEnvInitial(szpdfpath);
                         this.mPDFPath = szpdfpath;
                     }
                     Trace.WriteLine("即将进入RenderPdf：pdfpath:" + this.mPDFPath + "backimgpath：" + CebxModel.BackImgPath + "pageID:" + CebxModel.PageID.ToString());
-                    CalroRen.Service.PDFParser.RenderPdf(CebxModel.BackImgPath, fxxml.MainDpi, CebxModel.PageID);
+                    PDFParser.RenderPdf(CebxModel.BackImgPath, fxxml.MainDpi, CebxModel.PageID);
                     Trace.WriteLine("执行完RenderPdf");
                 }
             }
@@ -421,11 +421,11 @@ namespace MainFrame
             // parser; any other file is read as page XML. The parser's result replaces CebxModel.
             if (CebxModel.CebxPath.Substring(CebxModel.CebxPath.Length - 4, 4) == "cebx")
             {
-                CebxModel = Service.CebxParser.ParseExfc(CebxModel);
+                CebxModel = CebxParser.ParseExfc(CebxModel);
             }
             else
             {
-                CebxModel = Service.PageXmlParser.ParseExfc(CebxModel);
+                CebxModel = PageXmlParser.ParseExfc(CebxModel);
             }
             #endregion
             #region 获取Exfc中相关信息
@@ -435,14 +435,14 @@ namespace MainFrame
             {
                 // BitmapImage Width and Height are in 1/96-inch units. They follow the JPEG's DPI
                 // metadata and equal the pixel count only at 96 DPI.
-                if (System.IO.File.Exists(CebxModel.BackImgPath))
+                if (File.Exists(CebxModel.BackImgPath))
                 {
                     // An image that cannot be decoded falls back to 1024 by 768.
                     try
                     {
-                        BitmapImage j = new BitmapImage(new Uri(CebxModel.BackImgPath));
-                        dWidth = j.Width;
-                        dHeight = j.Height;
+                        BitmapImage backImg = new BitmapImage(new Uri(CebxModel.BackImgPath));
+                        dWidth = backImg.Width;
+                        dHeight = backImg.Height;
                     }
                     catch (Exception)
                     {
@@ -454,15 +454,15 @@ namespace MainFrame
             }
             else
             {
-                PageXmlModel xml = (PageXmlModel)Service.XMLParser.GenerateGeneralModel(Cebxpath, Service.XMLParser.EnumGeneralModelType.PageXmlModel);
+                PageXmlModel xml = (PageXmlModel)XMLParser.GenerateGeneralModel(Cebxpath, XMLParser.EnumGeneralModelType.PageXmlModel);
                 if (xml != null) CebxModel.AnimationIDList = xml.AnimationIDList;
-                if (System.IO.File.Exists(CebxModel.BackImgPath))
+                if (File.Exists(CebxModel.BackImgPath))
                 {
                     try
                     {
-                        BitmapImage j = new BitmapImage(new Uri(CebxModel.BackImgPath));
-                        dWidth = j.Width;
-                        dHeight = j.Height;
+                        BitmapImage backImg = new BitmapImage(new Uri(CebxModel.BackImgPath));
+                        dWidth = backImg.Width;
+                        dHeight = backImg.Height;
                     }
                     catch (Exception)
                     {
@@ -487,7 +487,7 @@ namespace MainFrame
             System.Windows.Rect r = new System.Windows.Rect(0, 0, dWidth, dHeight);
             // The picture is rendered first to a temporary name with an extra ".jpg", then
             // re-saved to the requested name, and the temporary file is deleted.
-            string szPreviewImageName1 = szPreviewImageName + ".jpg";
+            string szTempImageName = szPreviewImageName + ".jpg";
             DrawingVisual drawingVisual = new DrawingVisual();
             DrawingContext drawingContext = drawingVisual.RenderOpen();
             
@@ -498,7 +498,7 @@ namespace MainFrame
                 //首先绘制背景
                 try
                 {
-                    if (System.IO.File.Exists(CebxModel.BackImgPath))
+                    if (File.Exists(CebxModel.BackImgPath))
                     {
                         
                         ImageProcess.DrawImageFile(drawingContext, CebxModel.BackImgPath, r, System.Windows.Media.Stretch.Uniform);
@@ -541,15 +541,15 @@ namespace MainFrame
             }
             // The output pixel size is the page size times Scale, truncated, e.g. 1024 by 768 at
             // 0.5 gives 512 by 384.
-            ImageProcess.Save(drawingVisual, (int)(r.Width * Scale), (int)(r.Height * Scale), szPreviewImageName1);
-            if (File.Exists(szPreviewImageName1))
+            ImageProcess.Save(drawingVisual, (int)(r.Width * Scale), (int)(r.Height * Scale), szTempImageName);
+            if (File.Exists(szTempImageName))
             {
                 //流使图片成为已打开状态，需要进行以下转换
                 // Image.FromFile keeps the file locked until Dispose, so Dispose must come before
                 // the Delete; the using also releases it when Save throws.
-                using (System.Drawing.Image tm = System.Drawing.Image.FromFile(szPreviewImageName1))
-                    tm.Save(szPreviewImageName, System.Drawing.Imaging.ImageFormat.Jpeg);
-                File.Delete(szPreviewImageName1);
+                using (System.Drawing.Image tempImage = System.Drawing.Image.FromFile(szTempImageName))
+                    tempImage.Save(szPreviewImageName, System.Drawing.Imaging.ImageFormat.Jpeg);
+                File.Delete(szTempImageName);
             }
             System.GC.Collect();
             return iReturn;
