@@ -3,10 +3,13 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using CalroRen.Service;
 using Model.GeneralModel;
+using System.Windows;
+using Model.ComponentModel.EnumConstants;
+using Service;
 
 namespace Model.ComponentModel
 {
-    [System.Xml.Serialization.XmlRootAttribute("Model")]
+    [XmlRootAttribute("Model")]
     public abstract class CommonBaseModel
     {
         public string Function_Type { get; set; }
@@ -16,7 +19,7 @@ namespace Model.ComponentModel
         public float Border_Width { get; set; }
         public string Border_Color { get; set; }
         public string Logo_Loc { get; set; }
-        public Model.ComponentModel.EnumConstants.LogoPos Logo_Pos { get; set; }
+        public LogoPos Logo_Pos { get; set; }
         public float Logo_Scale { get; set; }
 
         [XmlArrayItemAttribute("item")]
@@ -34,8 +37,8 @@ namespace Model.ComponentModel
         /// Subclasses draw their own content here. They are called only through RenderComponent, so
         /// the logo step always follows.
         /// </summary>
-        protected abstract void RenderComponentCore(System.Windows.Media.DrawingContext dc, string Exfcfilepath, EnumConstants.enumPageOrientation HV, String JournalPath, FXModel fxxml);
-        public void RenderComponent(System.Windows.Media.DrawingContext dc, string Exfcfilepath, EnumConstants.enumPageOrientation HV, String JournalPath, FXModel fxxml)
+        protected abstract void RenderComponentCore(System.Windows.Media.DrawingContext dc, string Exfcfilepath, enumPageOrientation HV, String JournalPath, FXModel fxxml);
+        public void RenderComponent(System.Windows.Media.DrawingContext dc, string Exfcfilepath, enumPageOrientation HV, String JournalPath, FXModel fxxml)
         {
             // The component is drawn first so the logo, drawn later in the same DrawingContext,
             // paints over it.
