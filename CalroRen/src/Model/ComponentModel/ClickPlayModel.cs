@@ -92,7 +92,7 @@ namespace Model.ComponentModel
             // Any missing path or a negative Bar_Style rejects the component before any file is
             // touched.
             if ( this.Lrc_Loc == null ||
-                 this.Bar_Style < (int)0 ||
+                 this.Bar_Style < 0 ||
                 this.Music_Note_Icon_Loc == null ||
                 this.Audio_Loc == null )
             {

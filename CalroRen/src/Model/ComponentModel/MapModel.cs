@@ -36,30 +36,30 @@ namespace Model.ComponentModel
                 throw new ArgumentException("组件属性值异常！");
             }
 
-            System.Drawing.Bitmap dBig = null;
+            Bitmap mapBitmap = null;
             if (Map_Type == "STANDARD")
             {
                 if (HV == EnumConstants.enumPageOrientation.H)
                 {
-                    dBig = CalroRen.Resource1.Hstandard;
+                    mapBitmap = CalroRen.Resource1.Hstandard;
                 }
                 else
                 {
-                    dBig = CalroRen.Resource1.Vstandard;
+                    mapBitmap = CalroRen.Resource1.Vstandard;
                 }
             }
             else if (Map_Type == "SATELLITE")
             {
                 if (HV == EnumConstants.enumPageOrientation.H)
                 {
-                    dBig = CalroRen.Resource1.Hsatellite;
+                    mapBitmap = CalroRen.Resource1.Hsatellite;
                 }
                 else
                 {
-                    dBig = CalroRen.Resource1.Vsatellite;
+                    mapBitmap = CalroRen.Resource1.Vsatellite;
                 }
             }
-            IntPtr hBitmap = dBig.GetHbitmap();
+            IntPtr hBitmap = mapBitmap.GetHbitmap();
             System.Windows.Media.Imaging.BitmapSource bs = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, System.Windows.Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
             DeleteObject(hBitmap);
             System.Windows.Rect rect = ServiceFun.BoundBox2PixelRect(Bound_Box, fxxml.MainDpi);

@@ -137,9 +137,9 @@ namespace Model.ComponentModel
                             // Sub-exfc names are resolved against the folder of Exfcfilepath. A
                             // path with no backslash gives an empty prefix, which resolves to the
                             // current directory.
-                            string str1 = Exfcfilepath.Substring(0, Exfcfilepath.LastIndexOf("\\") + 1);
-                            string subExfcFile = str1 + Hot_Area_List[i].Exfc_Name;
-                            if (!IsInsideFolder(str1, subExfcFile))
+                            string exfcFolder = Exfcfilepath.Substring(0, Exfcfilepath.LastIndexOf("\\") + 1);
+                            string subExfcFile = exfcFolder + Hot_Area_List[i].Exfc_Name;
+                            if (!IsInsideFolder(exfcFolder, subExfcFile))
                             {
                                 throw new System.ArgumentException("组件属性值异常！");
                             }

@@ -59,15 +59,15 @@ namespace Model.ComponentModel
             {
                 throw new System.ArgumentException( "组件属性值异常！" );
             }
-             int num = 0;
+             int icoCount = 0;
              if (ICO_Array != null)
              {
-                 num = ICO_Array.Count;
+                 icoCount = ICO_Array.Count;
              }
              // The icon count comes from ICO_Array itself, not from ICO_Num.
-             if ( num != 0)
+             if ( icoCount != 0)
              {
-                 for ( int i = 0; i < num; i++ )
+                 for ( int i = 0; i < icoCount; i++ )
                  {
                      // A missing path or box on any icon stops the whole render with
                      // ArgumentException.
@@ -116,7 +116,7 @@ namespace Model.ComponentModel
                       {
                           // Objects whose type value is 0 are drawn as image files, and INTERACT
                           // objects are rendered as nested components. Any other type is skipped.
-                          if ( (int)item.Object_Array[i].Object_Type == 0 )
+                          if ( item.Object_Array[i].Object_Type == EnumConstants.enumObjectType.IMAGE )
                           {
                               Rect ImageRect = ServiceFun.BoundBox2PixelRect( item.Object_Array[i].Object_Box, fxxml.MainDpi );
                                string ImagePath = ResolveResourcePath( JournalPath, item.Object_Array[i].Object_Path );

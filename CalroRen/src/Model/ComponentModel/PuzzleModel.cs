@@ -51,7 +51,7 @@ namespace Model.ComponentModel
             // end with a separator. A null JournalPath leaves the location unchanged.
             FileLoc = ClickPlayModel.ResolveResourcePath(JournalPath, FileLoc);
 
-            Rect rectformise = ServiceFun.BoundBox2PixelRect(Bound_Box, fxxml.MainDpi);//计算boundbox
+            Rect rect = ServiceFun.BoundBox2PixelRect(Bound_Box, fxxml.MainDpi);//计算boundbox
 
 
             //先对加密资源解密
@@ -61,7 +61,7 @@ namespace Model.ComponentModel
             // exception is replaced by a generic one.
             try
             {
-                ImageProcess.DrawImageFile(dc, FileLoc, rectformise, Stretch.Uniform); //绘制图片
+                ImageProcess.DrawImageFile(dc, FileLoc, rect, Stretch.Uniform); //绘制图片
             }
             catch (System.Exception ex)
             {

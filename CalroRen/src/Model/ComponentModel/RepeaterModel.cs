@@ -31,23 +31,23 @@ namespace Model.ComponentModel
         /// </summary>
         protected override void RenderComponentCore(DrawingContext dc, string Exfcfilepath, enumPageOrientation HV, string JournalPath, FXModel fxxml)
         {
-            Bitmap ret = null;
+            Bitmap icon = null;
             Rect rect = Service.ServiceFun.BoundBox2PixelRect(this.Bound_Box, fxxml.MainDpi);
             // The comparison is ordinal and case-sensitive, so "audio" falls through to the
             // throwing branch.
             if (string.Equals(File_Type, "AUDIO"))
             {
                 // The icon variant depends only on whether Alternate_File_Loc is set.
-                ret = (this.Alternate_File_Loc != null)
+                icon = (this.Alternate_File_Loc != null)
                     ? CalroRen.Resource1.Repeater
                     : CalroRen.Resource1.RepeaterWithoutSwitch;
                 // Converts the System.Drawing bitmap into a WPF BitmapSource that the
                 // DrawingContext can draw.
-                IntPtr hBitmap = ret.GetHbitmap();
+                IntPtr hBitmap = icon.GetHbitmap();
                 var source = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
                 hBitmap,
                 IntPtr.Zero,
-                new Int32Rect(0, 0, ret.Width, ret.Height),
+                new Int32Rect(0, 0, icon.Width, icon.Height),
                 BitmapSizeOptions.FromEmptyOptions());
                 DeleteObject(hBitmap);
                 ImageProcess.DrawImageSource(dc, source, rect, Stretch.Uniform);

@@ -40,30 +40,30 @@ namespace Model.ComponentModel
 
              // A backslash is inserted between the directory and the name. JournalPath itself must
              // still end with a separator.
-             string path1 = JournalPath + Image_Directory + "\\" + Image_Name[0];
-             if (!IsInsideFolder(JournalPath, path1))
+             string imagePath = JournalPath + Image_Directory + "\\" + Image_Name[0];
+             if (!IsInsideFolder(JournalPath, imagePath))
              {
                  throw new System.Exception("错误信息：exfc文件中图片路径或名称或宽高属性值异常!");
              }
-             EnDecode.ResoDecode(path1, fxxml.EncryptedPluginRes);
+             EnDecode.ResoDecode(imagePath, fxxml.EncryptedPluginRes);
 
-             BitmapImage bi_1=new BitmapImage();
+             BitmapImage image=new BitmapImage();
              try
              {
-                 bi_1.BeginInit();
+                 image.BeginInit();
                  // Reading all bytes first leaves no file handle open, so the file can be re-encoded
                  // at once. Freeze makes the image read-only and usable across threads.
-                 bi_1.StreamSource = new MemoryStream(File.ReadAllBytes(path1));
-                 bi_1.EndInit();
-                 bi_1.Freeze();
+                 image.StreamSource = new MemoryStream(File.ReadAllBytes(imagePath));
+                 image.EndInit();
+                 image.Freeze();
              }
              finally
              {
-                 EnDecode.ResoEncode(path1, fxxml.EncryptedPluginRes);
+                 EnDecode.ResoEncode(imagePath, fxxml.EncryptedPluginRes);
              }
 
              Rect rect = Service.ServiceFun.BoundBox2PixelRect(this.Bound_Box, fxxml.MainDpi);
-             ImageProcess.DrawImageSource(dc, bi_1, rect, Stretch.Uniform);
+             ImageProcess.DrawImageSource(dc, image, rect, Stretch.Uniform);
          }
 
          private static bool IsInsideFolder(string baseFolder, string path)
