@@ -85,7 +85,7 @@ namespace Model.ComponentModel
 
         #endregion
 
-        protected override void RenderComponentCore( System.Windows.Media.DrawingContext dc, string Exfcfilepath, Model.ComponentModel.EnumConstants.enumPageOrientation HV, string JournalPath, Model.GeneralModel.FXModel fxxml )
+        protected override void RenderComponentCore( DrawingContext dc, string Exfcfilepath, EnumConstants.enumPageOrientation HV, string JournalPath, GeneralModel.FXModel fxxml )
         {
             #region 参数判断
 
@@ -115,7 +115,7 @@ namespace Model.ComponentModel
                 BitmapImage bm = new BitmapImage();
                 try
                 {
-                    System.IO.MemoryStream ms = new MemoryStream( File.ReadAllBytes( picPath ) );
+                    MemoryStream ms = new MemoryStream( File.ReadAllBytes( picPath ) );
                     bm.BeginInit();
                     bm.StreamSource = ms;
                     bm.EndInit();
@@ -129,7 +129,7 @@ namespace Model.ComponentModel
                 // 1. 计算绘图范围
                 Rect ImageRect = ServiceFun.BoundBox2PixelRect( this.Bound_Box, fxxml.MainDpi );
                 // 3. 显示图片
-                ImageProcess.DrawImageSource( dc, bm, ImageRect, System.Windows.Media.Stretch.Uniform );
+                ImageProcess.DrawImageSource( dc, bm, ImageRect, Stretch.Uniform );
                 #endregion
             }
             else

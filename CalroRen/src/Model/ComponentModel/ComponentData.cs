@@ -94,15 +94,15 @@ namespace Model.ComponentModel
 
             // The box is converted at the main DPI, the same unit as the page background, so the
             // caller's scale transform applies to both.
-            r = global::Service.ServiceFun.BoundBox2PixelRect(Bound_Box, fxxml.MainDpi);
+            r = Service.ServiceFun.BoundBox2PixelRect(Bound_Box, fxxml.MainDpi);
             // Decoding works on the file in place. The finally block re-encodes it even if drawing
             // fails, and it must stay after drawing.
-            global::Service.EnDecode.ResoDecode(szPath,fxxml.EncryptedPluginRes);
+            Service.EnDecode.ResoDecode(szPath,fxxml.EncryptedPluginRes);
             try
             {
                 try
                 {
-                    global::Service.ImageProcess.DrawImageFile(dc, szPath, r, System.Windows.Media.Stretch.Uniform);
+                    Service.ImageProcess.DrawImageFile(dc, szPath, r, System.Windows.Media.Stretch.Uniform);
                 }
                 catch (Exception)
                 {
@@ -113,7 +113,7 @@ namespace Model.ComponentModel
             }
             finally
             {
-                global::Service.EnDecode.ResoEncode(szPath, fxxml.EncryptedPluginRes);
+                Service.EnDecode.ResoEncode(szPath, fxxml.EncryptedPluginRes);
             }
         }
     }

@@ -76,9 +76,9 @@ namespace Model.ComponentModel
                 
                 //将位图转为BitmapSource方法2
                 IntPtr hBitmap = htmlImage.GetHbitmap();
-                System.Windows.Media.Imaging.BitmapSource bitSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap,
+                BitmapSource bitSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap,
                                                             IntPtr.Zero, System.Windows.Int32Rect.Empty,
-                                                            System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+                                                            BitmapSizeOptions.FromEmptyOptions());
                 DeleteObject(hBitmap);
                 //剪掉滚动条区
                 var clipIamgeRect = new System.Windows.Rect(0, 0, pageWidth - 20, pageHeight);
@@ -124,12 +124,12 @@ namespace Model.ComponentModel
                 System.Drawing.Bitmap hybitmap1 = CalroRen.Resource1.Hy_home;
                 System.Drawing.Bitmap hybitmap2 = CalroRen.Resource1.Hy_back;
                 IntPtr hBitmap1 = hybitmap1.GetHbitmap(), hBitmap2 = hybitmap2.GetHbitmap();
-                System.Windows.Media.Imaging.BitmapSource hyb1 = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap1,
+                BitmapSource hyb1 = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap1,
                 IntPtr.Zero, System.Windows.Int32Rect.Empty,
-             System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
-                System.Windows.Media.Imaging.BitmapSource hyb2 = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap2,
+             BitmapSizeOptions.FromEmptyOptions());
+                BitmapSource hyb2 = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap2,
                             IntPtr.Zero, System.Windows.Int32Rect.Empty,
-                            System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+                            BitmapSizeOptions.FromEmptyOptions());
                 DeleteObject(hBitmap1);
                 DeleteObject(hBitmap2);
                 //绘图

@@ -51,7 +51,7 @@ namespace Model.ComponentModel
                 {
                     // The whole file is read into memory so the BitmapImage decodes from the
                     // MemoryStream. This keeps it usable after finally re-encodes the file.
-                    FileStream fs = System.IO.File.Open(subImgPath[2], FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+                    FileStream fs = File.Open(subImgPath[2], FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                     BinaryReader br = new BinaryReader(fs);
                     FileInfo fi = new FileInfo(subImgPath[2]);
                     // The cast to Int32 limits each file to less than 2 GB.
@@ -86,7 +86,7 @@ namespace Model.ComponentModel
             BitmapImage bi1 = null;
             try
             {
-                FileStream fs0 = System.IO.File.Open(subImgPath[0], FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+                FileStream fs0 = File.Open(subImgPath[0], FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                 BinaryReader br0 = new BinaryReader(fs0);
                 FileInfo fi0 = new FileInfo(subImgPath[0]);
                 Byte[] b0 = br0.ReadBytes((Int32)fi0.Length);
@@ -97,7 +97,7 @@ namespace Model.ComponentModel
                 bi0.StreamSource = new MemoryStream(b0);
                 bi0.EndInit();
 
-                FileStream fs1 = System.IO.File.Open(subImgPath[1], FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+                FileStream fs1 = File.Open(subImgPath[1], FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                 BinaryReader br1 = new BinaryReader(fs1);
                 FileInfo fi1 = new FileInfo(subImgPath[1]);
                 Byte[] b1 = br1.ReadBytes((Int32)fi1.Length);
@@ -249,8 +249,8 @@ namespace Model.ComponentModel
     }
     public class ComponentImgResult
     {
-        public List<Model.GeneralModel.ExfcImagesModel> ExfcImageList;
-        public List<Model.GeneralModel.ExfcImagesModel> ExfcLogoImageList;
+        public List<ExfcImagesModel> ExfcImageList;
+        public List<ExfcImagesModel> ExfcLogoImageList;
         public List<String> TempImageList;
     }
 }

@@ -27,7 +27,7 @@ namespace Model.ComponentModel
         /// This draws a bundled static map picture for the page orientation. The coordinates,
         /// region size and annotations are not used here.
         /// </summary>
-        protected override void RenderComponentCore(System.Windows.Media.DrawingContext dc, string Exfcfilepath, EnumConstants.enumPageOrientation HV, String JournalPath, FXModel fxxml)
+        protected override void RenderComponentCore(DrawingContext dc, string Exfcfilepath, EnumConstants.enumPageOrientation HV, String JournalPath, FXModel fxxml)
         {
             // The check is case-sensitive and exact, so null or any other spelling throws before
             // anything is drawn.
@@ -60,12 +60,12 @@ namespace Model.ComponentModel
                 }
             }
             IntPtr hBitmap = mapBitmap.GetHbitmap();
-            System.Windows.Media.Imaging.BitmapSource bs = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, System.Windows.Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+            BitmapSource bs = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
             DeleteObject(hBitmap);
-            System.Windows.Rect rect = ServiceFun.BoundBox2PixelRect(Bound_Box, fxxml.MainDpi);
+            Rect rect = ServiceFun.BoundBox2PixelRect(Bound_Box, fxxml.MainDpi);
             // UniformToFill keeps the aspect ratio and scales the map until it covers the whole
             // bound box.
-            ImageProcess.DrawImageSource(dc, bs, rect, System.Windows.Media.Stretch.UniformToFill);
+            ImageProcess.DrawImageSource(dc, bs, rect, Stretch.UniformToFill);
         }
     }
 }

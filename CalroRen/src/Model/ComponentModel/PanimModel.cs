@@ -1,4 +1,3 @@
-using System.Linq;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -98,7 +97,7 @@ namespace Model.ComponentModel
             {
                 EnDecode.ResoEncode(ImagePath, fxxml.EncryptedPluginRes);
             }
-            Rect rect = Service.ServiceFun.BoundBox2PixelRect(this.Bound_Box, fxxml.MainDpi);
+            Rect rect = ServiceFun.BoundBox2PixelRect(this.Bound_Box, fxxml.MainDpi);
 
             // With no Begin_View_Frame, the frame is the whole image in pixels.
             Rect beginViewFrameRect = new Rect(0.0f, 0.0f, bitmapImage.PixelWidth, bitmapImage.PixelHeight);

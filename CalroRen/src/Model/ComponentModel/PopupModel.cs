@@ -51,7 +51,7 @@ namespace Model.ComponentModel
             get;
             set;
         }
-        protected override void RenderComponentCore( System.Windows.Media.DrawingContext dc, string Exfcfilepath, Model.ComponentModel.EnumConstants.enumPageOrientation HV, string JournalPath, Model.GeneralModel.FXModel fxxml )
+        protected override void RenderComponentCore( DrawingContext dc, string Exfcfilepath, EnumConstants.enumPageOrientation HV, string JournalPath, FXModel fxxml )
         {
             // Both must be present, or nothing is drawn. Status_Array also needs at least one
             // entry, because index 0 is read below.
@@ -75,7 +75,7 @@ namespace Model.ComponentModel
                      {
                          throw new System.ArgumentException( "组件ICO_Array属性值异常！" );
                      }
-                     System.Windows.Rect ICO_Rect = ServiceFun.BoundBox2PixelRect( ICO_Array[i].ICO_Box, fxxml.MainDpi );
+                     Rect ICO_Rect = ServiceFun.BoundBox2PixelRect( ICO_Array[i].ICO_Box, fxxml.MainDpi );
                      // Throws if the resolved icon path falls outside JournalPath.
                      string ICO_Path = ResolveResourcePath( JournalPath, ICO_Array[i].ICO_Path );
                      // 解密成功后的路径
@@ -85,7 +85,7 @@ namespace Model.ComponentModel
                      // again even when drawing fails.
                      try
                      {
-                         Service.ImageProcess.DrawImageFile( dc, ICO_Path, ICO_Rect, System.Windows.Media.Stretch.Uniform );
+                         ImageProcess.DrawImageFile( dc, ICO_Path, ICO_Rect, Stretch.Uniform );
                      }
                      catch ( Exception e )
                      {
@@ -124,7 +124,7 @@ namespace Model.ComponentModel
                                    EnDecode.ResoDecode( ImagePath, fxxml.EncryptedPluginRes ); 
                                    try
                                    {
-                                       Service.ImageProcess.DrawImageFile( dc, ImagePath, ImageRect, System.Windows.Media.Stretch.Uniform );
+                                       ImageProcess.DrawImageFile( dc, ImagePath, ImageRect, Stretch.Uniform );
                                    }
                                    catch ( Exception e )
                                    {

@@ -73,7 +73,7 @@ namespace Model.ComponentModel
 
         #endregion
 
-        protected override void RenderComponentCore( System.Windows.Media.DrawingContext dc, string Exfcfilepath, Model.ComponentModel.EnumConstants.enumPageOrientation HV, string JournalPath, Model.GeneralModel.FXModel fxxml )
+        protected override void RenderComponentCore( DrawingContext dc, string Exfcfilepath, EnumConstants.enumPageOrientation HV, string JournalPath, FXModel fxxml )
         {
             #region 媒体解密
 
@@ -147,7 +147,7 @@ namespace Model.ComponentModel
                     BitmapSizeOptions.FromEmptyOptions() );
                     DeleteObject( hBitmap );
 
-                    ImageProcess.DrawImageSource( dc, source, ImageRect, System.Windows.Media.Stretch.Uniform );
+                    ImageProcess.DrawImageSource( dc, source, ImageRect, Stretch.Uniform );
                 }
                 #endregion
             }

@@ -21,7 +21,7 @@ namespace Model.ComponentModel
         private static readonly Bitmap[] images = new Bitmap[] { CalroRen.Resource1.Record0, CalroRen.Resource1.Record1, CalroRen.Resource1.Record2, CalroRen.Resource1.Record3 };
 
         //绘制一个边框叠加到内容片上
-        protected override void RenderComponentCore(System.Windows.Media.DrawingContext dc, string Exfcfilepath, EnumConstants.enumPageOrientation HV, string JournalPath, GeneralModel.FXModel fxxml)
+        protected override void RenderComponentCore(DrawingContext dc, string Exfcfilepath, EnumConstants.enumPageOrientation HV, string JournalPath, GeneralModel.FXModel fxxml)
         {
             //根据Bound_Box属性绘制
             Rect drawRect = Service.ServiceFun.BoundBox2PixelRect(Bound_Box, fxxml.MainDpi);

@@ -32,7 +32,7 @@ namespace Model.ComponentModel
         protected override void RenderComponentCore(DrawingContext dc, string Exfcfilepath, enumPageOrientation HV, string JournalPath, FXModel fxxml)
         {
             Bitmap icon = null;
-            Rect rect = Service.ServiceFun.BoundBox2PixelRect(this.Bound_Box, fxxml.MainDpi);
+            Rect rect = ServiceFun.BoundBox2PixelRect(this.Bound_Box, fxxml.MainDpi);
             // The comparison is ordinal and case-sensitive, so "audio" falls through to the
             // throwing branch.
             if (string.Equals(File_Type, "AUDIO"))
@@ -93,8 +93,8 @@ namespace Model.ComponentModel
                     {
                         // The temporary image and the .tmp file behind its name are deleted
                         // whether drawing succeeds or fails.
-                        System.IO.File.Delete(tmpFilename);
-                        System.IO.File.Delete(tmpName);
+                        File.Delete(tmpFilename);
+                        File.Delete(tmpName);
                     }
                 }
                 finally

@@ -62,7 +62,7 @@ namespace Model.ComponentModel
                  EnDecode.ResoEncode(imagePath, fxxml.EncryptedPluginRes);
              }
 
-             Rect rect = Service.ServiceFun.BoundBox2PixelRect(this.Bound_Box, fxxml.MainDpi);
+             Rect rect = ServiceFun.BoundBox2PixelRect(this.Bound_Box, fxxml.MainDpi);
              ImageProcess.DrawImageSource(dc, image, rect, Stretch.Uniform);
          }
 

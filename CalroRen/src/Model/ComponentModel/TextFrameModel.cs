@@ -35,7 +35,7 @@ namespace Model.ComponentModel
             set;
         }
 
-        protected override void RenderComponentCore( System.Windows.Media.DrawingContext dc, string Exfcfilepath, Model.ComponentModel.EnumConstants.enumPageOrientation HV, string JournalPath, Model.GeneralModel.FXModel fxxml )
+        protected override void RenderComponentCore( DrawingContext dc, string Exfcfilepath, EnumConstants.enumPageOrientation HV, string JournalPath, FXModel fxxml )
         {
            
             
@@ -72,7 +72,7 @@ namespace Model.ComponentModel
             // 2. 计算绘图范围
             Rect ImageRect = ServiceFun.BoundBox2PixelRect( this.Bound_Box, fxxml.MainDpi );
             // 3. 显示图片
-            ImageProcess.DrawImageSource( dc, bm, ImageRect, System.Windows.Media.Stretch.Uniform );
+            ImageProcess.DrawImageSource( dc, bm, ImageRect, Stretch.Uniform );
             #endregion
         }
 

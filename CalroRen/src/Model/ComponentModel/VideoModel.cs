@@ -44,7 +44,7 @@ namespace Model.ComponentModel
              {
                  throw new System.ArgumentException("组件属性值异常！");
              }
-             Rect rect = Service.ServiceFun.BoundBox2PixelRect(this.Bound_Box, fxxml.MainDpi);
+             Rect rect = ServiceFun.BoundBox2PixelRect(this.Bound_Box, fxxml.MainDpi);
              string fpoFilename = null;
              string videoFilename = null;
              string tmpName = Path.GetTempFileName();
@@ -87,7 +87,7 @@ namespace Model.ComponentModel
                  // The check is case-insensitive, so ".MP4" also passes.
                  if (!Extension.Equals(".mp4", StringComparison.OrdinalIgnoreCase))
                  {
-                     throw new System.IO.FileFormatException("视频文件格式异常!只支持H264编码的mp4视频文件！");
+                     throw new FileFormatException("视频文件格式异常!只支持H264编码的mp4视频文件！");
                  }
                  EnDecode.ResoDecode(videoFilename, fxxml.EncryptedPluginRes);
                  VideoModel.GenMp4Image(videoFilename, tmpFilename);    

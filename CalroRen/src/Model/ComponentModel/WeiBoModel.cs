@@ -27,12 +27,12 @@ namespace Model.ComponentModel
             // set.
             if (Share_Func_Img_Path != null && Share_Func_Box != null && WeiBo_Type == "WEIBO_TALK")
             {
-                Rect rect = global::Service.ServiceFun.BoundBox2PixelRect(Share_Func_Box, fxxml.MainDpi);
+                Rect rect = ServiceFun.BoundBox2PixelRect(Share_Func_Box, fxxml.MainDpi);
                 // The two parts are joined without a separator, so one of them must supply it.
                 string imagefilepath = ClickPlayModel.ResolveResourcePath(JournalPath, Share_Func_Img_Path);
                 // Decoding runs before the try block, so if it throws, the finally block never
                 // re-encodes the file.
-                global::Service.EnDecode.ResoDecode(imagefilepath, fxxml.EncryptedPluginRes);
+                EnDecode.ResoDecode(imagefilepath, fxxml.EncryptedPluginRes);
                 try
                 {
                     dc.DrawImageFile(imagefilepath, rect, Stretch.Uniform);
@@ -45,7 +45,7 @@ namespace Model.ComponentModel
                 {
                     // Re-encoding runs whether drawing succeeds or fails, because DrawImageFile
                     // has already read the file into memory.
-                    global::Service.EnDecode.ResoEncode(imagefilepath, fxxml.EncryptedPluginRes);
+                    EnDecode.ResoEncode(imagefilepath, fxxml.EncryptedPluginRes);
                 }
             }
         }

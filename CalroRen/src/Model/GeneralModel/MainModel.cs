@@ -7,7 +7,7 @@ namespace Model.GeneralModel
     public class MainModel
     {
         public int MagPage { get; set; }
-        public MainModel.enumPageCotentType PageCotentType { get; set; }
+        public enumPageCotentType PageCotentType { get; set; }
         public string VerticalViewSize { get; set; }
         public string HorizontalViewSize { get; set; }
         public int Resolution { get; set; }

@@ -4,7 +4,7 @@ using System.Xml.Serialization;
 
 namespace Model.GeneralModel
 {
-    [System.Xml.Serialization.XmlRootAttribute("Model")]
+    [XmlRootAttribute("Model")]
     public class StructInfoModel
     {
         public int AdPageStartID { get; set; }
@@ -21,7 +21,7 @@ namespace Model.GeneralModel
         public List<ArticleModel> ArticleList { get; set; }
     }
 
-    [System.Xml.Serialization.XmlRootAttribute("StructInfo")]
+    [XmlRootAttribute("StructInfo")]
     public class ArticleModel
     {
         /// <summary>
