@@ -63,8 +63,7 @@ namespace Model.GeneralModel
             if ( Array.IndexOf( ValidatedProperties(), propertyName ) < 0 )
                 return null;
 
-            string Error = null;
-            return Error;
+            return null;
 
         }
 
@@ -116,8 +115,7 @@ namespace Model.GeneralModel
             if ( Array.IndexOf( ValidatedProperties(), propertyName ) < 0 )
                 return null;
 
-            string Error = null;
-            return Error;
+            return null;
 
         }
 
