@@ -1,5 +1,3 @@
-using Model.GeneralModel;
-
 namespace Model.GeneralModel
 {
     /// <summary>
