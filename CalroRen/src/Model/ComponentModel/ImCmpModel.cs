@@ -163,21 +163,21 @@ namespace Model.ComponentModel
                 // 300 are drawn into the left 120 px of rect.
                 ImageProcess.DrawImageSource(dc, bi1, rect, System.Windows.Media.Stretch.Uniform);
                 System.Windows.Rect rectClip = new System.Windows.Rect();
-                System.Windows.Rect recttmp = rect;
+                System.Windows.Rect targetRect = rect;
                 if (isHorizontal)
                 {
-                    // rectClip is in bi0 pixels, while recttmp is in page pixels from the bound
+                    // rectClip is in bi0 pixels, while targetRect is in page pixels from the bound
                     // box.
                     rectClip = new System.Windows.Rect(0, 0, bi0.PixelWidth * ratio, bi0.PixelHeight);
-                    recttmp.Width = recttmp.Width * ratio;
+                    targetRect.Width = targetRect.Width * ratio;
                 }
                 else
                 {
                     rectClip = new System.Windows.Rect(0, 0, bi0.PixelWidth, bi0.PixelHeight * ratio);
-                    recttmp.Height = recttmp.Height * ratio;
+                    targetRect.Height = targetRect.Height * ratio;
                 }
                 BitmapSource bis = ImageProcess.ClipImage(bi0, rectClip);
-                ImageProcess.DrawImageSource(dc, bis, recttmp, System.Windows.Media.Stretch.Uniform);
+                ImageProcess.DrawImageSource(dc, bis, targetRect, System.Windows.Media.Stretch.Uniform);
             }
             if (biSlider != null)
             {

@@ -98,21 +98,21 @@ namespace Model.ComponentModel
                      }
                  }
              }
-             int nstatusNum = 0;
+             int objectCount = 0;
              bool bShowFirst = false;
              if ( Multi_Status_Info != null )
              {
                  // Object_Num drives the loop below, so it must not exceed the length of
                  // Object_Array.
-                 nstatusNum = Multi_Status_Info.Status_Array[0].Object_Num;
+                 objectCount = Multi_Status_Info.Status_Array[0].Object_Num;
                  bShowFirst = Multi_Status_Info.Show_First_Status;
              }
-              if ( nstatusNum != 0)
+              if ( objectCount != 0)
               {
                   if ( bShowFirst == true)
                   {
                       StatusModel item = Multi_Status_Info.Status_Array[0];
-                      for ( int i = 0; i < nstatusNum; i++ )
+                      for ( int i = 0; i < objectCount; i++ )
                       {
                           // Objects whose type value is 0 are drawn as image files, and INTERACT
                           // objects are rendered as nested components. Any other type is skipped.
