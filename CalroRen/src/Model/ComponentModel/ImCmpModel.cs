@@ -51,7 +51,7 @@ namespace Model.ComponentModel
                 {
                     // The whole file is read into memory so the BitmapImage decodes from the
                     // MemoryStream. This keeps it usable after finally re-encodes the file.
-                    FileStream fs = System.IO.File.Open(subImgPath[2], FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+                    FileStream fs = File.Open(subImgPath[2], FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                     BinaryReader br = new BinaryReader(fs);
                     FileInfo fi = new FileInfo(subImgPath[2]);
                     // The cast to Int32 limits each file to less than 2 GB.
@@ -86,7 +86,7 @@ namespace Model.ComponentModel
             BitmapImage bi1 = null;
             try
             {
-                FileStream fs0 = System.IO.File.Open(subImgPath[0], FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+                FileStream fs0 = File.Open(subImgPath[0], FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                 BinaryReader br0 = new BinaryReader(fs0);
                 FileInfo fi0 = new FileInfo(subImgPath[0]);
                 Byte[] b0 = br0.ReadBytes((Int32)fi0.Length);
@@ -97,7 +97,7 @@ namespace Model.ComponentModel
                 bi0.StreamSource = new MemoryStream(b0);
                 bi0.EndInit();
 
-                FileStream fs1 = System.IO.File.Open(subImgPath[1], FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+                FileStream fs1 = File.Open(subImgPath[1], FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                 BinaryReader br1 = new BinaryReader(fs1);
                 FileInfo fi1 = new FileInfo(subImgPath[1]);
                 Byte[] b1 = br1.ReadBytes((Int32)fi1.Length);
@@ -163,21 +163,21 @@ namespace Model.ComponentModel
                 // 300 are drawn into the left 120 px of rect.
                 ImageProcess.DrawImageSource(dc, bi1, rect, System.Windows.Media.Stretch.Uniform);
                 System.Windows.Rect rectClip = new System.Windows.Rect();
-                System.Windows.Rect recttmp = rect;
+                System.Windows.Rect targetRect = rect;
                 if (isHorizontal)
                 {
-                    // rectClip is in bi0 pixels, while recttmp is in page pixels from the bound
+                    // rectClip is in bi0 pixels, while targetRect is in page pixels from the bound
                     // box.
                     rectClip = new System.Windows.Rect(0, 0, bi0.PixelWidth * ratio, bi0.PixelHeight);
-                    recttmp.Width = recttmp.Width * ratio;
+                    targetRect.Width = targetRect.Width * ratio;
                 }
                 else
                 {
                     rectClip = new System.Windows.Rect(0, 0, bi0.PixelWidth, bi0.PixelHeight * ratio);
-                    recttmp.Height = recttmp.Height * ratio;
+                    targetRect.Height = targetRect.Height * ratio;
                 }
                 BitmapSource bis = ImageProcess.ClipImage(bi0, rectClip);
-                ImageProcess.DrawImageSource(dc, bis, recttmp, System.Windows.Media.Stretch.Uniform);
+                ImageProcess.DrawImageSource(dc, bis, targetRect, System.Windows.Media.Stretch.Uniform);
             }
             if (biSlider != null)
             {
@@ -249,8 +249,8 @@ namespace Model.ComponentModel
     }
     public class ComponentImgResult
     {
-        public List<Model.GeneralModel.ExfcImagesModel> ExfcImageList;
-        public List<Model.GeneralModel.ExfcImagesModel> ExfcLogoImageList;
+        public List<ExfcImagesModel> ExfcImageList;
+        public List<ExfcImagesModel> ExfcLogoImageList;
         public List<String> TempImageList;
     }
 }

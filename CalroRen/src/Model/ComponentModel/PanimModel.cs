@@ -1,4 +1,3 @@
-using System.Linq;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -98,7 +97,7 @@ namespace Model.ComponentModel
             {
                 EnDecode.ResoEncode(ImagePath, fxxml.EncryptedPluginRes);
             }
-            Rect rect = Service.ServiceFun.BoundBox2PixelRect(this.Bound_Box, fxxml.MainDpi);
+            Rect rect = ServiceFun.BoundBox2PixelRect(this.Bound_Box, fxxml.MainDpi);
 
             // With no Begin_View_Frame, the frame is the whole image in pixels.
             Rect beginViewFrameRect = new Rect(0.0f, 0.0f, bitmapImage.PixelWidth, bitmapImage.PixelHeight);
@@ -137,9 +136,9 @@ namespace Model.ComponentModel
                             // Sub-exfc names are resolved against the folder of Exfcfilepath. A
                             // path with no backslash gives an empty prefix, which resolves to the
                             // current directory.
-                            string str1 = Exfcfilepath.Substring(0, Exfcfilepath.LastIndexOf("\\") + 1);
-                            string subExfcFile = str1 + Hot_Area_List[i].Exfc_Name;
-                            if (!IsInsideFolder(str1, subExfcFile))
+                            string exfcFolder = Exfcfilepath.Substring(0, Exfcfilepath.LastIndexOf("\\") + 1);
+                            string subExfcFile = exfcFolder + Hot_Area_List[i].Exfc_Name;
+                            if (!IsInsideFolder(exfcFolder, subExfcFile))
                             {
                                 throw new System.ArgumentException("组件属性值异常！");
                             }

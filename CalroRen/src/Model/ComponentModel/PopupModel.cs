@@ -51,7 +51,7 @@ namespace Model.ComponentModel
             get;
             set;
         }
-        protected override void RenderComponentCore( System.Windows.Media.DrawingContext dc, string Exfcfilepath, Model.ComponentModel.EnumConstants.enumPageOrientation HV, string JournalPath, Model.GeneralModel.FXModel fxxml )
+        protected override void RenderComponentCore( DrawingContext dc, string Exfcfilepath, EnumConstants.enumPageOrientation HV, string JournalPath, FXModel fxxml )
         {
             // Both must be present, or nothing is drawn. Status_Array also needs at least one
             // entry, because index 0 is read below.
@@ -59,15 +59,15 @@ namespace Model.ComponentModel
             {
                 throw new System.ArgumentException( "组件属性值异常！" );
             }
-             int num = 0;
+             int icoCount = 0;
              if (ICO_Array != null)
              {
-                 num = ICO_Array.Count;
+                 icoCount = ICO_Array.Count;
              }
              // The icon count comes from ICO_Array itself, not from ICO_Num.
-             if ( num != 0)
+             if ( icoCount != 0)
              {
-                 for ( int i = 0; i < num; i++ )
+                 for ( int i = 0; i < icoCount; i++ )
                  {
                      // A missing path or box on any icon stops the whole render with
                      // ArgumentException.
@@ -75,7 +75,7 @@ namespace Model.ComponentModel
                      {
                          throw new System.ArgumentException( "组件ICO_Array属性值异常！" );
                      }
-                     System.Windows.Rect ICO_Rect = ServiceFun.BoundBox2PixelRect( ICO_Array[i].ICO_Box, fxxml.MainDpi );
+                     Rect ICO_Rect = ServiceFun.BoundBox2PixelRect( ICO_Array[i].ICO_Box, fxxml.MainDpi );
                      // Throws if the resolved icon path falls outside JournalPath.
                      string ICO_Path = ResolveResourcePath( JournalPath, ICO_Array[i].ICO_Path );
                      // 解密成功后的路径
@@ -85,7 +85,7 @@ namespace Model.ComponentModel
                      // again even when drawing fails.
                      try
                      {
-                         Service.ImageProcess.DrawImageFile( dc, ICO_Path, ICO_Rect, System.Windows.Media.Stretch.Uniform );
+                         ImageProcess.DrawImageFile( dc, ICO_Path, ICO_Rect, Stretch.Uniform );
                      }
                      catch ( Exception e )
                      {
@@ -98,25 +98,25 @@ namespace Model.ComponentModel
                      }
                  }
              }
-             int nstatusNum = 0;
+             int objectCount = 0;
              bool bShowFirst = false;
              if ( Multi_Status_Info != null )
              {
                  // Object_Num drives the loop below, so it must not exceed the length of
                  // Object_Array.
-                 nstatusNum = Multi_Status_Info.Status_Array[0].Object_Num;
+                 objectCount = Multi_Status_Info.Status_Array[0].Object_Num;
                  bShowFirst = Multi_Status_Info.Show_First_Status;
              }
-              if ( nstatusNum != 0)
+              if ( objectCount != 0)
               {
                   if ( bShowFirst == true)
                   {
                       StatusModel item = Multi_Status_Info.Status_Array[0];
-                      for ( int i = 0; i < nstatusNum; i++ )
+                      for ( int i = 0; i < objectCount; i++ )
                       {
                           // Objects whose type value is 0 are drawn as image files, and INTERACT
                           // objects are rendered as nested components. Any other type is skipped.
-                          if ( (int)item.Object_Array[i].Object_Type == 0 )
+                          if ( item.Object_Array[i].Object_Type == EnumConstants.enumObjectType.IMAGE )
                           {
                               Rect ImageRect = ServiceFun.BoundBox2PixelRect( item.Object_Array[i].Object_Box, fxxml.MainDpi );
                                string ImagePath = ResolveResourcePath( JournalPath, item.Object_Array[i].Object_Path );
@@ -124,7 +124,7 @@ namespace Model.ComponentModel
                                    EnDecode.ResoDecode( ImagePath, fxxml.EncryptedPluginRes ); 
                                    try
                                    {
-                                       Service.ImageProcess.DrawImageFile( dc, ImagePath, ImageRect, System.Windows.Media.Stretch.Uniform );
+                                       ImageProcess.DrawImageFile( dc, ImagePath, ImageRect, Stretch.Uniform );
                                    }
                                    catch ( Exception e )
                                    {
