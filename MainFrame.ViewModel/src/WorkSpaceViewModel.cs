@@ -294,8 +294,8 @@ namespace MainFrame.ViewModel
             
             Opacity = 1;
             string jpgratialPath = pageModel.JPGPath;
-            //取得jpg的前面一级目录，即是"1"
-            string pagefoldername = jpgratialPath.Substring(jpgratialPath.Length - 5, 1);
+            //取得jpg文件名末尾的方向，即是"H"或"V"
+            string pageDirection = jpgratialPath.Substring(jpgratialPath.Length - 5, 1);
 
 
             //pdf格式生成背景图片
@@ -304,7 +304,7 @@ namespace MainFrame.ViewModel
             if (MainViewModel.MainModel.PageCotentType == MainModel.enumPageCotentType.PDF)
             {
                 int pagepdfnum = pageModel.PageID;
-                string commonpdfrelativepath = MainViewModel.PageInfoModel.PageContentFilesPathName.Replace("#", pagefoldername);
+                string commonpdfrelativepath = MainViewModel.PageInfoModel.PageContentFilesPathName.Replace("#", pageDirection);
                 string commonpdffullpath = MainViewModel.MagazineFullPath + "\\JournalData\\" + MainViewModel.MainModel.PageBaseLoc + "\\" + commonpdfrelativepath;
 
                 if (!mRipEnvInitialed)
@@ -360,7 +360,7 @@ namespace MainFrame.ViewModel
                 pagename = pagename.Insert(firstsharp, pageModel.PageID.ToString());
                 int secondSharp = pagename.IndexOf('#', firstsharp);
                 pagename = pagename.Remove(secondSharp, 1);
-                pagename = pagename.Insert(secondSharp, pagefoldername);
+                pagename = pagename.Insert(secondSharp, pageDirection);
 
                 pageModel.JPGPath = MainViewModel.pdfimgTempPath + pagename.Replace("/", "").Replace(".xml", ".jpg");
 
